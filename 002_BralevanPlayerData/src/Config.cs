@@ -148,8 +148,10 @@ namespace Bralevan.Player.Data
 
         private static string Get(string key)
         {
-            // Reads the cached app settings; Set refreshes that cache after writing.
-            return ConfigurationManager.AppSettings[key];
+            // Reads the executable's config file itself, so a value Set writes is the value read
+            // (the cached AppSettings are not always refreshed by RefreshSection).
+            KeyValueConfigurationElement setting = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings[key];
+            return setting == null ? null : setting.Value;
         }
 
         private static void Set(string key, string value)

@@ -210,9 +210,9 @@ namespace Bralevan.Player.Data
             using (SQLiteTransaction transaction = _conn.BeginTransaction())
             using (SQLiteCommand command = _conn.CreateCommand())
             {
-                // Adding a column at the end leaves existing rows with a null MimeType and keeps
+                // Adding a column at the end leaves existing rows with a null StoreUrl and keeps
                 // later positional copies in step.
-                command.CommandText = "alter table track add column " + Db.NewTrack().Define(Track.Field.MimeType);
+                command.CommandText = "alter table track add column " + Db.NewTrack().Define(Track.Field.StoreUrl);
                 command.ExecuteNonQuery();
 
                 UpdateVersion(SCHEMA_20081218);

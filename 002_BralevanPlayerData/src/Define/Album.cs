@@ -239,9 +239,8 @@ namespace Bralevan.Player.Data.Define
 					sbCommand.Append(", " + Db.Alias(Track.Field.Sequence));
 				}
 
-			// LIMIT applies to joined rows, not albums, so "one" returns a single album holding
-			// only its first track.
-			if (one) sbCommand.Append(" LIMIT 1");
+			// No LIMIT for "one": it would apply to joined rows, not albums, and cut the album's
+			// tracks; the caller takes the first album.
 
 			command.CommandText = sbCommand.ToString();
 

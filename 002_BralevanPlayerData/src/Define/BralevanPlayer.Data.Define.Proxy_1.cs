@@ -218,7 +218,7 @@ namespace Bralevan.Player.Data.Define
                             {
                                 // Any stored value except "0" reads as true, including a stored
                                 // null.
-                                return ! val.Equals("0");
+                                return ! "0".Equals(val);
                             }
 
                         case DataType.Integer:

@@ -86,7 +86,7 @@ namespace Bralevan.Player.Data.Define {
             ApplyFilter(command, q, filter, null, null);
         }
 
-        protected static void ApplyFilter(SQLiteCommand command, StringBuilder q, IDictionary<object, object> filter, string searchText, IDb[] searchTables) {
+        protected static void ApplyFilter(SQLiteCommand command, StringBuilder q, IDictionary<object, object> filter, string searchText, params IDb[] searchTables) {
             int idx = 0;
             if (filter != null && filter.Count > 0) {
                 // The "1=1" lets every following condition start with "AND" without tracking
@@ -94,6 +94,10 @@ namespace Bralevan.Player.Data.Define {
                 q.Append(" WHERE 1=1 ");
                 foreach (object key in filter.Keys) {
                     object o = filter[key];
+                    // Ids read with GetField<long> come as long?; they filter like plain longs.
+                    if (o is IList<long?>) {
+                        o = new List<long?>((IList<long?>)o).ConvertAll(v => v.Value);
+                    }
                     // Each key is an enum value nested in a table type, and that outer type's name
                     // becomes the column qualifier. For example, a Field value Title declared
                     // inside Track produces "AND Track.Title".

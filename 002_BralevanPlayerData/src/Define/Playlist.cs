@@ -179,10 +179,8 @@ namespace Bralevan.Player.Data.Define
                 // The order text is appended exactly as given after the filter.
                 if (!String.IsNullOrEmpty(order))
                     sql.Append(order);
-                // LIMIT applies to joined rows, not to playlists. With one set, only the first row
-                // is read, so at most one entry of one playlist is loaded.
-                if (one)
-                    sql.Append(" LIMIT 1");
+                // No LIMIT for "one": it would apply to joined rows, not to playlists, and cut the
+                // playlist's entries; the caller takes the first playlist.
                                
                 command.CommandText = sql.ToString();
 
@@ -197,7 +195,7 @@ namespace Bralevan.Player.Data.Define
                         while (reader.Read())
                         {
                             // Parent
-                            long id = (long)reader[Db.Alias<Playlist.Field>(Define.Playlist.Field.Id)];
+                            long id = (long)reader[Db.Alias<Playlist.Field>(Playlist.Field.Id)];
                             Proxy<Field> parent;
                             // Later rows of the same playlist reuse the proxy built from its first
                             // row.
@@ -230,7 +228,7 @@ namespace Bralevan.Player.Data.Define
                                     p.Proxies.Add(t);
                                     
                                         // Album
-                                        long ialb = (long)reader[Db.Alias<Album.Field>(Define.Album.Field.Id)];
+                                        long ialb = (long)reader[Db.Alias<Album.Field>(Album.Field.Id)];
                                         Proxy<Album.Field> _alb;
                                         // Albums are shared across every playlist in this call. A
                                         // new album is added only to the playlist where it is
@@ -253,7 +251,7 @@ namespace Bralevan.Player.Data.Define
                                         _alb.Proxies.Add(t);
 
                                         // Work
-                                        long iwrk = (long)reader[Db.Alias<Work.Field>(Define.Work.Field.Id)];
+                                        long iwrk = (long)reader[Db.Alias<Work.Field>(Work.Field.Id)];
                                         Proxy<Work.Field> _wrk;
                                         if (wrk.ContainsKey(iwrk))
                                         {
@@ -293,9 +291,9 @@ namespace Bralevan.Player.Data.Define
             // The Ids matching the filter are collected before anything is removed. Entries are
             // then deleted first, in the same transaction, so no PlaylistItem row is left pointing
             // at a deleted playlist. Each removed entry also fires the renumbering trigger.
-            var playlists = GetField<long>(Define.Playlist.Field.Id, filter);
+            var playlists = GetField<long>(Playlist.Field.Id, filter);
 
-            new PlaylistItem(_conn).Delete(Define.PlaylistItem.Field.PlaylistId, (object)playlists, t);
+            new PlaylistItem(_conn).Delete(PlaylistItem.Field.PlaylistId, (object)playlists, t);
 
             // No deleted records are reported back from here.
             return null;
@@ -315,6 +313,7 @@ namespace Bralevan.Player.Data.Define
                 // Entries are inserted after the playlist row, using the same transaction t. A
                 // failing entry therefore takes part in whatever rollback the caller does for the
                 // playlist.
+                pi[PlaylistItem.Field.PlaylistId] = proxy[Field.Id];
                 new PlaylistItem(_conn).Create(pi, t);
             }
         }

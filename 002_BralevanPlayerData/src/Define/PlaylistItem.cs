@@ -85,11 +85,11 @@ namespace Bralevan.Player.Data.Define
                 {
                     {new List<Field>(new Field[] {
                         Field.PlaylistId}),
-                        new List<object>(new Object[] { Define.Playlist.Field.Id})
+                        new List<object>(new Object[] { Playlist.Field.Id})
                     },
                  {new List<Field>(new Field[] {
                         Field.TrackId}),
-                        new List<object>(new Object[] { Define.Track.Field.Id})
+                        new List<object>(new Object[] { Track.Field.Id})
                     }
                 };
         }

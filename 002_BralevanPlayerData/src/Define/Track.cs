@@ -415,12 +415,12 @@ namespace Bralevan.Player.Data.Define
 			var albumIds = Proxy<Track.Field>.ExtractProxyField<long>(a, Track.Field.AlbumId);
 			if (workIds.Count > 0) {
 				var works = new Work(_conn).Get(Work.Field.Id, workIds);
-				var nowPointless = new List<long>();
+				var nowPointless = new List<long>(workIds);
 				foreach (var doomed in works) {
-					// A zero count is the only rule for deletion. Works that still have any
-					// remaining track are kept.
-					if (0 == doomed.SpecificProxies<Track.Field>().Count)
-						nowPointless.Add(doomed.ValueLong(Work.Field.Id).Value);
+					// The reload starts from tracks, so only works that still have a track come
+					// back; they are kept and every other work is deleted.
+					if (0 != doomed.SpecificProxies<Track.Field>().Count)
+						nowPointless.RemoveAll(id => id == doomed.ValueLong(Work.Field.Id).Value);
 				}
 				if (nowPointless.Count > 0) 
 					new Work(_conn).Delete(Work.Field.Id, nowPointless, t);
@@ -428,10 +428,10 @@ namespace Bralevan.Player.Data.Define
 
 			if (albumIds.Count > 0) {
 				var works = new Album(_conn).Get(Album.Field.Id, albumIds);
-				var nowPointless = new List<long>();
+				var nowPointless = new List<long>(albumIds);
 				foreach (var doomed in works) {
-					if (0 == doomed.SpecificProxies<Track.Field>().Count)
-						nowPointless.Add(doomed.ValueLong(Album.Field.Id).Value);
+					if (0 != doomed.SpecificProxies<Track.Field>().Count)
+						nowPointless.RemoveAll(id => id == doomed.ValueLong(Album.Field.Id).Value);
 				}
 				if (nowPointless.Count > 0) 
 					new Album(_conn).Delete(Album.Field.Id, nowPointless, t);

@@ -477,11 +477,8 @@ namespace Bralevan.Player.Data.Define {
                     query.Append (", " + Db.Alias (Track.Field.DiscNumber) +
                                   ", " + Db.Alias (Track.Field.Sequence));
                 }
-                // LIMIT 1 limits rows, not works, so a one-result request returns a single work
-                // with only its first track.
-                if (one) {
-                    query.Append (" LIMIT 1");
-                }
+                // No LIMIT for "one": it would limit rows, not works, and cut the work's tracks;
+                // the caller takes the first work.
                 command.CommandText = query.ToString ();
 
                 using (SQLiteDataReader reader = command.ExecuteReader ()) {
@@ -557,7 +554,7 @@ namespace Bralevan.Player.Data.Define {
         protected override List<Proxy> BeforeDelete (SQLiteCommand command,
             IDictionary<object,object> filter, SQLiteTransaction t) {
             var works = GetFields (new Field [] { Field.Id, Field.AlbumId },
-                                   filter);
+                                   filter, true, null);
             // With no matching works nothing is deleted from tracks, and an empty list still flows
             // on to AfterDelete.
             if (works.Count > 0) {
@@ -585,12 +582,12 @@ namespace Bralevan.Player.Data.Define {
             // Works with no album give no id here; with no ids no album is looked up or deleted.
             if (albumIds.Count > 0) {
                 var albums = new Album (_conn).Get (Album.Field.Id, albumIds);
-                IList<long> albumsWithNoWorks = new List<long> ();
+                List<long> albumsWithNoWorks = new List<long> (albumIds);
                 foreach (var album in albums) {
-                    // An album whose loaded Proxies list is empty is taken to have no remaining
-                    // works and is deleted.
-                    if (album.Proxies.Count == 0) {
-                        albumsWithNoWorks.Add ((long) album[Album.Field.Id]);
+                    // The reload starts from tracks, so only albums that still have works come
+                    // back; they are kept and every other album is deleted.
+                    if (album.Proxies.Count != 0) {
+                        albumsWithNoWorks.RemoveAll (id => id == (long) album[Album.Field.Id]);
                     }
                 }
                 if (albumsWithNoWorks.Count > 0) {
