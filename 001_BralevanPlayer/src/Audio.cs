@@ -11,14 +11,14 @@ namespace Bralevan.Player {
     public class Audio {
 
         /// <summary>
-        /// Reads tags and audio properties of the file named by FileEntry into the track, plus a
+        /// Reads tags and audio properties of the file named by FilePath into the track, plus a
         /// new work and album proxy. Any failure is written to the console and leaves the track
         /// partly filled.
         /// </summary>
         public static void getFileInfo(ref Proxy<Bralevan.Player.Data.Define.Track.Field> t, string fileType) {
             try {
 
-                string sFile = t.ValueString(Track.Field.FileEntry);
+                string sFile = t.ValueString(Track.Field.FilePath);
 
                 Proxy<Bralevan.Player.Data.Define.Album.Field> album = new Album().CreateProxy();
 
@@ -33,8 +33,8 @@ namespace Bralevan.Player {
                 if (!string.IsNullOrEmpty(tag.JoinedComposers)) { work[Work.Field.Composer] = tag.JoinedComposers; }
                 if (!string.IsNullOrEmpty(tag.Conductor)) { work[Work.Field.Conductor] = tag.Conductor; }
                 if (!string.IsNullOrEmpty(tag.JoinedGenres)) { work[Work.Field.Genre] = tag.JoinedGenres; }
-                // The soloist is filled from the same joined performers string as the artist.
-                if (!string.IsNullOrEmpty(tag.JoinedPerformers)) { work[Work.Field.Soloist] = tag.JoinedPerformers; }
+                // The performer is filled from the same joined performers string as the artist.
+                if (!string.IsNullOrEmpty(tag.JoinedPerformers)) { work[Work.Field.Performer] = tag.JoinedPerformers; }
 
                 string work_name;
                 // With no grouping, the work title becomes "Album: Title", or just whichever part
@@ -54,22 +54,22 @@ namespace Bralevan.Player {
                 // still leaves the work on the track while the album is lost.
                 t.Proxies.Add(work);
 
-                if (!string.IsNullOrEmpty(tag.JoinedPerformers)) { t[Track.Field.PerformerTrack] = tag.JoinedPerformers; }
-                if (f.Properties.AudioBitrate > 0) { t[Track.Field.AudioBitrate] = f.Properties.AudioBitrate; }
-                if (f.Properties.AudioChannels > 0) { t[Track.Field.AudioChannels] = f.Properties.AudioChannels; }
-                if (!string.IsNullOrEmpty(tag.Comment)) { t[Track.Field.Comment] = tag.Comment; }
-                if (!string.IsNullOrEmpty(tag.JoinedComposers)) { t[Track.Field.ComposerTrack] = tag.JoinedComposers; }
-                if (!string.IsNullOrEmpty(tag.Conductor)) { t[Track.Field.ConductorTrack] = tag.Conductor; }
-                if (!string.IsNullOrEmpty(tag.JoinedGenres)) { t[Track.Field.GenreTrack] = tag.JoinedGenres; }
+                if (!string.IsNullOrEmpty(tag.JoinedPerformers)) { t[Track.Field.Artist] = tag.JoinedPerformers; }
+                if (f.Properties.AudioBitrate > 0) { t[Track.Field.Bitrate] = f.Properties.AudioBitrate; }
+                if (f.Properties.AudioChannels > 0) { t[Track.Field.Channels] = f.Properties.AudioChannels; }
+                if (!string.IsNullOrEmpty(tag.Comment)) { t[Track.Field.Comments] = tag.Comment; }
+                if (!string.IsNullOrEmpty(tag.JoinedComposers)) { t[Track.Field.Composer] = tag.JoinedComposers; }
+                if (!string.IsNullOrEmpty(tag.Conductor)) { t[Track.Field.Conductor] = tag.Conductor; }
+                if (!string.IsNullOrEmpty(tag.JoinedGenres)) { t[Track.Field.Genre] = tag.JoinedGenres; }
 
                 TimeSpan ts = f.Properties.Duration;
                 if (ts != TimeSpan.Zero)
                 {
-                    // Length is minutes:seconds with hours folded into minutes, so 1 h 5 min 9 s
+                    // Duration is minutes:seconds with hours folded into minutes, so 1 h 5 min 9 s
                     // gives "65:09"; fractional seconds are dropped.
-                    t[Track.Field.Length] = (ts.Hours * 60 + ts.Minutes).ToString("00") + ":" + ts.Seconds.ToString("00");
-                    // RunningTime is whole seconds, so the same 1 h 5 min 9 s gives 3909.
-                    t[Track.Field.RunningTime] = (ts.Hours * 3600 + ts.Minutes * 60 + ts.Seconds);
+                    t[Track.Field.Duration] = (ts.Hours * 60 + ts.Minutes).ToString("00") + ":" + ts.Seconds.ToString("00");
+                    // Length is whole seconds, so the same 1 h 5 min 9 s gives 3909.
+                    t[Track.Field.Length] = (ts.Hours * 3600 + ts.Minutes * 60 + ts.Seconds);
                 }
 
 
@@ -84,19 +84,19 @@ namespace Bralevan.Player {
                     TagLib.Ogg.XiphComment xiph = (TagLib.Ogg.XiphComment)f.GetTag(TagTypes.Xiph);
 
                     string[] s = xiph.GetField("ISRC");
-                    if (s != null && s.Length > 0) { t[Track.Field.Isrc] = s[0]; }
+                    if (s != null && s.Length > 0) { t[Track.Field.ISRC] = s[0]; }
 
                     s = xiph.GetField("bralevanTrackId");
                     // Convert.ToInt64 throws on non-numeric text, which aborts the rest of the
                     // method through the outer catch, so title, album and track number are never
                     // set.
-                    if (s != null && s.Length > 0) { t[Track.Field.SourceTrackId] = Convert.ToInt64(s[0]); }
+                    if (s != null && s.Length > 0) { t[Track.Field.RemoteId] = Convert.ToInt64(s[0]); }
 
                     s = xiph.GetField("bralevanAlbumId");
-                    if (s != null && s.Length > 0) { album[Album.Field.SourceAlbumId] = Convert.ToInt64(s[0]); }
+                    if (s != null && s.Length > 0) { album[Album.Field.RemoteId] = Convert.ToInt64(s[0]); }
 
                     s = xiph.GetField("bralevanAlbumUrl");
-                    if (s != null && s.Length > 0) { t[Track.Field.AlbumOriginalUrl] = s[0]; }
+                    if (s != null && s.Length > 0) { t[Track.Field.StoreUrl] = s[0]; }
 
                     s = xiph.GetField("AMG ALBUM ID");
                     // Adding the same key twice would throw if album.Tag is a dictionary, ending
@@ -119,7 +119,7 @@ namespace Bralevan.Player {
                             {
                                 TagLib.Id3v2.TextInformationFrame tif = (TagLib.Id3v2.TextInformationFrame)frame;
                                 string[] s = tif.Text;
-                                if (s != null && s.Length > 0) { t[Track.Field.Isrc] = tif.Text[0]; }
+                                if (s != null && s.Length > 0) { t[Track.Field.ISRC] = tif.Text[0]; }
                             }
                         }
                     }
@@ -132,7 +132,7 @@ namespace Bralevan.Player {
                         if (itif.Description.ToLowerInvariant() == "bralevantrackid")
                         {
                             string[] s = itif.Text;
-                            if (s != null && s.Length > 0 && !string.IsNullOrEmpty(s[0])) { t[Track.Field.SourceTrackId] = Convert.ToInt64(s[0]); }
+                            if (s != null && s.Length > 0 && !string.IsNullOrEmpty(s[0])) { t[Track.Field.RemoteId] = Convert.ToInt64(s[0]); }
                             // The shared counter c stops the scan once four recognised
                             // descriptions have been seen, even if some were repeats of the same
                             // description.
@@ -142,14 +142,14 @@ namespace Bralevan.Player {
                         if (itif.Description.ToLowerInvariant() == "bralevanalbumid")
                         {
                             string[] s = itif.Text;
-                            if (s != null && s.Length > 0 && !string.IsNullOrEmpty(s[0])) { album[Album.Field.SourceAlbumId] = Convert.ToInt64(s[0]); }
+                            if (s != null && s.Length > 0 && !string.IsNullOrEmpty(s[0])) { album[Album.Field.RemoteId] = Convert.ToInt64(s[0]); }
                             if (++c == 4) { break; }
                         }
 
                         if (itif.Description.ToLowerInvariant() == "bralevanalbumurl")
                         {
                             string[] s = itif.Text;
-                            if (s != null && s.Length > 0 && !string.IsNullOrEmpty(s[0])) { t[Track.Field.AlbumOriginalUrl] = s[0]; }
+                            if (s != null && s.Length > 0 && !string.IsNullOrEmpty(s[0])) { t[Track.Field.StoreUrl] = s[0]; }
                             if (++c == 4) { break; }
                         }
 
@@ -175,9 +175,9 @@ namespace Bralevan.Player {
                 if (fn.Directory.Parent != null) { album_name_firstguess += " " + fn.Directory.Parent.Name; }
 
                 album[Album.Field.Title] = string.IsNullOrEmpty(tag.Album) ? album_name_firstguess : tag.Album;
-                t[Track.Field.TitleTrack] = string.IsNullOrEmpty(tag.Title) ? filename_without_extension : tag.Title;
+                t[Track.Field.Title] = string.IsNullOrEmpty(tag.Title) ? filename_without_extension : tag.Title;
 
-                if (f.Tag.Track > 0) { t[Track.Field.SeqTrack] = f.Tag.Track; }
+                if (f.Tag.Track > 0) { t[Track.Field.Sequence] = f.Tag.Track; }
                 else
                 {
                     // Used only when the tag has no track number: the first standalone run of one
@@ -190,22 +190,22 @@ namespace Bralevan.Player {
                         if (m.Groups.Count > 1)
                         {
                             System.Text.RegularExpressions.Group g = m.Groups[1];
-                            t[Track.Field.SeqTrack] = long.Parse(g.Value);
+                            t[Track.Field.Sequence] = long.Parse(g.Value);
                         }
                     }
                 }
-                if (!string.IsNullOrEmpty(tag.Copyright)) { t[Track.Field.Copyright] = tag.Copyright; }
+                if (!string.IsNullOrEmpty(tag.Copyright)) { album[Album.Field.ProductCopy] = tag.Copyright; }
                 if (!string.IsNullOrEmpty(tag.Lyrics)) { t[Track.Field.Lyrics] = tag.Lyrics; }
-                if (tag.Year > 0) { t[Track.Field.Year] = tag.Year; }
-                if (f.Properties.AudioSampleRate > 0) { t[Track.Field.AudioSampleRate] = f.Properties.AudioSampleRate; }
-                if (tag.TrackCount > 0) { t[Track.Field.OfTracks] = tag.TrackCount; }
-                if (tag.Disc > 0) { t[Track.Field.DiscTrack] = tag.Disc; }
+                if (tag.Year > 0) { t[Track.Field.RecordingYear] = tag.Year; }
+                if (f.Properties.AudioSampleRate > 0) { t[Track.Field.SampleRate] = f.Properties.AudioSampleRate; }
+                if (tag.TrackCount > 0) { t[Track.Field.TrackCount] = tag.TrackCount; }
+                if (tag.Disc > 0) { t[Track.Field.DiscNumber] = tag.Disc; }
                 // fileType is stored as given; from getTrackInfo it includes the leading dot.
-                t[Track.Field.Extension] = fileType;
+                t[Track.Field.Type] = fileType;
 
                 if (!string.IsNullOrEmpty(tag.FirstAlbumArtist)) { album[Album.Field.Artist] = tag.FirstAlbumArtist; }
-                if (tag.DiscCount > 0) { album[Album.Field.Volumes] = tag.DiscCount; }
-                if (tag.TrackCount > 0) { album[Album.Field.OfTracks] = tag.TrackCount; }
+                if (tag.DiscCount > 0) { album[Album.Field.DiscCount] = tag.DiscCount; }
+                if (tag.TrackCount > 0) { album[Album.Field.TrackCount] = tag.TrackCount; }
 
                 t.Proxies.Add(album);
             }
@@ -216,10 +216,10 @@ namespace Bralevan.Player {
         }
 
         /// <summary>
-        /// Derives the file type from the FileEntry path extension and delegates to getFileInfo.
+        /// Derives the file type from the FilePath extension and delegates to getFileInfo.
         /// </summary>
         public static void getTrackInfo(ref Proxy<Bralevan.Player.Data.Define.Track.Field> t) {
-            string fileType = new System.IO.FileInfo(t.ValueString(Track.Field.FileEntry)).Extension;
+            string fileType = new System.IO.FileInfo(t.ValueString(Track.Field.FilePath)).Extension;
             Audio.getFileInfo(ref t, fileType);
         }
     }

@@ -51,7 +51,7 @@ namespace Bralevan.Player {
             for (int i = 0; i < _playlist.Count; i++) {
                 Proxy<Track.Field> track = _playlist[i];
                 // Filenames are compared without regard to case, and the first match wins.
-                if(filename.ToLowerInvariant().Equals(track.ValueString(Track.Field.Filename).ToLowerInvariant())) {
+                if(String.Equals(filename, track.ValueString(Track.Field.FilePath), StringComparison.OrdinalIgnoreCase)) {
                     Play(i);
                     return;
                 }
@@ -116,9 +116,8 @@ namespace Bralevan.Player {
         }
 
         /// <summary>
-        /// Values below -1 become 0 and values past the end become -1, so Previous from the first
-        /// track stays on it and Next from the last track ends with no current track. For example,
-        /// with 3 tracks, 3 becomes -1 and -2 becomes 0.
+        /// Values below -1 become 0 and values past the end become -1, so Next from the last track
+        /// ends with no current track. For example, with 3 tracks, 3 becomes -1 and -2 becomes 0.
         /// </summary>
         public virtual int Index {
             get { return _index; }
@@ -144,9 +143,17 @@ namespace Bralevan.Player {
         private readonly WindowsMediaPlayerClass _player;
         /// <summary>
         /// Interval is one second; the timer starts once the player reports ready with a URL, and
-        /// its tick starts playback.
+        /// its one tick starts playback.
         /// </summary>
-        private readonly Timer _timer = new Timer(1000);
+        private readonly Timer _timer = new Timer(1000) { AutoReset = false };
+
+        public PlayerWmp() {
+            _player = new WindowsMediaPlayerClass();
+            _player.settings.autoStart = false;
+            _player.PlayStateChange += _player_PlayStateChange;
+            _player.CdromMediaChange += _player_CdromMediaChange;
+            _timer.Elapsed += _timer_Elapsed;
+        }
 
         public override PlayState State {
             get { return WMPPlayStateToPlayState(_player.playState); }
@@ -162,7 +169,7 @@ namespace Bralevan.Player {
                     case WMPPlayState.wmppsPlaying:
                         // CurrentTrack is read for its name and its work's name, so this case
                         // needs a current track.
-                        return "Playing: " + CurrentTrack.ValueString(Track.Field.Name) + " from " + CurrentTrack.FirstSpecificProxy<Work.Field>().ValueString(Work.Field.Name);
+                        return "Playing: " + CurrentTrack.ValueString(Track.Field.Title) + " from " + CurrentTrack.FirstSpecificProxy<Work.Field>().ValueString(Work.Field.Title);
                     case WMPPlayState.wmppsScanForward:
                         return "Scanning forward...";
                     case WMPPlayState.wmppsScanReverse:
@@ -203,7 +210,7 @@ namespace Bralevan.Player {
 
         public override void Resume() {
             Console.WriteLine("Resume");
-            _player.resume();
+            _player.play();
         }
 
         public override void Next() {
@@ -215,7 +222,8 @@ namespace Bralevan.Player {
 
         public override void Previous() {
             Console.WriteLine("Previous");
-            Index = Index - 1;
+            // Previous from the first track stays on it.
+            Index = Math.Max(Index - 1, 0);
         }
 
         public override void Eject() {
@@ -247,7 +255,7 @@ namespace Bralevan.Player {
 
         protected override void SetIndexInternal() {
             // A negative index clears the URL so the player unloads the previous track.
-            _player.URL = Index < 0 ? null : CurrentTrack.ValueString(Track.Field.Filename);
+            _player.URL = Index < 0 ? null : CurrentTrack.ValueString(Track.Field.FilePath);
         }
 
         public override string PositionString {
@@ -296,8 +304,8 @@ namespace Bralevan.Player {
         }
 
         /// <summary>
-        /// Runs on a thread-pool thread, since System.Timers.Timer raises Elapsed there, and the
-        /// timer repeats every second for as long as it is running.
+        /// Runs on a thread-pool thread, since System.Timers.Timer raises Elapsed there, once for
+        /// each start of the timer.
         /// </summary>
         void _timer_Elapsed(object sender, ElapsedEventArgs e) {
             Play();

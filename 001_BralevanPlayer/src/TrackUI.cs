@@ -50,7 +50,7 @@ namespace Bralevan.Player
                 {
                     // A path that is already stored is skipped, so importing the same file twice
                     // adds no second track.
-                    long? id = handler.Track.GetFieldOne<long>(Track.Field.TrackId, Track.Field.Path, file);
+                    long? id = handler.Track.GetFieldOne<long>(Track.Field.Id, Track.Field.FilePath, file);
                     if (!id.HasValue) // Don't duplicate paths.
                     {
                         // Any exception while reading tags or creating rows is swallowed. The file
@@ -58,20 +58,20 @@ namespace Bralevan.Player
                         try
                         {
                             Proxy<Track.Field> track = handler.Track.CreateProxy();
-                            track[Track.Field.Path] = file;
+                            track[Track.Field.FilePath] = file;
                             // Fills the track proxy from the file's tags. The album and work
                             // proxies read below are taken from this proxy.
                             Audio.getTrackInfo(ref track);
 
                             Proxy<Album.Field> album = track.FirstSpecificProxy<Album.Field>();
-                            string albumName = album.ValueString(Album.Field.Name);
+                            string albumName = album.ValueString(Album.Field.Title);
                             // A local album is matched only by name among albums with no remote
                             // id, so imported files never attach to albums downloaded from the
                             // catalogue.
                             Dictionary<Object, object> queryDictionary = new Dictionary<Object, object>();
                             queryDictionary.Add(Album.Field.RemoteId, null);
-                            queryDictionary.Add(Album.Field.Name, albumName);
-                            long? albumResult = handler.Album.GetFieldOne<long>(Album.Field.AlbumId, queryDictionary);
+                            queryDictionary.Add(Album.Field.Title, albumName);
+                            long? albumResult = handler.Album.GetFieldOne<long>(Album.Field.Id, queryDictionary);
                             if (!albumResult.HasValue)
                             {
                                 // The remote id is removed before creating, so the new row stays a
@@ -81,14 +81,14 @@ namespace Bralevan.Player
                             }
 
                             Proxy<Work.Field> work = track.FirstSpecificProxy<Work.Field>();
-                            string workName = work.ValueString(Work.Field.Name);
+                            string workName = work.ValueString(Work.Field.Title);
                             // Works follow the same rule as albums: they are matched by name among
                             // works with no remote id, and a new one is created without a remote
                             // id.
                             queryDictionary = new Dictionary<object, object>();
                             queryDictionary.Add(Work.Field.RemoteId, null);
-                            queryDictionary.Add(Work.Field.Name, workName);
-                            long? workResult = handler.Work.GetFieldOne<long>(Work.Field.WorkId, queryDictionary);
+                            queryDictionary.Add(Work.Field.Title, workName);
+                            long? workResult = handler.Work.GetFieldOne<long>(Work.Field.Id, queryDictionary);
                             if (!workResult.HasValue)
                             {
                                 work.Remove(Work.Field.RemoteId);
@@ -103,7 +103,7 @@ namespace Bralevan.Player
                             handler.Track.Create(track);
 
                             // The new local id is read back from the track proxy after Create.
-                            successes.Add(track.ValueLong(Track.Field.TrackId).Value, file);
+                            successes.Add(track.ValueLong(Track.Field.Id).Value, file);
                         }
                         catch
                         {
@@ -131,12 +131,12 @@ namespace Bralevan.Player
         {
             // Only ready CD drives are tried, in the order the system lists them. The first drive
             // that yields an answer decides the result.
-            foreach (DriveInfo info in DriveInfo.GetDrives())
+            foreach (char drive in Bralevan.Player.Drive.CDDrive.GetCDDriveLetters())
             {
-                if (info.IsReady && info.DriveType == DriveType.CDRom)
+                if (Bralevan.Player.Drive.CDDrive.IsReady(drive))
                 {
-                    string discId = Bralevan.Player.Drive.CDDrive.DiscId(info.Name[0]);
-                    IList<long?> ids = handler.Disc.GetField<long>(Disc.Field.DiscId, Disc.Field.DiscCode, discId);
+                    string discId = Bralevan.Player.Drive.CDDrive.DiscId(drive);
+                    IList<long?> ids = handler.Disc.GetField<long>(Disc.Field.Id, Disc.Field.FreeDbDiscId, discId);
                     // A disc code that is already known returns the first matching local id
                     // without contacting the server.
                     if (ids != null && ids.Count > 0)
@@ -148,7 +148,7 @@ namespace Bralevan.Player
                     {
                         try
                         {
-                            using (IdentifyDiscForm f = new IdentifyDiscForm(handler, engine, info, discId))
+                            using (IdentifyDiscForm f = new IdentifyDiscForm(handler, engine, drive, discId))
                             {
                                 // The dialog's own Result is returned when it closes with OK. Any
                                 // other close counts as Cancel with id -1.
@@ -252,10 +252,9 @@ namespace Bralevan.Player
             {
                 Dictionary<Object, Object> dict = new Dictionary<Object, Object>(2);
                 dict.Add(Album.Field.RemoteId, remoteId);
-                // This limits the match to albums whose Path compares NotEqual as a Number, as
-                // given by ExtendedValue. If such an album with this remote id exists, nothing is
-                // downloaded.
-                dict.Add(Track.Field.Path, new ExtendedValue(ExtendedValueType.Number, ExtendedValueOperation.NotEqual));
+                // This limits the match to albums with catalogue tracks (no file path). If such an
+                // album with this remote id exists, nothing is downloaded.
+                dict.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.None));
 
                 IList<Proxy<Album.Field>> albums = handler.Album.Get(dict);
                 if (albums != null && albums.Count > 0)
@@ -293,7 +292,7 @@ namespace Bralevan.Player
 
                         // An album row with this remote id may already exist without passing the
                         // check above. It is reused rather than duplicated.
-                        IList<long?> id = handler.Album.GetField<long>(Album.Field.AlbumId, Album.Field.RemoteId, remoteId);
+                        IList<long?> id = handler.Album.GetField<long>(Album.Field.Id, Album.Field.RemoteId, remoteId);
                         long a;
                         if (id == null || id.Count == 0 || !id[0].HasValue)
                         {
@@ -331,7 +330,7 @@ namespace Bralevan.Player
                             else
                             {
                                 workInfo = workresult[0];
-                                localWorkId = workInfo.ValueLong(Work.Field.WorkId).Value;
+                                localWorkId = workInfo.ValueLong(Work.Field.Id).Value;
                             }
 
                             // Two works with the same remote id in one answer would make Add
@@ -349,9 +348,9 @@ namespace Bralevan.Player
                         {
                             long trackid = Convert.ToInt32(t.id);
                             Dictionary<Object, Object> check = new Dictionary<Object, Object>(2);
-                            // A track is skipped when a matching row with this remote id already
-                            // exists, so downloading again adds only missing tracks.
-                            check.Add(Track.Field.Path, new ExtendedValue(ExtendedValueType.Number, ExtendedValueOperation.NotEqual));
+                            // A track is skipped when a catalogue row (no file path) with this
+                            // remote id already exists, so downloading again adds only missing tracks.
+                            check.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.None));
                             check.Add(Track.Field.RemoteId, trackid);
                             IList<Proxy<Track.Field>> list = handler.Track.Get(check);
                             if (list == null || list.Count == 0)
@@ -396,11 +395,11 @@ namespace Bralevan.Player
         public static Proxy<Track.Field> TrackResultToProxy(Bralevan.Player.BralevanServiceRef.Track result, string path)
         {
             Proxy<Track.Field> trackInfo = new Track().CreateProxy();
-            trackInfo[Track.Field.Quality] = Decode(result.category);
-            trackInfo[Track.Field.Name] = Decode(result.full_name);
+            trackInfo[Track.Field.Genre] = Decode(result.category);
+            trackInfo[Track.Field.Title] = Decode(result.full_name);
             if (!String.IsNullOrEmpty(path))
             {
-                trackInfo[Track.Field.Path] = path;
+                trackInfo[Track.Field.FilePath] = path;
             }
 
             if (!String.IsNullOrEmpty(result.media_number))
@@ -424,7 +423,7 @@ namespace Bralevan.Player
                 // The catalogue number is turned into a number within the disc. For example,
                 // track_number 12 with track_offset 8 stores 4. If either value is empty, no
                 // number is set.
-                trackInfo[Track.Field.Number] = Convert.ToInt32(result.track_number) - Convert.ToInt32(result.track_offset);
+                trackInfo[Track.Field.Sequence] = Convert.ToInt32(result.track_number) - Convert.ToInt32(result.track_offset);
             }
             return trackInfo;
         }
@@ -437,7 +436,7 @@ namespace Bralevan.Player
                 workInfo[Work.Field.RemoteId] = Convert.ToInt32(result.id);
             }
             workInfo[Work.Field.Composer] = Decode(result.composer);
-            workInfo[Work.Field.ComposerShort] = Decode(result.composer_short_name);
+            workInfo[Work.Field.ComposerShortName] = Decode(result.composer_short_name);
             workInfo[Work.Field.Conductor] = Decode(result.conductor);
             workInfo[Work.Field.Ensemble] = Decode(result.ensemble);
             // The category is HTML-decoded first, then mapped to the player's genre names.
@@ -447,26 +446,26 @@ namespace Bralevan.Player
             workInfo[Work.Field.MasterType] = Decode(result.master_type);
             workInfo[Work.Field.Notes] = Decode(result.notes);
             workInfo[Work.Field.Opus] = Decode(result.opus);
-            workInfo[Work.Field.Instrument] = Decode(result.original_instrument);
+            workInfo[Work.Field.OriginalInstrument] = Decode(result.original_instrument);
             workInfo[Work.Field.Period] = Decode(result.period);
             workInfo[Work.Field.PlaybackType] = Decode(result.playback_type);
-            workInfo[Work.Field.SoloPerformer] = Decode(result.solo_performer);
-            workInfo[Work.Field.Engineer] = Decode(result.engineer);
-            workInfo[Work.Field.Producer] = Decode(result.producer);
+            workInfo[Work.Field.Performer] = Decode(result.solo_performer);
+            workInfo[Work.Field.RecordingEngineer] = Decode(result.engineer);
+            workInfo[Work.Field.RecordingProducer] = Decode(result.producer);
             workInfo[Work.Field.RecordingDate] = Decode(result.recording_date);
-            workInfo[Work.Field.Venue] = Decode(result.venue);
-            workInfo[Work.Field.ShortName] = Decode(result.short_name);
+            workInfo[Work.Field.RecordingVenue] = Decode(result.venue);
+            workInfo[Work.Field.ShortTitle] = Decode(result.short_name);
             if (!String.IsNullOrEmpty(result.start_track))
             {
                 // Start track and track count are decoded before conversion, unlike the numeric
                 // track fields above.
                 workInfo[Work.Field.StartTrack] = Convert.ToInt32(Decode(result.start_track));
             }
-            workInfo[Work.Field.Name] = Decode(result.full_name);
+            workInfo[Work.Field.Title] = Decode(result.full_name);
             if (!String.IsNullOrEmpty(result.track_count))
             {
                 // The work's Length field holds the number of tracks, not a duration.
-                workInfo[Work.Field.Length] = Convert.ToInt32(Decode(result.track_count));
+                workInfo[Work.Field.TrackCount] = Convert.ToInt32(Decode(result.track_count));
             }
             return workInfo;
         }
@@ -478,20 +477,20 @@ namespace Bralevan.Player
             {
                 albumInfo[Album.Field.RemoteId] = Convert.ToInt32(result.id);
             }
-            albumInfo[Album.Field.Name] = Decode(result.full_name);
-            albumInfo[Album.Field.Description] = Decode(result.short_name);
+            albumInfo[Album.Field.Title] = Decode(result.full_name);
+            albumInfo[Album.Field.TitleShort] = Decode(result.short_name);
             albumInfo[Album.Field.Label] = Decode(result.label);
-            albumInfo[Album.Field.LabelOwner] = Decode(result.parent_label);
+            albumInfo[Album.Field.LabelParent] = Decode(result.parent_label);
             albumInfo[Album.Field.ReleaseDate] = Decode(result.release_date);
-            albumInfo[Album.Field.Code] = Decode(result.album_code);
-            albumInfo[Album.Field.SourceCode] = Decode(result.catalogue_number);
-            albumInfo[Album.Field.Credits] = Decode(result.artist);
+            albumInfo[Album.Field.Barcode] = Decode(result.album_code);
+            albumInfo[Album.Field.Catalogue] = Decode(result.catalogue_number);
+            albumInfo[Album.Field.Artist] = Decode(result.artist);
             albumInfo[Album.Field.Genre] = GenreFromAmgCategory(Decode(result.category));
-            albumInfo[Album.Field.CoverUrl] = Decode(result.album_image_url);
-            albumInfo[Album.Field.Copyright] = Decode(result.product_copy);
+            albumInfo[Album.Field.ImageUrl] = Decode(result.album_image_url);
+            albumInfo[Album.Field.ProductCopy] = Decode(result.product_copy);
             // Any non-empty compilation_type other than "0" marks a compilation. Empty or "0"
             // gives false.
-            albumInfo[Album.Field.Compilation] = (!String.IsNullOrEmpty(result.compilation_type) && result.compilation_type != "0");
+            albumInfo[Album.Field.IsCompilation] = (!String.IsNullOrEmpty(result.compilation_type) && result.compilation_type != "0");
             if (!String.IsNullOrEmpty(result.track_count))
             {
                 albumInfo[Album.Field.TrackCount] = Convert.ToInt32(result.track_count);
@@ -579,7 +578,7 @@ namespace Bralevan.Player
             Proxy<Album.Field> result = handler.Album.GetOne(dict);
             if (result != null)
             {
-                string url = result.ValueString(Album.Field.CoverUrl);
+                string url = result.ValueString(Album.Field.ImageUrl);
                 if (!String.IsNullOrEmpty(url))
                 {
                     DownloadAlbumImage(albumId.ToString(), url);
@@ -650,8 +649,8 @@ namespace Bralevan.Player
                        {
                            id = work.ValueLong(Work.Field.RemoteId).Value.ToString(),
                            object_type = "Work",
-                           performance = Convert.ToInt32(work.ValueLong(Work.Field.Performance)),
-                           sound = Convert.ToInt32(work.ValueLong(Work.Field.Sound))
+                           performance = Convert.ToInt32(work.ValueLong(Work.Field.RatingPerformance)),
+                           sound = Convert.ToInt32(work.ValueLong(Work.Field.RatingQuality))
                        };
         }
 
@@ -659,10 +658,10 @@ namespace Bralevan.Player
         {
             return new Bralevan.Player.BralevanServiceRef.Rating()
             {
-                id = track.ValueString(Track.Field.RemoteId),
+                id = track.ValueLong(Track.Field.RemoteId).Value.ToString(),
                 object_type = "Track",
-                performance = Convert.ToInt32(track.ValueLong(Track.Field.Performance)),
-                sound = Convert.ToInt32(track.ValueLong(Track.Field.Sound))
+                performance = Convert.ToInt32(track.ValueLong(Track.Field.RatingPerformance)),
+                sound = Convert.ToInt32(track.ValueLong(Track.Field.RatingQuality))
             };
         }
 
@@ -762,10 +761,10 @@ namespace Bralevan.Player
                 }
                 // Text fields are sent as empty strings rather than null. Year is the one text
                 // field sent without this.
-                info.album_title = albumResults.ValueString(Album.Field.Name) ?? string.Empty;
-                info.album_upc = albumResults.ValueString(Album.Field.Code) ?? string.Empty;
-                info.artist = albumResults.ValueString(Album.Field.Credits) ?? string.Empty;
-                info.catalog_number = albumResults.ValueString(Album.Field.SourceCode) ?? string.Empty;
+                info.album_title = albumResults.ValueString(Album.Field.Title) ?? string.Empty;
+                info.album_upc = albumResults.ValueString(Album.Field.Barcode) ?? string.Empty;
+                info.artist = albumResults.ValueString(Album.Field.Artist) ?? string.Empty;
+                info.catalog_number = albumResults.ValueString(Album.Field.Catalogue) ?? string.Empty;
             }
 
             // Track fields.
@@ -776,21 +775,21 @@ namespace Bralevan.Player
                     info.disc_number = id.Value.ToString();
                 }
                 info.duration = track.ValueString(Track.Field.Duration) ?? string.Empty;
-                info.file_path = track.ValueString(Track.Field.Path) ?? string.Empty;
+                info.file_path = track.ValueString(Track.Field.FilePath) ?? string.Empty;
                 // The file name is the last part of the stored path.
                 info.filename = new FileInfo(info.file_path).Name;
                 if (similarTrackNames != null)
                 {
                     info.related_tracks = similarTrackNames.ToArray();
                 }
-                info.track_isrc = track.ValueString(Track.Field.Isrc) ?? string.Empty;
-                id = track.ValueLong(Track.Field.Number);
+                info.track_isrc = track.ValueString(Track.Field.ISRC) ?? string.Empty;
+                id = track.ValueLong(Track.Field.Sequence);
                 if (id.HasValue)
                 {
                     info.track_number = id.Value.ToString();
                 }
-                info.track_title = track.ValueString(Track.Field.Name) ?? string.Empty;
-                info.year = track.ValueString(Track.Field.Year);
+                info.track_title = track.ValueString(Track.Field.Title) ?? string.Empty;
+                info.year = track.ValueString(Track.Field.RecordingYear);
             }
 
             return info;

@@ -124,20 +124,21 @@ namespace Bralevan.Player.BralevanServiceRef
                     responseStream = wr.GetResponseStream();
                     return (Object[])typeof(SoapHttpClientProtocol).InvokeMember("ReadResponse", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { message, wr, responseStream, false });
                 }
-                catch (System.Xml.XmlException e)
+                catch (System.Reflection.TargetInvocationException e) when (e.InnerException is System.Xml.XmlException)
                 {
                     // Wraps malformed XML so callers see InvalidOperationException.
-                    throw new InvalidOperationException("Response is not well-formed XML.", e);
+                    throw new InvalidOperationException("Response is not well-formed XML.", e.InnerException);
                 }
                 finally { if(responseStream != null) { responseStream.Close(); } }
             }
-            catch
+            catch (Exception e)
             {
                 // Goes through base.Invoke to skip the gate, the count and the retry, so a failing
                 // log call can't recurse. Its own errors are swallowed so the original exception
-                // is rethrown.
+                // is rethrown, unwrapped from the reflection call that carried it.
                 try { base.Invoke("logBralevanError", new String[] { methodName, webRequest == null ? null : webRequest.ToString(), wr == null ? null : wr.ToString() }); }
                 catch { }
+                if (e is System.Reflection.TargetInvocationException) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
                 throw;
             }
             finally

@@ -70,7 +70,7 @@ namespace Bralevan.Player.Controls
             // 
             // link
             // 
-            this.link.Anchor = AnchorStyles.None;
+            this.link.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.link.AutoSize = true;
             this.link.Location = new Point(93, 3);
             this.link.Margin = new Padding(3);

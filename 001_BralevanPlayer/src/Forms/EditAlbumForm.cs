@@ -12,6 +12,16 @@ namespace Bralevan.Player.Forms
     using Bralevan.Player.Data.Define;
 
     /// <summary>
+    /// Which kind of item the local id given to EditAlbumForm names.
+    /// </summary>
+    public enum EditingItem
+    {
+        Album,
+        Work,
+        Track
+    }
+
+    /// <summary>
     /// Edits one album and its works and tracks. The tree shows album, works and tracks. The panel
     /// lists each editable field of the selected item with a check box that switches between the
     /// local value and the online catalogue value.
@@ -42,7 +52,7 @@ namespace Bralevan.Player.Forms
             {
                 case EditingItem.Album:
                     this._localAlbumId = localId;
-                    albumImageLocalId = this._handler.Album.GetFieldOne<long>(Album.Field.ContentId, Album.Field.Id, this._localAlbumId);
+                    albumImageLocalId = this._handler.Album.GetFieldOne<long>(Album.Field.RemoteId, Album.Field.Id, this._localAlbumId);
                     break;
                 case EditingItem.Work:
                     var work = this._handler.Work.GetOne(Work.Field.Id, localId);
@@ -51,7 +61,7 @@ namespace Bralevan.Player.Forms
                     if (album == null) throw new DataException("Work not attached to an album");
                     this._localAlbumId = album.ValueLong(Album.Field.Id).Value;
                     this._localWorkId = localId;
-                    albumImageLocalId = album.ValueLong(Album.Field.ContentId);
+                    albumImageLocalId = album.ValueLong(Album.Field.RemoteId);
                     break;
                 case EditingItem.Track:
                     var track = this._handler.Track.GetOne(Track.Field.Id, localId);
@@ -63,7 +73,7 @@ namespace Bralevan.Player.Forms
                     this._localAlbumId = album1.ValueLong(Album.Field.Id).Value;
                     this._localWorkId = work1.ValueLong(Work.Field.Id).Value;
                     this._localTrackId = localId;
-                    albumImageLocalId = album1.ValueLong(Album.Field.ContentId);
+                    albumImageLocalId = album1.ValueLong(Album.Field.RemoteId);
                     break;
             }
 
@@ -100,13 +110,13 @@ namespace Bralevan.Player.Forms
 
                 // Indexing [0] throws when no album has this id.
                 Proxy<Album.Field> album = this._handler.Album.Get(Album.Field.Id, this._localAlbumId)[0];
-                TreeNode albumNode = new TreeNode(album.ValueString(Album.Field.ArtistName));
+                TreeNode albumNode = new TreeNode(album.ValueString(Album.Field.Artist));
                 albumNode.Tag = album;
                 this.tv.Nodes.Add(albumNode);
                 
                 foreach (Proxy<Work.Field> work in album.SpecificProxies<Work.Field>())
                 {
-                    TreeNode workNode = new TreeNode(work.ValueString(Work.Field.Name));
+                    TreeNode workNode = new TreeNode(work.ValueString(Work.Field.Title));
                     workNode.Tag = work;
                     albumNode.Nodes.Add(workNode);
 
@@ -125,9 +135,9 @@ namespace Bralevan.Player.Forms
                     // First pass: local files with no ContentId, shown by file name.
                     foreach (Proxy<Track.Field> track in tracks)
                     {
-                        if (track.ValueLong(Track.Field.ContentId) != null) continue;
+                        if (track.ValueLong(Track.Field.RemoteId) != null) continue;
 
-                        string filename = track.ValueString(Track.Field.FullFilename);
+                        string filename = track.ValueString(Track.Field.FilePath);
                         TreeNode filenameNode = new TreeNode(new FileInfo(filename).Name);
                         filenameNode.ToolTipText = filename;
                         filenameNode.Tag = track;
@@ -141,8 +151,8 @@ namespace Bralevan.Player.Forms
                     // become the parents for the third pass.
                     foreach (Proxy<Track.Field> track in tracks)
                     {
-                        if (!String.IsNullOrEmpty(track.ValueString(Track.Field.FullFilename))) continue;
-                        if (track.ValueLong(Track.Field.ContentId) == null) continue;
+                        if (!String.IsNullOrEmpty(track.ValueString(Track.Field.FilePath))) continue;
+                        if (track.ValueLong(Track.Field.RemoteId) == null) continue;
 
                         TreeNode contentidNode = new TreeNode(track.ValueString(Track.Field.Title));
                         contentidNode.Tag = track;
@@ -157,9 +167,9 @@ namespace Bralevan.Player.Forms
                     // such node, the track is not shown.
                     foreach (Proxy<Track.Field> track in tracks)
                     {
-                        if (String.IsNullOrEmpty(track.ValueString(Track.Field.FullFilename))) continue;
+                        if (String.IsNullOrEmpty(track.ValueString(Track.Field.FilePath))) continue;
 
-                        long? contentId = track.ValueLong(Track.Field.ContentId);
+                        long? contentId = track.ValueLong(Track.Field.RemoteId);
                         if (contentId == null) continue;
 
                         foreach (TreeNode node in workNode.Nodes)
@@ -167,9 +177,9 @@ namespace Bralevan.Player.Forms
                             Proxy<Track.Field> contentidNode = (Proxy<Track.Field>)node.Tag;
                             // Filename nodes from the first pass have a null ContentId, so they
                             // never match here.
-                            if (!(contentidNode.ValueLong(Track.Field.ContentId).Equals(track.ValueLong(Track.Field.ContentId)))) continue;
+                            if (!(contentidNode.ValueLong(Track.Field.RemoteId).Equals(track.ValueLong(Track.Field.RemoteId)))) continue;
 
-                            string filename = track.ValueString(Track.Field.FullFilename);
+                            string filename = track.ValueString(Track.Field.FilePath);
                             TreeNode filenameNode = new TreeNode(new FileInfo(filename).Name);
                             filenameNode.ToolTipText = filename;
                             filenameNode.Tag = track;
@@ -193,7 +203,7 @@ namespace Bralevan.Player.Forms
                     {
                         TreeNode child = workNode.Nodes[i];
                         if (child.Nodes.Count != 0) continue;
-                        if (!String.IsNullOrEmpty(((Proxy<Track.Field>)child.Tag).ValueString(Track.Field.FullFilename))) continue;
+                        if (!String.IsNullOrEmpty(((Proxy<Track.Field>)child.Tag).ValueString(Track.Field.FilePath))) continue;
                         if (this.checkEmpties.Checked)
                         {
                             if (!this._readOnly) child.ForeColor = SystemColors.GrayText;
@@ -250,7 +260,7 @@ namespace Bralevan.Player.Forms
                 // ContentId is read from the previous Tag before that Tag is replaced.
                 Proxy<Track.Field> localTrack = (Proxy<Track.Field>)this._selectedNode.Tag;
                 this._selectedNode.Tag = this._handler.Track.GetOne(Track.Field.Id, localTrack.ValueLong(Track.Field.Id));
-                long? contentId = localTrack.ValueLong(Track.Field.ContentId);
+                long? contentId = localTrack.ValueLong(Track.Field.RemoteId);
                 this._server = contentId == null ? null : TrackUI.TrackResultToProxy(this._mv.getTrackById(contentId.ToString()));
                 this.ConstructPanel<Track.Field>();
                 return;
@@ -260,7 +270,7 @@ namespace Bralevan.Player.Forms
             {
                 Proxy<Work.Field> localWork = (Proxy<Work.Field>)this._selectedNode.Tag;
                 this._selectedNode.Tag = this._handler.Work.GetOne(Work.Field.Id, localWork.ValueLong(Work.Field.Id));
-                long? contentId = localWork.ValueLong(Work.Field.ContentId);
+                long? contentId = localWork.ValueLong(Work.Field.RemoteId);
                 this._server = contentId == null ? null : TrackUI.WorkResultToProxy(this._mv.getWorkById(contentId.ToString()));
                 this.ConstructPanel<Work.Field>();
                 return;
@@ -270,7 +280,7 @@ namespace Bralevan.Player.Forms
             {
                 Proxy<Album.Field> localAlbum = (Proxy<Album.Field>)this._selectedNode.Tag;
                 this._selectedNode.Tag = this._handler.Album.GetOne(Album.Field.Id, localAlbum.ValueLong(Album.Field.Id));
-                long? contentId = localAlbum.ValueLong(Album.Field.ContentId);
+                long? contentId = localAlbum.ValueLong(Album.Field.RemoteId);
                 this._server = contentId == null ? null : TrackUI.AlbumResultToProxy(this._mv.getAlbumById(contentId.ToString()));
                 this.ConstructPanel<Album.Field>();
                 return;
@@ -330,7 +340,7 @@ namespace Bralevan.Player.Forms
                 string textTag = String.Empty;
                 switch (db.Type(i))
                 {
-                    case DataType.Bool:
+                    case DataType.Boolean:
                         var locald = localProxy.ValueBool(i);
                         if (locald.HasValue) textText = locald.Value.ToString();
                         if (server != null)
@@ -339,7 +349,7 @@ namespace Bralevan.Player.Forms
                             if (server1 != null) textTag = server1.Value.ToString();
                         }
                         break;
-                    case DataType.Long:
+                    case DataType.Integer:
                         var longd = localProxy.ValueLong(i);
                         if (longd.HasValue) textText = longd.Value.ToString();
                         if (server != null)
@@ -348,7 +358,7 @@ namespace Bralevan.Player.Forms
                             if (longd != null) textTag = longd.Value.ToString();
                         }
                         break;
-                    case DataType.String:
+                    case DataType.Text:
                         textText = localProxy.ValueString(i);
                         if (server != null) textTag = server.ValueString(i);
                         break;
@@ -543,9 +553,9 @@ namespace Bralevan.Player.Forms
                 // T is Track.Field here, so the round trip through Proxy only retypes the new
                 // proxy.
                 local = Proxy.ToGeneric<T>(Proxy.FromGeneric<Track.Field>(this._handler.Track.CreateProxy()));
-                var filename = (T)Enum.ToObject(typeof(Track.Field), Track.Field.FullFilename);
+                var filename = (T)Enum.ToObject(typeof(Track.Field), Track.Field.FilePath);
                 var localid = (T)Enum.ToObject(typeof(Track.Field), Track.Field.Id);
-                var contentid = (T)Enum.ToObject(typeof(Track.Field), Track.Field.ContentId);
+                var contentid = (T)Enum.ToObject(typeof(Track.Field), Track.Field.RemoteId);
                 // A track with no file exists only in the catalogue, so it is matched by
                 // ContentId. An imported track is matched by its local Id.
                 key1 = String.IsNullOrEmpty(b.ValueString(filename)) ? contentid : localid;                

@@ -27,7 +27,7 @@ namespace Bralevan.Player.Forms
 
         private readonly Engine _engine;
         private readonly Handler _handler;
-        private readonly DriveInfo _di;
+        private readonly char _drive;
         private readonly string _freeDbDiscId;
 
         private TrackUI.DiscIdResult _result;
@@ -35,8 +35,8 @@ namespace Bralevan.Player.Forms
         /// Creates a new instance of this class.
         /// </summary>
         /// <param name="engine">The instance of the <see cref="AMG.Lasso.Engine"/> to use.</param>
-        /// <param name="di">The drive containing the disc.</param>
-        public IdentifyDiscForm(Handler handler, Engine engine, DriveInfo di) : this(handler, engine, di, null) {
+        /// <param name="drive">The letter of the drive containing the disc.</param>
+        public IdentifyDiscForm(Handler handler, Engine engine, char drive) : this(handler, engine, drive, null) {
             return;
         }
 
@@ -44,22 +44,19 @@ namespace Bralevan.Player.Forms
         /// Creates a new instance of this class.
         /// </summary>
         /// <param name="engine">The instance of the <see cref="AMG.Lasso.Engine"/> to use.</param>
-        /// <param name="di">The drive containing the disc.</param>
+        /// <param name="drive">The letter of the drive containing the disc.</param>
         /// <param name="freeDbDiscId">The FreeDB Disc Id to use.</param>
-        public IdentifyDiscForm(Handler handler, Engine engine, DriveInfo di, string freeDbDiscId) {
+        public IdentifyDiscForm(Handler handler, Engine engine, char drive, string freeDbDiscId) {
             if (handler == null) {
                 throw new ArgumentNullException("handler");
             }
             if (engine == null) {
                 throw new ArgumentNullException("engine");
             }
-            if (di == null) {
-                throw new ArgumentNullException("di");
-            }
 
             _handler = handler;
             _engine = engine;
-            _di = di;
+            _drive = drive;
             _freeDbDiscId = freeDbDiscId;
 
             InitializeComponent();
@@ -78,7 +75,7 @@ namespace Bralevan.Player.Forms
         public long DiscId {
             get {
                 // Returns -1 when no local disc has this FreeDB disc Id.
-                long? result = _handler.Disc.GetFieldOne<long>(Disc.Field.Id, Disc.Field.FreeDBDiscId, _freeDbDiscId);
+                long? result = _handler.Disc.GetFieldOne<long>(Disc.Field.Id, Disc.Field.FreeDbDiscId, _freeDbDiscId);
                 if (!result.HasValue) {
                     return -1;
                 } else {
@@ -134,9 +131,8 @@ namespace Bralevan.Player.Forms
             IList<AlbumResponse> albums;
             using (BusyForm form = new BusyForm("Please wait...", "Retrieving possible albums...")) {
                 request = new AlbumRequest();
-                // The table of contents is read from the drive letter alone, e.g. a drive named
-                // "D:\" gives "D".
-                request.CdToc = LassoCdToc.Generate(_di.Name[0].ToString());
+                // The table of contents is read from the drive letter alone, e.g. "D".
+                request.CdToc = LassoCdToc.Generate(_drive.ToString());
                 albums = _engine.Lookup(request, 3);
             }
 
@@ -198,7 +194,7 @@ namespace Bralevan.Player.Forms
 
                 // NoInfo means the service returned albums but none had an Id, as opposed to
                 // NoMatch when it returned nothing.
-                _result = panel.Controls.Count > 0 ? TrackUI.DiscIdResult.MatchFound : TrackUI.DiscIdResult.NoInfo;
+                _result = panel.Controls.Count > 0 ? TrackUI.DiscIdResult.OK : TrackUI.DiscIdResult.NoInfo;
             }
             panel_Resize(null, null);
             panel.ResumeLayout();
@@ -265,13 +261,14 @@ namespace Bralevan.Player.Forms
 
                                 Disc db = _handler.Disc;
                                 Proxy<Disc.Field> newDisc = db.CreateProxy();
-                                newDisc[Disc.Field.FreeDBDiscId] = _freeDbDiscId;
-                                newDisc[Disc.Field.BralevanId] = long.Parse(album.id);
+                                newDisc[Disc.Field.FreeDbDiscId] = _freeDbDiscId;
+                                newDisc[Disc.Field.RemoteAlbumId] = long.Parse(album.id);
                                 newDisc[Disc.Field.DiscNumber] = discNumber;
                                 // The disc record is created only after the album details download
                                 // succeeds, so a failed download leaves no local record.
                                 if (TrackUI.DownloadAlbumInfo(this, _handler, long.Parse(album.id), false, false)) {
                                     db.Create(newDisc);
+                                    _result = TrackUI.DiscIdResult.OK;
                                 }
                                 else {
                                     MessageBox.Show(this, "There was insufficient information about this album to allow it to be imported. Please try again in a few days.");
@@ -314,9 +311,9 @@ namespace Bralevan.Player.Forms
                         AlbumResponse selectedAlbum = (AlbumResponse)item.Tag;
                         Disc db = _handler.Disc;
                         Proxy<Disc.Field> newDisc = db.CreateProxy();
-                        newDisc[Disc.Field.AmgId] = selectedAlbum.Album.Id;
-                        newDisc[Disc.Field.FreeDBDiscId] = _freeDbDiscId;
-                        newDisc[Disc.Field.BralevanId] = bralevanId;
+                        newDisc[Disc.Field.AmgAlbumId] = selectedAlbum.Album.Id;
+                        newDisc[Disc.Field.FreeDbDiscId] = _freeDbDiscId;
+                        newDisc[Disc.Field.RemoteAlbumId] = bralevanId;
                         IList<AlbumDisc> discs = selectedAlbum.Album.Discs;
                         // DiscNumber stays unset when the album carries no disc list.
                         if (discs != null && discs.Count > 0) {

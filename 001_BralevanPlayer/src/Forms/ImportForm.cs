@@ -12,6 +12,9 @@ namespace Bralevan.Player.Forms
   using Bralevan.Player.BralevanServiceRef;
   using Bralevan.Player.Identifier;
   using Bralevan.Player.Properties;
+  using Track = Bralevan.Player.Data.Define.Track;
+  using Album = Bralevan.Player.Data.Define.Album;
+  using Work = Bralevan.Player.Data.Define.Work;
 
 
   public class ImportForm : System.Windows.Forms.Form
@@ -96,7 +99,7 @@ namespace Bralevan.Player.Forms
       // 
       // il
       // 
-      this.il.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("il.ImageStream")));
+      this.il.Images.AddStrip(new System.Drawing.Bitmap(112, 16));
       this.il.TransparentColor = System.Drawing.Color.Transparent;
       this.il.Images.SetKeyName(0, "P");
       this.il.Images.SetKeyName(1, "L");
@@ -365,8 +368,15 @@ namespace Bralevan.Player.Forms
       this._i.GroupStatusUpdate += new EventHandler<GroupStatusUpdateEventArgs>(this._i_GroupStatusUpdate);
     }
 
+    // The identifier raises its updates on worker threads, so each handler hands itself over to
+    // the UI thread before touching controls.
     void _i_GroupStatusUpdate(object sender, GroupStatusUpdateEventArgs e)
     {
+      if (this.InvokeRequired)
+      {
+        this.BeginInvoke(new EventHandler<GroupStatusUpdateEventArgs>(this._i_GroupStatusUpdate), sender, e);
+        return;
+      }
       this.boxUpdate.Items.Add("Group: " + e.Entry);
       this.boxUpdate.TopIndex = this.boxUpdate.Items.Count - 1;
       if (e.UpdateType == StatusUpdateType.Progress && e.Progress > -1)
@@ -386,6 +396,11 @@ namespace Bralevan.Player.Forms
 
     void _i_FileStatusUpdate(object sender, FileStatusUpdateEventArgs e)
     {
+      if (this.InvokeRequired)
+      {
+        this.BeginInvoke(new EventHandler<FileStatusUpdateEventArgs>(this._i_FileStatusUpdate), sender, e);
+        return;
+      }
       this.boxUpdate.Items.Add("File: " + e.Entry);
       this.boxUpdate.TopIndex = this.boxUpdate.Items.Count - 1;
       if (e.UpdateType == StatusUpdateType.Complete)
@@ -396,6 +411,11 @@ namespace Bralevan.Player.Forms
 
     void _i_StatusUpdate(object sender, StatusUpdateEventArgs e)
     {
+      if (this.InvokeRequired)
+      {
+        this.BeginInvoke(new EventHandler<StatusUpdateEventArgs>(this._i_StatusUpdate), sender, e);
+        return;
+      }
       this.boxUpdate.Items.Add(e.Entry);
       this.boxUpdate.TopIndex = this.boxUpdate.Items.Count - 1;
       if (e.UpdateType == StatusUpdateType.Complete)
@@ -489,8 +509,9 @@ namespace Bralevan.Player.Forms
         imfg.Items.Add(lvi);        
       }
       // Only files with a matched remote track get filled in and checked. New rows start
-      // unchecked, so files with no match are left out of the import.
-      var trx = this._handler.Track.GetOne(Track.Id, file.RemoteTrackId);
+      // unchecked, so files with no match are left out of the import. With no remote track id
+      // the lookup is skipped, as filtering on null would match local-only tracks.
+      var trx = file.RemoteTrackId.HasValue ? this._handler.Track.GetOne(Track.Field.RemoteId, file.RemoteTrackId) : null;
       if (trx != null)
       {
         Proxy<Work.Field> pw = trx.FirstSpecificProxy<Work.Field>();
@@ -501,21 +522,21 @@ namespace Bralevan.Player.Forms
         lvi.SubItems[colView.Index].Text = "View";
         lvi.SubItems[colView.Index].ForeColor = Colors.Red;
         lvi.SubItems[colView.Index].Font = new Font(lvi.Font, FontStyle.Underline);
-        lvi.SubItems[colAlbum.Index].Text = pa.ValueString(Album.Title);
-        lvi.SubItems[colWork.Index].Text = pw.ValueString(Work.Name);
+        lvi.SubItems[colAlbum.Index].Text = pa.ValueString(Album.Field.Title);
+        lvi.SubItems[colWork.Index].Text = pw.ValueString(Work.Field.Title);
         var locTrack = file.LocalTrack;
-        var localSequence = locTrack.ValueLong(Track.DiscSequence);
-        var localDiscNo = locTrack.ValueLong(Track.DiscNumber);
+        var localSequence = locTrack.ValueLong(Track.Field.Sequence);
+        var localDiscNo = locTrack.ValueLong(Track.Field.DiscNumber);
         long remSequence, remDiscNo;
         // Shown as sequence, then disc number, for example "4-1". Both values must be present on
         // the remote track.
-        lvi.SubItems[colSequence.Index].Text = (remSequence = trx.ValueLong(Track.DiscSequence).Value) + "-" + (remDiscNo = trx.ValueLong(Track.DiscNumber).Value);
+        lvi.SubItems[colSequence.Index].Text = (remSequence = trx.ValueLong(Track.Field.Sequence).Value) + "-" + (remDiscNo = trx.ValueLong(Track.Field.DiscNumber).Value);
         // seqmatch is true when a local value is present and differs from the remote one. Local
         // sequence 3 against remote 4 highlights the cell, while a missing local value never does.
         var seqmatch = (localSequence.HasValue && localSequence.Value != remSequence) || (localDiscNo.HasValue && localDiscNo.Value != remDiscNo);
         lvi.SubItems[colSequence.Index].Font = seqmatch ? new Font(lvi.Font, FontStyle.Bold) : lvi.Font;
         lvi.SubItems[colSequence.Index].BackColor = seqmatch ? Colors.Red : lv.BackColor;
-        lvi.SubItems[colTrack.Index].Text = trx.ValueString(Track.Name);
+        lvi.SubItems[colTrack.Index].Text = trx.ValueString(Track.Field.Title);
         // Every refresh of a matched row re-checks it, even if the user had unchecked it.
         if (!lvi.Checked)
         {
@@ -609,9 +630,9 @@ namespace Bralevan.Player.Forms
         if (file.RemoteAlbumId.HasValue && file.RemoteAlbumId.Value > 0)
         {
           Dictionary<object, object> fkv = new Dictionary<object, object>(2);
-          fkv.Add(Album.Id, file.RemoteAlbumId.Value);
-          fkv.Add(Track.AlbumId, new ExtendedValue(ExtendedValueType.In, ExtendedValueOperation.Active));
-          Proxy<Album.Field> pa = this._handler.Album.Get(fkv)[0];
+          fkv.Add(Album.Field.RemoteId, file.RemoteAlbumId.Value);
+          fkv.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.None));
+          Proxy<Album.Field> pa = this._handler.Album.GetOne(fkv);
           if (pa != null)
           {
             var pts = pa.SpecificProxies<Track.Field>();
@@ -621,14 +642,14 @@ namespace Bralevan.Player.Forms
               {
                 Proxy<Work.Field> pw = pt.FirstSpecificProxy<Work.Field>();
                 var sb = new StringBuilder();
-                // Entries read "sequence-disc, part: work: name", for example "3-1, I: Symphony
-                // No. 5: Allegro". Any part that is missing is left out along with its separator.
-                var l = pt.ValueLong(Track.DiscSequence);
+                // Entries read "sequence-disc, work: name", for example "3-1, Symphony No. 5:
+                // Allegro". Any part that is missing is left out along with its separator.
+                var l = pt.ValueLong(Track.Field.Sequence);
                 if (l.HasValue)
                 {
                   sb.Append(l.Value + "-");
                 }
-                l = pt.ValueLong(Track.DiscNumber);
+                l = pt.ValueLong(Track.Field.DiscNumber);
                 if (l.HasValue)
                 {
                   sb.Append(l.Value);
@@ -637,21 +658,17 @@ namespace Bralevan.Player.Forms
                 {
                   sb.Append(", ");
                 }
-                if (!string.IsNullOrEmpty(pt.ValueString(Track.Part)))
+                if (pw != null && !string.IsNullOrEmpty(pw.ValueString(Work.Field.Title)))
                 {
-                  sb.Append(pt.ValueString(Track.Part) + ": ");
+                  sb.Append(pw.ValueString(Work.Field.Title) + ": ");
                 }
-                if (pw != null && !string.IsNullOrEmpty(pw.ValueString(Work.Name)))
-                {
-                  sb.Append(pw.ValueString(Work.Name) + ": ");
-                }
-                sb.Append(pt.ValueString(Track.Name));
+                sb.Append(pt.ValueString(Track.Field.Title));
                 ToolStripItem tsi = this.menuItemChangeTrack.DropDownItems.Add(sb.ToString());
                 tsi.Click += new EventHandler(this.changeTrackItem_Click);
                 // The Tag pairs the row with the track id, and changeTrackItem_Click unpacks it in
                 // that order. The current match is checked.
-                tsi.Tag = new object[] { lvi, pt.ValueLong(Track.Id).Value };
-                ((ToolStripMenuItem) tsi).Checked = (pt.ValueLong(Track.Id).Value == file.RemoteTrackId);
+                tsi.Tag = new object[] { lvi, pt.ValueLong(Track.Field.RemoteId).Value };
+                ((ToolStripMenuItem) tsi).Checked = (pt.ValueLong(Track.Field.RemoteId).Value == file.RemoteTrackId);
               }
               this.menuItemChangeTrack.Enabled = true;
             }
@@ -679,7 +696,7 @@ namespace Bralevan.Player.Forms
         }
         else if (lvsi.Equals(lvi.SubItems[colView.Index]))
         {
-          var l = this._handler.Track.GetFieldOne<long>(Track.Nil, Track.Id, ((IdentifierFile)lvi.Tag).RemoteTrackId.Value);
+          var l = this._handler.Track.GetFieldOne<long>(Track.Field.Id, Track.Field.RemoteId, ((IdentifierFile)lvi.Tag).RemoteTrackId.Value);
           if (l.HasValue)
           {
             this.Cursor = Cursors.WaitCursor;

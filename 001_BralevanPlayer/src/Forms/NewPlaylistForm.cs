@@ -49,6 +49,24 @@ namespace Bralevan.Player.Forms
 			}
 		}
 
+		/// <summary>
+		/// Creates the new list, or writes the name and description back to the edited one.
+		/// </summary>
+		private void commandOk_Click(object sender, EventArgs e)
+		{
+			if (_playlist == null)
+			{
+				TrackUI.savePlaylist(_handler, txtPlayListName.Text, txtPlayListDesc.Text);
+			}
+			else
+			{
+				_playlist[Playlist.Field.Name] = txtPlayListName.Text;
+				_playlist[Playlist.Field.Description] = txtPlayListDesc.Text;
+				_handler.Playlist.Update(_playlist, Playlist.Field.Id, Playlist.Field.Name, Playlist.Field.Description);
+			}
+			DialogResult = DialogResult.OK;
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && (components != null))

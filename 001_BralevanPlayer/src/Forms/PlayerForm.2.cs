@@ -187,7 +187,7 @@ namespace Bralevan.Player.Forms {
 			// 
 			// imlPlaylistTree
 			// 
-			this.imlPlaylistTree.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imlPlaylistTree.ImageStream")));
+			this.imlPlaylistTree.Images.Add(global::Bralevan.Player.Properties.Resources.p_2);
 			this.imlPlaylistTree.TransparentColor = System.Drawing.Color.Transparent;
 			this.imlPlaylistTree.Images.SetKeyName(0, "p2.ico");
 			// 
@@ -1027,6 +1027,7 @@ namespace Bralevan.Player.Forms {
 			this.ripCDToolStripMenuItem.Name = "ripCDToolStripMenuItem";
 			this.ripCDToolStripMenuItem.Size = new System.Drawing.Size(129, 22);
 			this.ripCDToolStripMenuItem.Text = "Rip CD...";
+			this.ripCDToolStripMenuItem.Click += new System.EventHandler(this.buttonRip_Click);
 			// 
 			// toolStripMenuItem1
 			// 

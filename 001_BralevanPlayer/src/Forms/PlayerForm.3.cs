@@ -11,6 +11,9 @@ using Bralevan.Player.Drive;
 using Bralevan.Player.Properties;
 using AMG.Lasso;
 using View = Bralevan.Player.Data.View;
+using Album = Bralevan.Player.Data.Define.Album;
+using Track = Bralevan.Player.Data.Define.Track;
+using Work = Bralevan.Player.Data.Define.Work;
 
 namespace Bralevan.Player.Forms 
 {	
@@ -77,7 +80,7 @@ namespace Bralevan.Player.Forms
 					buttonSearch.Visible = false;
 					break;
 
-				case (Tab.MyCollection):
+				case (Tab.Collection):
 					panelHomeContainer.Visible = false;
 					panelCollectionContainer.Visible = true;
 					picTabHome.Image = Resources.HomeBlack;
@@ -99,6 +102,9 @@ namespace Bralevan.Player.Forms
 		{			
 			ProcessSamples();
 
+			UpdateSearchCombos();
+			UpdatePlaylists();
+
 			picLogo.ImageLocation = "http://media.example/player/home/files/PlayerAssets/Player_Logo.jpg";
 			picBannerAd.ImageLocation = "http://media.example/player/home/files/PlayerAssets/brand_logo.jpg";
 			
@@ -110,11 +116,11 @@ namespace Bralevan.Player.Forms
 					this.radioFilterAlbum.PerformClick();
 					break;
 
-				case (View.CdDrive):
+				case (View.CD):
 					this.radioFilterAlbum.PerformClick();
 					break;
 
-				case (View.NowPlaying):
+				case (View.Playing):
 					this.radioFilterPlaying.PerformClick();
 					break;
 
@@ -156,8 +162,9 @@ namespace Bralevan.Player.Forms
 			{
 				string directoryPath = Environment.GetFolderPath(specialFolder);
 
-				// Directory.GetFiles throws if a special folder does not exist, and nothing here
-				// catches it, so that would stop the form from loading.
+				// Directory.GetFiles throws if a special folder does not exist, so a missing one
+				// is skipped.
+				if (!Directory.Exists(directoryPath)) { continue; }
 				string[] files = Directory.GetFiles(directoryPath, "Bralevan.zip", SearchOption.TopDirectoryOnly);
 
 				if (files.Length >= 1)
@@ -225,7 +232,7 @@ namespace Bralevan.Player.Forms
 				}
 
 				// Media changes refresh the list only when the CD view is showing.
-				if (_view == View.CdDrive)
+				if (_view == View.CD)
 				{
 					RefreshView();
 				}
@@ -246,11 +253,11 @@ namespace Bralevan.Player.Forms
 						this.headedPanelTopLeft.HeaderText = "Albums";
 						break;
 
-					case (View.CdDrive):
+					case (View.CD):
 						this.headedPanelTopLeft.HeaderText = "CD";
 						break;
 
-					case (View.NowPlaying):
+					case (View.Playing):
 						this.headedPanelTopLeft.HeaderText = "Now playing";
 						break;
 
@@ -289,7 +296,7 @@ namespace Bralevan.Player.Forms
 			SetTopLeftContentView(View.Work, () =>
 			{
 				List<Work.Field> sortordering = new List<Work.Field>();
-				if (GroupByCategory) { sortordering.Add(Work.Field.GenreName); }
+				if (GroupByCategory) { sortordering.Add(Work.Field.Genre); }
 				sortordering.AddRange(_handler.Work.DefaultSort());
 
 				IList<Proxy<Work.Field>> works = _handler.Work.Get(this.textSearch.Text, Criteria, sortordering.ToArray());
@@ -303,7 +310,7 @@ namespace Bralevan.Player.Forms
 
 					foreach (Proxy<Work.Field> work in works)
 					{
-						string newgroup = work.ValueString(Work.Field.GenreName);
+						string newgroup = work.ValueString(Work.Field.Genre);
 						// Works with no category are grouped under a fixed label, so an empty
 						// category never matches the initial empty group and always gets a header
 						// when grouping.
@@ -334,21 +341,22 @@ namespace Bralevan.Player.Forms
 						if (firstItem == null) { firstItem = item; }
 
 						panel.Controls.Add(item);
+						new DragManager(item);
 						item.Selectable = true;
 						item.Click += workItem_Click;
 						item.DoubleClick += AlbumWork_DoubleClick;
 						item.Tag = work;
-						item.IsReidentify = work.ValueLong(Work.Field.AmgId).HasValue;
+						item.IsReidentify = work.ValueLong(Work.Field.RemoteId).HasValue;
 						item.ClickDelete += work_LinkClickedDelete;
 						item.ClickEdit += work_LinkClickedEdit;
 						item.ClickIdentify += work_LinkClickedIdentify;
 
 						// The external number is preferred, with the other number used as the
 						// fallback; the title falls back to the name the same way.
-						string workNumberString = work.ValueString(Work.Field.ExternalNumber);
+						string workNumberString = work.ValueString(Work.Field.Opus);
 						if (string.IsNullOrEmpty(workNumberString))
 						{
-							workNumberString = work.ValueString(Work.Field.PdhNumber);
+							workNumberString = work.ValueString(Work.Field.Opus);
 						}
 						// Only the part before the first comma is shown, e.g. "BWV 1007, 1008"
 						// gives the prefix "BWV 1007: ".
@@ -359,7 +367,7 @@ namespace Bralevan.Player.Forms
 						string titleWithNum = work.ValueString(Work.Field.Title);
 						if (string.IsNullOrEmpty(titleWithNum))
 						{
-							titleWithNum = work.ValueString(Work.Field.Name);
+							titleWithNum = work.ValueString(Work.Field.ShortTitle);
 						}
 
 						item.DisplayTitle = (String.IsNullOrEmpty(workNumberString) ? "" : workNumberString + ": ")
@@ -368,7 +376,7 @@ namespace Bralevan.Player.Forms
 						StringBuilder s = new StringBuilder();
 						// Ensemble, conductor and composer are joined with "; ", skipping empty
 						// values, so no separator is left dangling.
-						foreach (string ss in new string[] { work.ValueString(Work.Field.EnsembleName), work.ValueString(Work.Field.ConductorName), work.ValueString(Work.Field.ComposerName) })
+						foreach (string ss in new string[] { work.ValueString(Work.Field.Ensemble), work.ValueString(Work.Field.Conductor), work.ValueString(Work.Field.Composer) })
 						{
 							if (!string.IsNullOrEmpty(ss))
 							{
@@ -406,7 +414,7 @@ namespace Bralevan.Player.Forms
 			Proxy<Work.Field> work = (Proxy<Work.Field>)((Control)sender).Tag;
 
 			// Value on the work id throws if the work has no id.
-			using (EditAlbumForm f = new EditAlbumForm(_handler, EditingItem.Work, work.ValueLong(Work.Field.WorkId).Value))
+			using (EditAlbumForm f = new EditAlbumForm(_handler, EditingItem.Work, work.ValueLong(Work.Field.Id).Value))
 			{
 				f.ShowDialog(this);
 				if (f.HasDataChanged)
@@ -427,8 +435,8 @@ namespace Bralevan.Player.Forms
 
 					// Deletion is by work id, with the file-path entry marked as a delete value;
 					// the album delete below is the same except that it filters by album id.
-					fieldValues.Add(Track.Field.WorkID, work.ValueLong(Work.Field.WorkId));
-					fieldValues.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Delete));
+					fieldValues.Add(Track.Field.WorkId, work.ValueLong(Work.Field.Id));
+					fieldValues.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.Not));
 
 					_handler.Track.Delete(fieldValues);
 					RefreshView();
@@ -462,7 +470,7 @@ namespace Bralevan.Player.Forms
 			categories.Insert(0, "All Categories");
 			// Categories already used by works but absent from the genre table are appended,
 			// skipping empty and duplicate names.
-			foreach (string s in _handler.Work.GetStringField(Work.Field.GenreName))
+			foreach (string s in _handler.Work.GetStringField(Work.Field.Genre))
 			{
 				if ((!string.IsNullOrEmpty(s)) && (!categories.Contains(s)))
 				{
@@ -474,7 +482,7 @@ namespace Bralevan.Player.Forms
 			this.comboMyCollectionFilterCategory.Items.AddRange(categories.ToArray());
 			this.comboMyCollectionFilterCategory.SelectedIndex = 0;
 
-			IList<string> periods = _handler.Work.GetStringField(Work.Field.PeriodName);
+			IList<string> periods = _handler.Work.GetStringField(Work.Field.Period);
 			{
 				List<string> all = new List<string>(new[] { "All Periods", "Medieval", "Renaissance", "Baroque", "Classical", "Romantic", "20th Century", "Contemporary", "Unknown" });
 				foreach (string s in periods)
@@ -516,7 +524,7 @@ namespace Bralevan.Player.Forms
 			SetTopLeftContentView(View.Album, () =>
 			{
 				List<Album.Field> sortordering = new List<Album.Field>();
-				if (GroupByCategory) { sortordering.Add(Album.Field.GenreName); }
+				if (GroupByCategory) { sortordering.Add(Album.Field.Genre); }
 				sortordering.AddRange(_handler.Album.DefaultSort());
 
 				IList<Proxy<Album.Field>> albums = _handler.Album.Get(this.textSearch.Text, Criteria, sortordering.ToArray());
@@ -529,7 +537,7 @@ namespace Bralevan.Player.Forms
 
 					foreach (Proxy<Album.Field> album in albums)
 					{
-						string newgroup = album.ValueString(Album.Field.GenreName);
+						string newgroup = album.ValueString(Album.Field.Genre);
 						if(string.IsNullOrEmpty(newgroup)) {newgroup = "Various Classical";}
 
 						if (GroupByCategory && !@group.Equals(newgroup))
@@ -547,6 +555,7 @@ namespace Bralevan.Player.Forms
 						if (firstItem == null) { firstItem = item; }
 
 						panel.Controls.Add(item);
+						new DragManager(item);
 						item.Selectable = true;
 						item.Click += albumItem_Click;
 						item.DoubleClick += AlbumWork_DoubleClick;
@@ -555,9 +564,9 @@ namespace Bralevan.Player.Forms
 						item.ClickEdit += album_LinkClickedEdit;
 						item.ClickIdentify += album_LinkClickedIdentify;
 						item.Tag = album;
-						item.IsReidentify = album.ValueLong(Album.Field.AmgId).HasValue;
+						item.IsReidentify = album.ValueLong(Album.Field.RemoteId).HasValue;
 
-						string imageUrl = album.ValueString(Album.Field.IconURL);
+						string imageUrl = album.ValueString(Album.Field.ImageUrl);
 						// Without network images, the locally cached large image keyed by the
 						// AmgId is used; if there is no id or no file, the stock placeholder is
 						// shown.
@@ -569,7 +578,7 @@ namespace Bralevan.Player.Forms
 						}
 						else
 						{
-							long? id = album.ValueLong(Album.Field.AmgId);
+							long? id = album.ValueLong(Album.Field.RemoteId);
 							if (id.HasValue)
 							{
 								string imagePath =
@@ -595,7 +604,7 @@ namespace Bralevan.Player.Forms
 						foreach (Proxy<Work.Field> work in works)
 						{
 							string concat = string.Empty;
-							foreach (string ss in new[] { work.ValueString(Work.Field.EnsembleName), work.ValueString(Work.Field.ConductorName), work.ValueString(Work.Field.ComposerName) })
+							foreach (string ss in new[] { work.ValueString(Work.Field.Ensemble), work.ValueString(Work.Field.Conductor), work.ValueString(Work.Field.Composer) })
 							{
 								if (!string.IsNullOrEmpty(ss))
 								{
@@ -648,7 +657,7 @@ namespace Bralevan.Player.Forms
 			// The wait cursor covers only the construction of the editor, which may load data; it
 			// is reset before the dialog is shown.
 			Cursor = Cursors.WaitCursor;
-			using (EditAlbumForm f = new EditAlbumForm(_handler, EditingItem.Album, album.ValueLong(Album.Field.AlbumId).Value))
+			using (EditAlbumForm f = new EditAlbumForm(_handler, EditingItem.Album, album.ValueLong(Album.Field.Id).Value))
 			{
 				Cursor = Cursors.Default;
 				f.ShowDialog(this);
@@ -668,8 +677,8 @@ namespace Bralevan.Player.Forms
 				{
 					Dictionary<object, object> fieldValues = new Dictionary<object, object>(2);
 
-					fieldValues.Add(Track.Field.AlbumID, album.ValueLong(Album.Field.AlbumId));
-					fieldValues.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Delete));
+					fieldValues.Add(Track.Field.AlbumId, album.ValueLong(Album.Field.Id));
+					fieldValues.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.Not));
 
 					_handler.Track.Delete(fieldValues);
 					RefreshView();
@@ -707,10 +716,10 @@ namespace Bralevan.Player.Forms
 					ratingQuality.Work = generic;
 					ratingPerformance.Work = generic;
 
-					long? quality = generic.ValueLong(Work.Field.Quality);
+					long? quality = generic.ValueLong(Work.Field.RatingQuality);
 					// A missing rating is shown as zero stars.
 					ratingQuality.SelectedStar = (int)(quality.HasValue ? quality.Value : 0);
-					long? performance = generic.ValueLong(Work.Field.Performance);
+					long? performance = generic.ValueLong(Work.Field.RatingPerformance);
 					ratingPerformance.SelectedStar = (int)(performance.HasValue ? performance.Value : 0);
 				}
 
@@ -727,7 +736,7 @@ namespace Bralevan.Player.Forms
 						{
 							case (DataType.Boolean): { bool? val = proxy.ValueBool(field); if (val.HasValue) { valstr = val.Value.ToString(); } } break;
 							case (DataType.Integer): { long? val = proxy.ValueLong(field); if (val.HasValue) { valstr = val.Value.ToString(); } } break;
-							case (DataType.String): { valstr = proxy.ValueString(field); } break;
+							case (DataType.Text): { valstr = proxy.ValueString(field); } break;
 							default: break;
 						}
 

@@ -8,7 +8,6 @@ using AMG.Lasso;
 using Bralevan.Player.Controls;
 using Bralevan.Player.Data;
 using Bralevan.Player.Data.Define;
-using Bralevan.Player.Util;
 using Bralevan.Player.Drive;
 using System.Diagnostics;
 using System.Collections;
@@ -16,6 +15,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Web;
 using System.Reflection;
 using View = Bralevan.Player.Data.View;
+using Album = Bralevan.Player.Data.Define.Album;
+using Track = Bralevan.Player.Data.Define.Track;
+using Work = Bralevan.Player.Data.Define.Work;
 
 namespace Bralevan.Player.Forms
 {
@@ -34,7 +36,7 @@ namespace Bralevan.Player.Forms
             {
                 try
                 {
-                    using (EditAlbumForm ef = new EditAlbumForm(_handler, EditingItem.Track, trackProxy.ValueLong(Track.F.Id).Value))
+                    using (EditAlbumForm ef = new EditAlbumForm(_handler, EditingItem.Track, trackProxy.ValueLong(Track.Field.Id).Value))
                     {
                         ef.ShowDialog(this);
                         if (ef.HasDataChanged)
@@ -52,21 +54,21 @@ namespace Bralevan.Player.Forms
             {
                 if (MessageBox.Show(this, "Are you sure you wish to delete the selected track?", "Bralevan", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    _handler.Track.Delete(Track.F.Id, (int)trackProxy.ValueLong(Track.F.Id).Value);
+                    _handler.Track.Delete(Track.Field.Id, (int)trackProxy.ValueLong(Track.Field.Id).Value);
                 }
                 // These lookups run whether or not the user confirmed the delete.
                 Proxy<Work.Field> workProxy = trackProxy.FirstSpecificProxy<Work.Field>();
                 Proxy<Album.Field> albumProxy = trackProxy.FirstSpecificProxy<Album.Field>();
                 switch (_view)
                 {
-                    case View.Works:
+                    case View.Work:
 
                         // This re-fetches the work with the Location condition. If no work comes
                         // back, the whole work view is reloaded. Otherwise only the right-hand
                         // panel is redrawn for that work.
                         Dictionary<object, object> where = new Dictionary<object, object>(2);
-                        where.Add(Work.F.Id, workProxy.ValueLong(Work.F.Id).Value);
-                        where.Add(Track.F.Location, new ExtendedValue(ExtendedValueType.None, ExtendedValueOperation.CountNotEquals));
+                        where.Add(Work.Field.Id, workProxy.ValueLong(Work.Field.Id).Value);
+                        where.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.Not));
                         workProxy = _handler.Work.GetOne(where);
                         if (workProxy == null)
                         {
@@ -77,11 +79,11 @@ namespace Bralevan.Player.Forms
                             LoadTopRightView(new Proxy<Work.Field>[] { workProxy });
                         }
                         break;
-                    case View.Albums:
+                    case View.Album:
                         // This applies the same re-fetch rule to the album, for the album view.
                         Dictionary<object, object> where2 = new Dictionary<object, object>(2);
-                        where2.Add(Album.F.Id, albumProxy.ValueLong(Album.F.Id).Value);
-                        where2.Add(Track.F.Location, new ExtendedValue(ExtendedValueType.None, ExtendedValueOperation.CountNotEquals));
+                        where2.Add(Album.Field.Id, albumProxy.ValueLong(Album.Field.Id).Value);
+                        where2.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.Not));
                         albumProxy = _handler.Album.GetOne(where2);
                         if (albumProxy == null)
                         {
@@ -293,15 +295,15 @@ namespace Bralevan.Player.Forms
             {
                 Proxy<Playlist.Field> playlist = new Playlist().CreateProxy();
                 // The new playlist is named with the full path of the imported file.
-                playlist[Playlist.F.Name] = filename;
+                playlist[Playlist.Field.Name] = filename;
                 // Imported playlist positions start at 0, in the order the keys come out of the
                 // result of ImportFiles.
                 int position = 0;
                 foreach (long trackid in filesimported.Keys)
                 {
                     Proxy<PlaylistItem.Field> item = new PlaylistItem().CreateProxy();
-                    item[PlaylistItem.F.TrackId] = trackid;
-                    item[PlaylistItem.F.Position] = position;
+                    item[PlaylistItem.Field.TrackId] = trackid;
+                    item[PlaylistItem.Field.Sequence] = position;
                     position++;
                     playlist.Proxies.Add(item);
                 }
@@ -344,9 +346,8 @@ namespace Bralevan.Player.Forms
                         }
                         IList<char> drives = CDDrive.GetCDDriveLetters();
 
-                        // The .cda files are read from the root of the first drive letter, for
-                        // example D:\.
-                        string[] filenames = Directory.GetFiles(drives[0] + @":\", "*.cda");
+                        // The disc's track files are listed through the first drive, in track order.
+                        string[] filenames = CDDrive.GetTrackFiles(drives[0]);
                         if (filenames == null || filenames.Length == 0)
                         {
                             MessageBox.Show(this, "No audio files were found on the disc.");
@@ -356,22 +357,21 @@ namespace Bralevan.Player.Forms
 
                         // The disc row for the identified id supplies the album id and disc number
                         // used to pick the album's tracks.
-                        Proxy<Disc.Field> source = _handler.Disc.GetOne(Disc.F.Id, discId);
+                        Proxy<Disc.Field> source = _handler.Disc.GetOne(Disc.Field.Id, discId);
 
                         Dictionary<object, object> where = new Dictionary<object, object>(3);
-                        where.Add(Album.F.AlbumId, source.ValueLong(Disc.F.AlbumId));
-                        where.Add(Track.F.DiscId, source.ValueLong(Disc.F.DiscNo));
-                        where.Add(Track.F.Location, new ExtendedValue(ExtendedValueType.None, ExtendedValueOperation.CountEquals));
+                        where.Add(Album.Field.RemoteId, source.ValueLong(Disc.Field.RemoteAlbumId));
+                        where.Add(Track.Field.DiscNumber, source.ValueLong(Disc.Field.DiscNumber));
+                        where.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.None));
 
                         // Only the first album matching the album id, disc number and location
                         // condition is used.
                         Proxy<Album.Field> targetAlbum = _handler.Album.Get(where)[0];
                         foreach(Proxy<Track.Field> track in targetAlbum.SpecificProxies<Track.Field>())
                         {
-                            // Track numbers are 1-based and the .cda files are taken in the order
-                            // Directory.GetFiles returns them, so track 1 gets filenames[0], track
-                            // 2 gets filenames[1], and so on.
-                            track[Track.F.Location] = filenames[track.ValueLong(Track.F.TrackNumber).Value - 1];
+                            // Track numbers are 1-based and the track files come in track order,
+                            // so track 1 gets filenames[0], track 2 gets filenames[1], and so on.
+                            track[Track.Field.FilePath] = filenames[track.ValueLong(Track.Field.Sequence).Value - 1];
                         }
                         DisplayItem item = new DisplayItem(true);
                         if (firstItem == null)
@@ -382,7 +382,7 @@ namespace Bralevan.Player.Forms
                         item.VisibleDelete = false;
                         item.VisibleEdit = false;
                         item.VisibleIdentify = false;
-                        String imgurl = targetAlbum.ValueString(Album.F.ImageName);
+                        String imgurl = targetAlbum.ValueString(Album.Field.ImageUrl);
 
                         if (Config.NetImages && !String.IsNullOrEmpty(imgurl))
                         {
@@ -392,7 +392,7 @@ namespace Bralevan.Player.Forms
                         }
                         else
                         {
-                            long? albumid = targetAlbum.ValueLong(Album.F.AlbumId);
+                            long? albumid = targetAlbum.ValueLong(Album.Field.RemoteId);
                             if (albumid.HasValue)
                             {
                                 // Local artwork is looked up as "<albumid>Large.jpg" in the album
@@ -406,14 +406,14 @@ namespace Bralevan.Player.Forms
                                 item.Image = Properties.Resources.NoImage;
                             }
                         }
-                        item.DisplayTitle = targetAlbum.ValueString(Album.F.Title);
+                        item.DisplayTitle = targetAlbum.ValueString(Album.Field.Title);
                         item.DisplayText = targetAlbum.SpecificProxies<Track.Field>().Count + " tracks";
                         panelTopLeft.Controls.Add(item);
                     });
                 return;
             });
             // firstItem stays null if the CD callback never added an item, for example after an
-            // identification failure or when no .cda files were found.
+            // identification failure or when no track files were found.
             SelectTopLeftItem<Album.Field>(firstItem);
         }
         #endregion
@@ -458,7 +458,7 @@ namespace Bralevan.Player.Forms
                         }
                     }
                     AddTrackstoPlaylist(trackProxies, null);
-                    if (_view == View.Playlists)
+                    if (_view == View.Playlist)
                     {
                         RefreshView();
                     }
@@ -489,15 +489,16 @@ namespace Bralevan.Player.Forms
                 playlist = (Proxy<Playlist.Field>)treePlaylist.SelectedNode.Tag;
             }
             // Appended items continue after the existing ones, 1-based. A playlist with 3 items
-            // gives the new tracks positions 4, 5 and so on.
-            int positionCounter = playlist.Proxies.Count + 1;
+            // gives the new tracks positions 4, 5 and so on. Only the playlist's items count, not
+            // the albums and works it also holds.
+            int positionCounter = playlist.SpecificProxies<PlaylistItem.Field>().Count + 1;
             IList<Proxy<PlaylistItem.Field>> items = new List<Proxy<PlaylistItem.Field>>(tracks.Count);
             foreach (Proxy<Track.Field> track in tracks)
             {
                 Proxy<PlaylistItem.Field> item = new PlaylistItem().CreateProxy();
-                item[PlaylistItem.F.PlaylistId] = playlist.ValueLong(Playlist.F.Id).Value;
-                item[PlaylistItem.F.TrackId] = track.ValueLong(Track.F.Id);
-                item[PlaylistItem.F.Position] = positionCounter++;
+                item[PlaylistItem.Field.PlaylistId] = playlist.ValueLong(Playlist.Field.Id).Value;
+                item[PlaylistItem.Field.TrackId] = track.ValueLong(Track.Field.Id);
+                item[PlaylistItem.Field.Sequence] = positionCounter++;
                 items.Add(item);
             }
             _handler.PlaylistItem.Create(items);
@@ -508,26 +509,26 @@ namespace Bralevan.Player.Forms
         private static string TrackToolTipText(Proxy<Track.Field> track)
         {
             StringBuilder text = new StringBuilder();
-            if (!String.IsNullOrEmpty(track.ValueString(Track.F.Location)))
+            if (!String.IsNullOrEmpty(track.ValueString(Track.Field.FilePath)))
             {
-                text.AppendLine(track.ValueString(Track.F.Location));
+                text.AppendLine(track.ValueString(Track.Field.FilePath));
             }
             // ValueLong is compared as a nullable, so a null or zero value leaves the line out.
-            if (track.ValueLong(Track.F.Bitrate) > 0)
+            if (track.ValueLong(Track.Field.Bitrate) > 0)
             {
-                text.AppendLine("Bitrate: " + track.ValueLong(Track.F.Bitrate));
+                text.AppendLine("Bitrate: " + track.ValueLong(Track.Field.Bitrate));
             }
-            if (track.ValueLong(Track.F.Channels) > 0)
+            if (track.ValueLong(Track.Field.Channels) > 0)
             {
-                text.AppendLine("Channels: " + track.ValueLong(Track.F.Channels));
+                text.AppendLine("Channels: " + track.ValueLong(Track.Field.Channels));
             }
-            if (track.ValueLong(Track.F.SampleRate) > 0)
+            if (track.ValueLong(Track.Field.SampleRate) > 0)
             {
-                text.AppendLine("Sample rate: " + track.ValueLong(Track.F.SampleRate));
+                text.AppendLine("Sample rate: " + track.ValueLong(Track.Field.SampleRate));
             }
-            if (!String.IsNullOrEmpty(track.ValueString(Track.F.Format)))
+            if (!String.IsNullOrEmpty(track.ValueString(Track.Field.Type)))
             {
-                text.AppendLine("Type: " + track.ValueString(Track.F.Format));
+                text.AppendLine("Type: " + track.ValueString(Track.Field.Type));
             }
             return text.ToString();
         }
@@ -548,7 +549,7 @@ namespace Bralevan.Player.Forms
                 node = new TreeNode();
                 // The node text shows the playlist name with its item count, for example "Baroque
                 // (12)".
-                node.Text = playlist.ValueString(Playlist.F.Name) + " (" + playlist.SpecificProxies<PlaylistItem.Field>().Count + ")";
+                node.Text = playlist.ValueString(Playlist.Field.Name) + " (" + playlist.SpecificProxies<PlaylistItem.Field>().Count + ")";
                 node.Tag = playlist;
                 node.ContextMenuStrip = menuPlaylistTreeContext;
                 treePlaylist.Nodes.Add(node);
@@ -676,7 +677,7 @@ namespace Bralevan.Player.Forms
             }
             if (e.ClickedItem.Text == "Delete")
             {
-                _handler.Playlist.Delete(Playlist.F.Id, playlist.ValueLong(Playlist.F.Id));
+                _handler.Playlist.Delete(Playlist.Field.Id, playlist.ValueLong(Playlist.Field.Id));
                 UpdatePlaylists();
             }
         }

@@ -3,14 +3,16 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Bralevan.Player.Data.Define;
 using Bralevan.Player.Data;
-using Bralevan.Player.Events;
-using Bralevan.Player.Data.Api;
 using AMG.Lasso;
 using System.Collections;
 using Bralevan.Player.Controls;
 using System.IO;
 using System.Diagnostics;
 using System.Text;
+using Album = Bralevan.Player.Data.Define.Album;
+using Track = Bralevan.Player.Data.Define.Track;
+using Work = Bralevan.Player.Data.Define.Work;
+using View = Bralevan.Player.Data.View;
 
 namespace Bralevan.Player.Forms
 {
@@ -134,7 +136,7 @@ namespace Bralevan.Player.Forms
                     // Works with no tracks get no panel and add nothing to _displayed.
                     if (completeTracksInWork.Count > 0)
                     {
-                        string workTitleName = workAndPartialWork.ValueString(Work.Field.CatalogName);
+                        string workTitleName = workAndPartialWork.ValueString(Work.Field.Opus);
                         // Only the part of the catalog name before the first comma is kept, e.g.
                         // "Op. 27, No. 2" becomes "Op. 27".
                         if (!string.IsNullOrEmpty(workTitleName) && workTitleName.Contains(","))
@@ -144,16 +146,16 @@ namespace Bralevan.Player.Forms
                         // with no catalog name shows just its name.
                         if (!string.IsNullOrEmpty(workTitleName))
                             workTitleName += ": ";
-                        workTitleName += workAndPartialWork.ValueString(Work.Field.Name);
+                        workTitleName += workAndPartialWork.ValueString(Work.Field.Title);
 
                         StringBuilder sb = new StringBuilder();
                         // Persons are listed from 3 down to 1, joined with "; ", and empty values
                         // are skipped without leaving a stray separator.
                         foreach (string s in new string[] 
                                                 {
-                                                    workAndPartialWork.ValueString(Work.Field.Person3), 
-                                                    workAndPartialWork.ValueString(Work.Field.Person2),
-                                                    workAndPartialWork.ValueString(Work.Field.Person1)
+                                                    workAndPartialWork.ValueString(Work.Field.Ensemble), 
+                                                    workAndPartialWork.ValueString(Work.Field.Conductor),
+                                                    workAndPartialWork.ValueString(Work.Field.Composer)
                                                 })
                         {
                             if (!string.IsNullOrEmpty(s))
@@ -176,7 +178,7 @@ namespace Bralevan.Player.Forms
 
                             foreach (Proxy<Track.Field> trackResult in completeTracksInWork)
                             {
-                                string clipFilepath = trackResult.ValueString(Track.Field.FileClip);
+                                string clipFilepath = trackResult.ValueString(Track.Field.StoreUrl);
                                 // A track with a clip file gets the clip-playing item; otherwise
                                 // it gets a plain item.
                                 TrackItem ti = String.IsNullOrEmpty(clipFilepath) ? new TrackItem() : new TrackItemClip(clipFilepath);
@@ -184,11 +186,12 @@ namespace Bralevan.Player.Forms
                                 try
                                 {
                                     ti.DoubleClick += Track_DoubleClick;
+                                    new DragManager(ti);
                                     // Number is dereferenced with .Value, so a track without a
                                     // number throws here and the method leaves through the finally
                                     // with _displayed still null.
-                                    ti.TrackNumber = trackResult.ValueLong(Track.Field.Number ).Value.ToString();
-                                    ti.TrackTitle = trackResult.ValueString(Track.Field.Name);
+                                    ti.TrackNumber = trackResult.ValueLong(Track.Field.Sequence ).Value.ToString();
+                                    ti.TrackTitle = trackResult.ValueString(Track.Field.Title);
                                     ti.TrackDuration = trackResult.ValueString(Track.Field.Duration);
                                     ti.InfoToolTip = TrackToolTipText(trackResult);
                                     ti.Tag = trackResult;
@@ -234,7 +237,7 @@ namespace Bralevan.Player.Forms
             _player.Add(_displayed, true);
             TrackItem ti = (TrackItem)sender;
             Proxy<Track.Field> trackResult = (Proxy<Track.Field>)ti.Tag;
-            _player.Play(trackResult.ValueString(Track.Field.FileName));
+            _player.Play(trackResult.ValueString(Track.Field.FilePath));
         }
 
         private void AlbumWork_DoubleClick(object sender, EventArgs e)
@@ -459,13 +462,14 @@ namespace Bralevan.Player.Forms
                         if (firstItem == null)
                             firstItem = di;
                         di.Click += playlistItem_Click;
+                        new DragManager(di);
                         di.DoubleClick += playlistItem_Click;
                         di.Tag = playlist;
                         di.Selectable = true;
                         di.VisibleEdit = false;
                         di.VisibleIdentify = false;
                         di.ClickDelete += playlist_LinkClickedDelete;
-                        string playlistUpc = playlist.ValueString(Playlist.Field.Upc);
+                        string playlistUpc = playlist.ValueString(Playlist.Field.Description);
                         if (!string.IsNullOrEmpty(playlistUpc))
                             playlistUpc = " [" + playlistUpc + "]";
                         string playlistItemName = playlist.ValueString(Playlist.Field.Name) + playlistUpc;
@@ -542,7 +546,7 @@ namespace Bralevan.Player.Forms
         {
             // The CD view is left before the CD controls are disabled, so the view never rests on
             // a disabled filter.
-            if (!enabled && _view == View.Cd)
+            if (!enabled && _view == View.CD)
                 radioFilterAlbum.PerformClick();
             radioFilterCd.Enabled = enabled;
             buttonRip.Enabled = enabled;
@@ -633,7 +637,7 @@ namespace Bralevan.Player.Forms
             webMainRight.Navigate("http://www.music-home.example/player/home/files/bottom_right.html?playerId=" + Utility.PlayerId());
 
             comboOptionsStartupTab.Items.Clear();
-            comboOptionsStartupTab.Items.AddRange(new object[] { Tab.Listening.ToString(), Tab.Settings.ToString() });
+            comboOptionsStartupTab.Items.AddRange(new object[] { Tab.Home.ToString(), Tab.Collection.ToString() });
             comboOptionsStartupTab.Text = Config.DefaultTab.ToString();
 
             comboOptionsStartupView.Items.Clear();
@@ -668,7 +672,7 @@ namespace Bralevan.Player.Forms
                 else if (radio.Equals(radioFilterPlaylist))
                     SetViewState(View.Playlist);
                 else if (radio.Equals(radioFilterCd))
-                    SetViewState(View.Cd);
+                    SetViewState(View.CD);
                 else if (radio.Equals(radioFilterPlaying))
                     SetViewState(View.Playing);
             }

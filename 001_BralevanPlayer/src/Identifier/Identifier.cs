@@ -8,6 +8,7 @@ using Bralevan.Player.BralevanServiceRef;
 using System.Threading;
 using Track = Bralevan.Player.Data.Define.Track;
 using Album = Bralevan.Player.Data.Define.Album;
+using Work = Bralevan.Player.Data.Define.Work;
 
 namespace Bralevan.Player.Identifier
 {
@@ -111,7 +112,7 @@ namespace Bralevan.Player.Identifier
                 // "Requiem|C:\Music\Mozart". The same title in two folders makes two groups. A
                 // null title concatenates as empty, so all untitled files in one folder share a
                 // group.
-                groupKey = file.LocalTrack.FirstSpecificProxy<Data.Define.Album.Field>().ValueString(Data.Define.Album.Field.title) + "|" + file.FileInfo.DirectoryName;
+                groupKey = file.LocalTrack.FirstSpecificProxy<Data.Define.Album.Field>().ValueString(Data.Define.Album.Field.Title) + "|" + file.FileInfo.DirectoryName;
 
                 if (groupLookup.ContainsKey(groupKey)) group = groupLookup[groupKey];
                 else {
@@ -274,11 +275,11 @@ namespace Bralevan.Player.Identifier
                             // If there are any Lasso responses
                             foreach (Proxy<Track.Field> lResponse in file.LassoResponses) {
                                 foreach (PossibleAlbum album in file.Group.PossibleAlbums) {
-                                    long origAlbumId = lResponse.FirstSpecificProxy<Album.Field>().ValueLong(Album.Field.id).Value;
+                                    long origAlbumId = lResponse.FirstSpecificProxy<Album.Field>().ValueLong(Album.Field.RemoteId).Value;
                                     long altAlbumId = album.album_id;
                                     if (origAlbumId == altAlbumId) {
                                         assignedAlbum = origAlbumId;
-                                        assignedTrack = lResponse.ValueLong(Track.Field.rid).Value;
+                                        assignedTrack = lResponse.ValueLong(Track.Field.RemoteId).Value;
                                         file.Update("Assigned by Lasso/Bralevan agreement");
                                         break;
                                     }
@@ -301,8 +302,8 @@ namespace Bralevan.Player.Identifier
                         // No possible albums...let's rely on Lasso
                         // If there are no Bralevan guesses, Lasso is the only info available, so pick the first
                         Proxy<Track.Field> lResponse = file.LassoResponses[0];
-                        assignedAlbum = lResponse.FirstSpecificProxy<Album.Field>().ValueLong(Album.Field.id).Value;
-                        assignedTrack = lResponse.ValueLong(Track.Field.id).Value;
+                        assignedAlbum = lResponse.FirstSpecificProxy<Album.Field>().ValueLong(Album.Field.RemoteId).Value;
+                        assignedTrack = lResponse.ValueLong(Track.Field.RemoteId).Value;
 
                         file.Update("No Bralevan guesses. Assigned by Lasso");
                     }
@@ -355,7 +356,7 @@ namespace Bralevan.Player.Identifier
                 group.Update("Performing track matching");
                 IList<BralevanServiceRef.Track> songs = _mv.getAlbumTracks(group.TrackInfos.ToArray());
 
-                if (songs != null && !String.IsNullOrEmpty(songs[0].id)) {
+                if (songs != null && songs.Count > 0 && !String.IsNullOrEmpty(songs[0].id)) {
                     // Results are used only when there is exactly one per file, paired by index.
                     // Otherwise nothing changes. The album id for the download comes from the
                     // first result.
@@ -400,7 +401,7 @@ namespace Bralevan.Player.Identifier
             group.Update("Performing track matching");
             IList<BralevanServiceRef.Track> songs = _mv.getAlbumTracks(group.TrackInfosWithoutAmgId.ToArray());
 
-            if (songs != null && !String.IsNullOrEmpty(songs[0].id)) {
+            if (songs != null && songs.Count > 0 && !String.IsNullOrEmpty(songs[0].id)) {
                 if (songs.Count == group.Files.Count) {
                     amgAlbumId = long.Parse(songs[0].album);
                     for (int i = 0; i < group.Files.Count; i++) {
@@ -489,26 +490,26 @@ namespace Bralevan.Player.Identifier
                 Fingerprint fp = Fingerprint.Generate(file.Filename, AudioFileFormat.Mp3);
 
                 if (album != null) {
-                    fp.Album = album.ValueString(Album.Field.title) ?? String.Empty;
-                    long? vLong = album.ValueLong(Album.Field.disccnt);
+                    fp.Album = album.ValueString(Album.Field.Title) ?? String.Empty;
+                    long? vLong = album.ValueLong(Album.Field.DiscCount);
                     if (vLong != null) fp.AlbumDiscCount = (int) vLong.Value;
-                    vLong = album.ValueLong(Album.Field.trackcnt);
+                    vLong = album.ValueLong(Album.Field.TrackCount);
                     if (vLong != null) fp.AlbumTrackCount = (int) vLong.Value;
-                    string vString = album.ValueString(Album.Field.upc);
+                    string vString = album.ValueString(Album.Field.Barcode);
                     if (!String.IsNullOrEmpty(vString)) fp.Upc = vString;
                 }
 
-                long? valLong = track.ValueLong(Track.Field.disc);
+                long? valLong = track.ValueLong(Track.Field.DiscNumber);
                 if (valLong != null) fp.AlbumDiscNumber = (int) valLong.Value;
 
-                fp.Artist = track.ValueString(Track.Field.artist) ?? string.Empty;
-                valLong = track.ValueLong(Track.Field.bitrate);
+                fp.Artist = track.ValueString(Track.Field.Artist) ?? string.Empty;
+                valLong = track.ValueLong(Track.Field.Bitrate);
                 if (valLong != null) fp.Bitrate = (int) valLong.Value;
-                valLong = track.ValueLong(Track.Field.channels);
+                valLong = track.ValueLong(Track.Field.Channels);
                 if (valLong != null) fp.ChannelCount = (int) valLong.Value;
-                fp.Comment = track.ValueString(Track.Field.comment) ?? string.Empty;
+                fp.Comment = track.ValueString(Track.Field.Comments) ?? string.Empty;
 
-                string vstring = track.ValueString(Track.Field.duration);
+                string vstring = track.ValueString(Track.Field.Duration);
                 if (!String.IsNullOrEmpty(vstring)) {
                     string[] splitExisting = vstring.Split(':');
                     // "m:ss" becomes seconds, e.g. "4:07" gives 247. Any other number of parts
@@ -518,14 +519,14 @@ namespace Bralevan.Player.Identifier
                 }
 
                 fp.FileName = file.Filename;
-                fp.Isrc = track.ValueString(Track.Field.isrc) ?? String.Empty;
-                vstring = track.ValueString(Track.Field.trackyear);
+                fp.Isrc = track.ValueString(Track.Field.ISRC) ?? String.Empty;
+                vstring = track.ValueString(Track.Field.RecordingYear);
                 // Only the year is known, so it is padded: "1998" becomes "1998 xx xx".
                 if (!String.IsNullOrEmpty(vstring)) fp.ReleaseDate = vstring + " xx xx";
-                valLong = track.ValueLong(Track.Field.samplerate);
+                valLong = track.ValueLong(Track.Field.SampleRate);
                 if (valLong != null) fp.SampleRate = (int) valLong.Value;
-                fp.Song = track.ValueString(Track.Field.title) ?? String.Empty;
-                valLong = track.ValueLong(Track.Field.track);
+                fp.Song = track.ValueString(Track.Field.Title) ?? String.Empty;
+                valLong = track.ValueLong(Track.Field.Sequence);
                 if (valLong != null) fp.TrackNumber = (int) valLong.Value;
 
                 TrackRequest request = new TrackRequest(fp);
@@ -545,8 +546,8 @@ namespace Bralevan.Player.Identifier
 
                 try {
                     AMG.Lasso.Track lTrack = new AMG.Lasso.Track();
-                    lTrack.Performers.Add(new Performer("", track.ValueString(Track.Field.artist)));
-                    lTrack.Title = track.ValueString(Track.Field.title);
+                    lTrack.Performers.Add(new Performer("", track.ValueString(Track.Field.Artist)));
+                    lTrack.Title = track.ValueString(Track.Field.Title);
 
                     TrackRequest request = new TrackRequest(lTrack);
                     request.Mask = TrackMasks.Album;
@@ -620,14 +621,14 @@ namespace Bralevan.Player.Identifier
 
                     // We are assuming here that there will be only one album in each response (there seems to have been only one every time so far)
                     Proxy<Track.Field> lResponse = new Track().CreateProxy();
-                    // The track id goes in rid and the album id in a child album proxy. Group
+                    // The track id goes in RemoteId and the album id in a child album proxy. Group
                     // matching reads them from those places.
-                    lResponse[Track.Field.rid] = response_track_id;
+                    lResponse[Track.Field.RemoteId] = response_track_id;
 
                     Proxy<Album.Field> aResponse = new Album().CreateProxy();
-                    aResponse[Album.Field.id] = response_album_id;
+                    aResponse[Album.Field.RemoteId] = response_album_id;
 
-                    album.Tag.Add("xover", bralevanTrackIds[bralevanTrackId]);
+                    lResponse.Tag.Add("xover", bralevanTrackIds[bralevanTrackId]);
                     lResponse.Proxies.Add(aResponse);
 
                     file.LassoResponses.Add(lResponse);
@@ -648,16 +649,16 @@ namespace Bralevan.Player.Identifier
                 if (album.Tag.ContainsKey("amgalbumid")) {
                     // A null conversion result becomes "0", so no album id is set.
                     long amgAlbumIdByAmgAlbumId = long.Parse(_mv.getBralevanAlbumID((string) album.Tag["amgalbumid"]) ?? "0");
-                    if (amgAlbumIdByAmgAlbumId > 0) album[Album.Field.id] = amgAlbumIdByAmgAlbumId;
+                    if (amgAlbumIdByAmgAlbumId > 0) album[Album.Field.RemoteId] = amgAlbumIdByAmgAlbumId;
                 }
 
-                long? trackId = track.ValueLong(Track.Field.rid);
-                long? albumId = album.ValueLong(Album.Field.id);
+                long? trackId = track.ValueLong(Track.Field.RemoteId);
+                long? albumId = album.ValueLong(Album.Field.RemoteId);
 
                 if (trackId != null && albumId == null) {
                     BralevanServiceRef.Track trackInfo = _mv.getTrackById(trackId.Value.ToString());
 
-                    if (trackInfo != null && !String.IsNullOrEmpty(trackInfo.album)) album[Album.Field.id] = long.Parse(trackInfo.album);
+                    if (trackInfo != null && !String.IsNullOrEmpty(trackInfo.album)) album[Album.Field.RemoteId] = long.Parse(trackInfo.album);
                 }
             }
             catch (Exception ex) {
@@ -742,45 +743,39 @@ namespace Bralevan.Player.Identifier
 
                 #region Database
                 // An existing row for this file decides between update and create.
-                Proxy<Track.Field> existingPTrack = _handler.Track.GetOne(Track.Field.filename, file.Filename);
+                Proxy<Track.Field> existingPTrack = _handler.Track.GetOne(Track.Field.FilePath, file.Filename);
 
-                // The template is the row with this rid and a null filename. Its fields are then
+                // The template is the row with this RemoteId and a null FilePath. Its fields are then
                 // overwritten with the local file's properties.
                 Dictionary<object, object> conditions = new Dictionary<object, object>(2);
-                conditions.Add(Track.Field.filename, null);
-                conditions.Add(Track.Field.rid, remoteTrackId);
+                conditions.Add(Track.Field.FilePath, null);
+                conditions.Add(Track.Field.RemoteId, remoteTrackId);
                 Proxy<Track.Field> pTrack = _handler.Track.GetOne(conditions);
                 Proxy<Work.Field> pWork = pTrack.FirstSpecificProxy<Work.Field>();
                 Proxy<Album.Field> pAlbum = pTrack.FirstSpecificProxy<Album.Field>();
 
-                pTrack[Track.Field.filename] = file.Filename;
-                pTrack[Track.Field.channels] = file.LocalTrack.ValueLong(Track.Field.channels);
-                pTrack[Track.Field.filesize] = file.LocalTrack.ValueLong(Track.Field.filesize);
-                pTrack[Track.Field.composer] = file.LocalTrack.ValueString(Track.Field.composer);
-                pTrack[Track.Field.filedate] = file.LocalTrack.ValueLong(Track.Field.filedate);
-                pTrack[Track.Field.samplerate] = file.LocalTrack.ValueLong(Track.Field.samplerate);
-                pTrack[Track.Field.duration] = file.LocalTrack.ValueString(Track.Field.duration);
-                pTrack[Track.Field.bitrate] = file.LocalTrack.ValueLong(Track.Field.bitrate);
-                // An empty local peak leaves the template's value in place.
-                if (!String.IsNullOrEmpty(file.LocalTrack.ValueString(Track.Field.rg_peak))) {
-                    pTrack[Track.Field.rg_peak] = file.LocalTrack.ValueString(Track.Field.rg_peak);
-                }
+                pTrack[Track.Field.FilePath] = file.Filename;
+                pTrack[Track.Field.Channels] = file.LocalTrack.ValueLong(Track.Field.Channels);
+                pTrack[Track.Field.Composer] = file.LocalTrack.ValueString(Track.Field.Composer);
+                pTrack[Track.Field.SampleRate] = file.LocalTrack.ValueLong(Track.Field.SampleRate);
+                pTrack[Track.Field.Duration] = file.LocalTrack.ValueString(Track.Field.Duration);
+                pTrack[Track.Field.Bitrate] = file.LocalTrack.ValueLong(Track.Field.Bitrate);
 
                 if (existingPTrack == null) {
                     // Without an id, Create assigns a new one, which is returned.
-                    pTrack.Remove(Track.Field.id);
+                    pTrack.Remove(Track.Field.Id);
                     imported.Add(_handler.Track.Create(pTrack));
                 }
                 else {
-                    long id = existingPTrack.ValueLong(Track.Field.id).Value;
-                    pTrack[Track.Field.id] = id;
+                    long id = existingPTrack.ValueLong(Track.Field.Id).Value;
+                    pTrack[Track.Field.Id] = id;
 
                     // Updates every field except id on the existing row, keyed by its id.
                     System.Collections.IList trackFields = _handler.Track.Fields();
                     List<Track.Field> fieldsList = new List<Track.Field>(trackFields.Count);
                     foreach (object field in trackFields) fieldsList.Add((Track.Field) field);
-                    fieldsList.Remove(Track.Field.id);
-                    _handler.Track.Update(pTrack, Track.Field.id, fieldsList.ToArray());
+                    fieldsList.Remove(Track.Field.Id);
+                    _handler.Track.Update(pTrack, Track.Field.Id, fieldsList.ToArray());
 
                     imported.Add(id);
                 }

@@ -1082,6 +1082,11 @@ namespace Bralevan.Player.Data.Define
             return values;
         }
 
+        public IList<String> GetStringField( T field )
+        {
+            return GetStringField( field, null, true, null, false );
+        }
+
         public IList<String> GetStringField( T field, IDictionary<Object, Object> filter, Boolean distinct, String order, Boolean one )
         {
             IList<Proxy<T>> protos = GetFields( new List<T>() { field }, filter, distinct, order, one );

@@ -1,0 +1,73 @@
+using System;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using AMG.Lasso;
+using Bralevan.Player.Data;
+using Bralevan.Player.Forms;
+using Xunit;
+using View = Bralevan.Player.Data.View;
+
+namespace Bralevan.Player.Tests
+{
+    /// <summary>The main window as Main starts it.</summary>
+    public class WindowTests
+    {
+        internal static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        internal static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null,
+                Array.ConvertAll(args, a => a.GetType()), null).Invoke(o, args);
+        }
+
+        internal static void Run(Action<PlayerForm, Handler, PlayerBase> test)
+        {
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                    var handler = Library.Fresh();
+                    var player = new PlayerWmp();
+                    using (var form = new PlayerForm(player, handler, new Engine(Lasso.Uri, Lasso.User, Lasso.Key, Lasso.Timeout)))
+                    {
+                        form.Show();
+                        Application.DoEvents();
+                        test(form, handler, player);
+                    }
+                }
+                catch (Exception e) { error = e; }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null)
+                throw new Exception(error.ToString());
+        }
+
+        [Fact]
+        public void WindowOpensOnTheDefaultTabAndViewAndSwitchesTabs()
+        {
+            Config.DefaultTab = Tab.Collection;
+            Config.DefaultView = View.Work;
+            Run((form, handler, player) =>
+            {
+                Library.AddAlbum(handler, "Goldberg", "Goldberg Variations", "Keyboard", "Baroque", "Aria");
+                Assert.True(Field<Panel>(form, "panelCollectionContainer").Visible);
+                Assert.Equal(View.Work, Field<View>(form, "_view"));
+                Call(form, "picHome_Click", form, EventArgs.Empty);
+                Assert.True(Field<Panel>(form, "panelHomeContainer").Visible);
+                Assert.False(Field<Panel>(form, "panelCollectionContainer").Visible);
+                Call(form, "picMyCollection_Click", form, EventArgs.Empty);
+                Assert.True(Field<Panel>(form, "panelCollectionContainer").Visible);
+            });
+            Config.DefaultTab = Tab.Home;
+            Config.DefaultView = View.Album;
+        }
+    }
+}
