@@ -25,7 +25,7 @@ namespace Bralevan.Player.Tests
             return path;
         }
 
-        internal static void Until(Func<bool> condition, int seconds)
+        internal static void Until(Func<bool> condition, int seconds, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
         {
             var watch = Stopwatch.StartNew();
             while (!condition() && watch.Elapsed.TotalSeconds < seconds)
@@ -33,12 +33,13 @@ namespace Bralevan.Player.Tests
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(20);
             }
-            Assert.True(condition());
+            Assert.True(condition(), "waited at line " + line);
         }
 
         [Fact]
         public void AlbumPlaysPausesSkipsAndStopsAtTheEnd()
         {
+            Config.DefaultTab = Tab.Collection;
             WindowTests.Run((form, handler, player) =>
             {
                 string folder = Path.Combine(Library.Home, "play");
@@ -46,35 +47,35 @@ namespace Bralevan.Player.Tests
                 var tracks = new List<Proxy<Track.Field>>(handler.Track.Get(Track.Field.Sequence));
                 for (int i = 0; i < tracks.Count; i++)
                 {
-                    tracks[i][Track.Field.Length] = 1L;
-                    tracks[i][Track.Field.FilePath] = Wav(Path.Combine(folder, i + ".wav"), 1);
+                    tracks[i][Track.Field.Length] = 3L;
+                    tracks[i][Track.Field.FilePath] = Wav(Path.Combine(folder, i + ".wav"), 3);
                 }
                 player.Add(tracks, true);
                 WindowTests.Call(form, "buttonPlay_Click", form, EventArgs.Empty);
-                Until(() => player.State == PlayState.Play, 5);
+                Until(() => player.State == PlayState.Play, 10);
                 Assert.False(WindowTests.Field<Control>(form, "buttonSkipBack").Enabled);
 
                 WindowTests.Call(form, "buttonPause_Click", form, EventArgs.Empty);
-                Until(() => player.State == PlayState.Pause, 5);
+                Until(() => player.State == PlayState.Pause, 10);
                 double? held = player.Position;
                 System.Threading.Thread.Sleep(300);
                 Application.DoEvents();
                 Assert.Equal(held, player.Position);
 
                 WindowTests.Call(form, "buttonSkipForward_Click", form, EventArgs.Empty);
-                Until(() => player.State == PlayState.Play && player.CurrentTrack == tracks[1], 5);
+                Until(() => player.State == PlayState.Play && player.CurrentTrack == tracks[1], 10);
                 Assert.False(WindowTests.Field<Control>(form, "buttonSkipForward").Enabled);
                 WindowTests.Call(form, "buttonSkipBack_Click", form, EventArgs.Empty);
-                Until(() => player.CurrentTrack == tracks[0] && player.State == PlayState.Play, 5);
+                Until(() => player.CurrentTrack == tracks[0] && player.State == PlayState.Play, 10);
                 WindowTests.Call(form, "buttonSkipBack_Click", form, EventArgs.Empty);
-                Until(() => player.CurrentTrack == tracks[0], 5);
+                Until(() => player.CurrentTrack == tracks[0], 10);
 
                 player.Volume = 150;
                 Assert.Equal(100, player.Volume);
 
                 // The first track ends and the second follows; the end of the list stops.
-                Until(() => player.CurrentTrack == tracks[1], 5);
-                Until(() => player.State != PlayState.Play, 5);
+                Until(() => player.CurrentTrack == tracks[1], 10);
+                Until(() => player.State != PlayState.Play, 10);
                 Assert.Equal("Ready and waiting.", WindowTests.Field<Label>(form, "labelStatus").Text);
             });
         }

@@ -25,13 +25,32 @@ namespace Bralevan.Player.Controls
 
         /// <summary>
         /// The stack is placed before the base layout runs, so the scroll range worked out there
-        /// already sees the new child bounds.
+        /// already sees the new child bounds. If that shows or hides the scroll bar, the stack is
+        /// placed again for the new width.
         /// </summary>
         protected override void OnLayout(LayoutEventArgs levent)
+        {
+            bool scrollBar = VerticalScroll.Visible;
+            PlaceChildren();
+            base.OnLayout(levent);
+            if (VerticalScroll.Visible != scrollBar)
+            {
+                PlaceChildren();
+                base.OnLayout(levent);
+            }
+        }
+
+        private void PlaceChildren()
         {
             int x = Padding.Left + AutoScrollPosition.X;
             int y = Padding.Top + AutoScrollPosition.Y;
             int width = ClientSize.Width - Padding.Horizontal;
+            // Mono draws the scroll bar over the client area instead of taking it out, which shows
+            // as a client width that, with the bar added, exceeds the control's width.
+            if (VerticalScroll.Visible && ClientSize.Width + SystemInformation.VerticalScrollBarWidth > Width)
+            {
+                width -= SystemInformation.VerticalScrollBarWidth;
+            }
             foreach (Control child in Controls)
             {
                 // Hidden children take no room, e.g. the items of a collapsed group.
@@ -47,7 +66,6 @@ namespace Bralevan.Player.Controls
             {
                 Height = y - AutoScrollPosition.Y + Padding.Bottom;
             }
-            base.OnLayout(levent);
         }
 
         /// <summary>
