@@ -193,6 +193,7 @@ namespace Bralevan.Player.Tests
             Assert.True(Config.SendRatings);
             Config.DefaultView = View.Album;
             Assert.Equal(View.Album, Config.DefaultView);
+            Config.SendRatings = false;
         }
 
         [Fact]

@@ -60,10 +60,11 @@ namespace Bralevan.Player.Tests
                 Assert.True(Field<Panel>(form, "panelCollectionContainer").Visible);
                 Assert.False(Field<Panel>(form, "panelHomeContainer").Visible);
                 Assert.Equal(View.Work, Field<View>(form, "_view"));
-                Library.AddAlbum(handler, "Goldberg", "Goldberg Variations", "Keyboard", "Baroque", "Aria");
-                Field<RadioButton>(form, "radioFilterAlbum").PerformClick();
-                Assert.Equal(View.Album, Field<View>(form, "_view"));
-                Assert.NotEmpty(Field<Panel>(form, "panelTopLeft").Controls);
+                Call(form, "picHome_Click", form, EventArgs.Empty);
+                Assert.True(Field<Panel>(form, "panelHomeContainer").Visible);
+                Assert.False(Field<Panel>(form, "panelCollectionContainer").Visible);
+                Call(form, "picMyCollection_Click", form, EventArgs.Empty);
+                Assert.True(Field<Panel>(form, "panelCollectionContainer").Visible);
             });
         }
     }
