@@ -16,6 +16,10 @@ namespace Bralevan.Player.Tests
         /// <summary>Hosts the stand-in where the program's settings point.</summary>
         public static IDisposable Start()
         {
+            // BRALEVAN_TEST_PORT moves the program and the stand-in to another local port.
+            string port = Environment.GetEnvironmentVariable("BRALEVAN_TEST_PORT");
+            if (!string.IsNullOrEmpty(port))
+                ((System.Configuration.SettingsBase)Settings())["BralevanPlayer_BralevanServiceRef_MusicVault"] = "http://localhost:" + port + "/MusicVault.asmx";
             string url = (string)Type.GetType("Bralevan.Player.Properties.Settings, BralevanPlayer")
                 .GetProperty("BralevanPlayer_BralevanServiceRef_MusicVault").GetValue(Settings());
             return musicvault::MusicVault.MusicVaultHost.Start(new Uri(url).Port);
