@@ -362,7 +362,7 @@ namespace Bralevan.Player.Forms
       this._files = new List<string>(files);
       // The caller's collection is copied and sorted before the identifier receives it.
       this._files.Sort();
-      this._i = new Bralevan.Player.Identifier.Identifier(handler, engine, this._files, this);
+      this._i = new Bralevan.Player.Identifier.Identifier(handler, engine, this._files, this, bypass);
       this._i.StatusUpdate += new EventHandler<StatusUpdateEventArgs>(this._i_StatusUpdate);
       this._i.FileStatusUpdate += new EventHandler<FileStatusUpdateEventArgs>(this._i_FileStatusUpdate);
       this._i.GroupStatusUpdate += new EventHandler<GroupStatusUpdateEventArgs>(this._i_GroupStatusUpdate);
