@@ -1,5 +1,14 @@
+extern alias musicvault;
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Bralevan.Player.Controls;
 using Bralevan.Player.Data;
+using Bralevan.Player.Data.Define;
+using Bralevan.Player.Forms;
 using Xunit;
+using View = Bralevan.Player.Data.View;
 
 namespace Bralevan.Player.Tests
 {
@@ -18,6 +27,119 @@ namespace Bralevan.Player.Tests
                     Assert.Equal(1001, handler.UserId);
                 });
             }
+        }
+
+        /// <summary>A library album whose album and work were identified as the catalogue's 2001 and 3001, shown in the window.</summary>
+        private static void Identified(PlayerForm form, Handler handler)
+        {
+            long id = Library.AddAlbum(handler, "Sample", "Goldberg", "Instrumental", "Baroque", "Aria", "Variation 1");
+            Proxy<Album.Field> album = handler.Album.GetOne(Album.Field.Id, id);
+            album[Album.Field.RemoteId] = 2001L;
+            handler.Album.Update(album, Album.Field.Id, Album.Field.RemoteId);
+            Proxy<Work.Field> work = handler.Work.GetOne(Work.Field.AlbumId, id);
+            work[Work.Field.RemoteId] = 3001L;
+            handler.Work.Update(work, Work.Field.Id, Work.Field.RemoteId);
+            WindowTests.Call(form, "RefreshView");
+        }
+
+        /// <summary>The first item the window lists, grouped under its category or not.</summary>
+        private static DisplayItem Item(PlayerForm form)
+        {
+            Func<Control, DisplayItem> find = null;
+            find = c => c as DisplayItem ?? c.Controls.Cast<Control>().Select(find).FirstOrDefault(i => i != null);
+            return find(WindowTests.Field<Panel>(form, "panelTopLeft"));
+        }
+
+        /// <summary>The edit form's control in the given column of the field's row: 1 the value (its Tag the server's), 2 the edited box.</summary>
+        private static Control Cell(EditAlbumForm edit, object field, int column)
+        {
+            TableLayoutPanel table = (TableLayoutPanel)WindowTests.Field<Control>(edit, "group").Controls[0];
+            return table.GetControlFromPosition(column, Enumerable.Range(0, table.RowCount).First(i => field.Equals(table.GetControlFromPosition(0, i).Tag)));
+        }
+
+        [Fact]
+        public void EditLinkAsksToRegisterShowsServerValuesAndSavesTheEditedTitle()
+        {
+            Config.DefaultView = View.Album;
+            using (Service.Start())
+                WindowTests.Run((form, handler, player) =>
+                {
+                    Identified(form, handler);
+                    bool asked = false;
+                    string albumServer = null, workServer = null;
+                    Service.Answer<RegisterForm>(register =>
+                    {
+                        asked = true;
+                        WindowTests.Field<TextBox>(register, "textEmail").Text = Service.RegisteredEmail;
+                        WindowTests.Call(register, "buttonValidate_Click", register, EventArgs.Empty);
+                    });
+                    Service.Answer<EditAlbumForm>(edit =>
+                    {
+                        albumServer = (string)Cell(edit, Album.Field.Title, 1).Tag;
+                        ((CheckBox)Cell(edit, Album.Field.Title, 2)).Checked = true;
+                        Cell(edit, Album.Field.Title, 1).Text = "My Sample";
+                        WindowTests.Call(edit, "buttonSave_Click", edit, EventArgs.Empty);
+                        TreeView tree = WindowTests.Field<TreeView>(edit, "tv");
+                        tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                        workServer = (string)Cell(edit, Work.Field.Title, 1).Tag;
+                        WindowTests.Call(edit, "buttonClose_Click", edit, EventArgs.Empty);
+                    });
+                    WindowTests.Call(form, "album_LinkClickedEdit", Item(form), EventArgs.Empty);
+                    Assert.True(asked);
+                    Assert.Equal("Bralevan Sample", albumServer);
+                    Assert.Equal("Goldberg Variations, BWV 988 (excerpts)", workServer);
+                    Proxy<Album.Field> album = handler.Album.GetOne(Album.Field.RemoteId, 2001L);
+                    Assert.Equal("My Sample", album.ValueString(Album.Field.Title));
+                    Assert.True(album.ValueBool(Album.Field.IsEditedTitle).Value);
+                    Assert.Equal("My Sample", Item(form).DisplayTitle);
+                });
+        }
+
+        [Fact]
+        public void EditWithoutRegisteringFetchesNothing()
+        {
+            Config.DefaultView = View.Album;
+            using (Service.Start())
+                WindowTests.Run((form, handler, player) =>
+                {
+                    Identified(form, handler);
+                    Service.Answer<RegisterForm>(register => WindowTests.Call(register, "buttonCancel_Click", register, EventArgs.Empty));
+                    Exception e = Assert.ThrowsAny<Exception>(() => WindowTests.Call(form, "album_LinkClickedEdit", Item(form), EventArgs.Empty));
+                    Assert.IsType<BralevanServiceRef.MusicVault.NotValidatedException>(e.InnerException);
+                });
+        }
+
+        /// <summary>Ratings reach the service only while the user lets them be sent; each send carries every rated work.</summary>
+        [Fact]
+        public void StarsClickedOnAWorkAreSavedAndSentWhenSendingIsOn()
+        {
+            Config.DefaultView = View.Work;
+            Config.SendRatings = false;
+            string log = Path.Combine(musicvault::MusicVault.Catalogue.Folder, "ratings.log");
+            File.Delete(log);
+            try
+            {
+                using (Service.Start())
+                    WindowTests.Run((form, handler, player) =>
+                    {
+                        Identified(form, handler);
+                        // Presses and clicks the middle of the star-th of five.
+                        Action<string, int> click = (name, star) =>
+                        {
+                            StarRatingControl stars = WindowTests.Field<StarRatingControl>(form, name);
+                            WindowTests.Call(stars, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, stars.Width * (2 * star - 1) / 10, 5, 0));
+                            WindowTests.Call(stars, "OnClick", EventArgs.Empty);
+                        };
+                        click("ratingPerformance", 4);
+                        Assert.Equal(4L, handler.Work.GetOne(Work.Field.RemoteId, 3001L).ValueLong(Work.Field.RatingPerformance));
+                        Assert.False(File.Exists(log));
+                        Config.SendRatings = true;
+                        click("ratingQuality", 2);
+                        Assert.Equal(2L, handler.Work.GetOne(Work.Field.RemoteId, 3001L).ValueLong(Work.Field.RatingQuality));
+                        Assert.Equal(new[] { Utility.PlayerId() + "\tdummy\tWork\t3001\t4\t2" }, File.ReadAllLines(log));
+                    });
+            }
+            finally { Config.SendRatings = false; }
         }
     }
 }
