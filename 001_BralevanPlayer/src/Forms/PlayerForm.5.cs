@@ -512,7 +512,7 @@ namespace Bralevan.Player.Forms
 
         private static void LaunchHome()
         {
-            Process.Start("http://www.music-home.example/?playerId=" + Utility.PlayerId());
+            Process.Start("xdg-open", "http://www.music-home.example/?playerId=" + Utility.PlayerId());
         }
 
         #endregion

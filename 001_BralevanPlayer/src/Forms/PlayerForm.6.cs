@@ -306,12 +306,13 @@ namespace Bralevan.Player.Forms
 
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Process.Start(Config.URL_HELP);
+            // Mono opens no address through the shell, so the desktop's opener is started with it.
+            Process.Start("xdg-open", Config.URL_HELP);
         }
 
         private void linkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Process.Start(Config.URL_SURVEY);
+            Process.Start("xdg-open", Config.URL_SURVEY);
         }
 
         private void notifyIcon_MouseUp(object sender, MouseEventArgs e)
