@@ -31,7 +31,7 @@ namespace Bralevan.Player.Tests
             {
                 try
                 {
-                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                    SynchronizationContext.SetSynchronizationContext(new ThreadContext());
                     var handler = Library.Fresh();
                     var player = new PlayerWmp();
                     using (var form = new PlayerForm(player, handler, new Engine(Lasso.Uri, Lasso.User, Lasso.Key, Lasso.Timeout)))
@@ -48,6 +48,21 @@ namespace Bralevan.Player.Tests
             thread.Join();
             if (error != null)
                 throw new Exception(error.ToString());
+        }
+
+        /// <summary>
+        /// Posts to the thread that made it. Mono's WindowsFormsSynchronizationContext posts through one
+        /// control of the first thread that made one, which is gone once the first window test ends.
+        /// </summary>
+        private class ThreadContext : SynchronizationContext
+        {
+            private readonly Control _control = new Control();
+
+            public ThreadContext() { _control.CreateControl(); }
+
+            public override void Post(SendOrPostCallback d, object state) { _control.BeginInvoke(d, new[] { state }); }
+
+            public override void Send(SendOrPostCallback d, object state) { _control.Invoke(d, new[] { state }); }
         }
 
         [Fact]
