@@ -296,10 +296,12 @@ namespace Bralevan.Player.Forms
                 Proxy<Playlist.Field> playlist = new Playlist().CreateProxy();
                 // The new playlist is named with the full path of the imported file.
                 playlist[Playlist.Field.Name] = filename;
-                // Imported playlist positions start at 0, in the order the keys come out of the
-                // result of ImportFiles.
-                int position = 0;
-                foreach (long trackid in filesimported.Keys)
+                // Imported playlist positions start at 1, in the order the playlist file names the
+                // tracks (ImportFiles imports them sorted by path).
+                int position = 1;
+                List<long> trackids = new List<long>(filesimported.Keys);
+                trackids.Sort((a, b) => files.IndexOf(filesimported[a]).CompareTo(files.IndexOf(filesimported[b])));
+                foreach (long trackid in trackids)
                 {
                     Proxy<PlaylistItem.Field> item = new PlaylistItem().CreateProxy();
                     item[PlaylistItem.Field.TrackId] = trackid;
@@ -458,10 +460,6 @@ namespace Bralevan.Player.Forms
                         }
                     }
                     AddTrackstoPlaylist(trackProxies, null);
-                    if (_view == View.Playlist)
-                    {
-                        RefreshView();
-                    }
                 }
                 UpdatePlaylists();
             }
@@ -553,6 +551,11 @@ namespace Bralevan.Player.Forms
                 node.Tag = playlist;
                 node.ContextMenuStrip = menuPlaylistTreeContext;
                 treePlaylist.Nodes.Add(node);
+            }
+            // The Playlist view, when showing, lists the same playlists as the tree.
+            if (_view == View.Playlist)
+            {
+                RefreshView();
             }
         }
         #endregion

@@ -272,6 +272,10 @@ namespace Bralevan.Player.Forms
                 foreach (string s in FilesFromFolder(file))
                     AddFileToList(files, s);
             }
+            // A named music file that is not there is kept, so the import reports it as not
+            // imported.
+            else if (Filenames.ValidExtensions.Contains(Path.GetExtension(file).TrimStart('.').ToLowerInvariant()))
+                files.Add(file);
         }
 
         private Dictionary<long, string> ImportFiles(List<string> files)
@@ -491,7 +495,7 @@ namespace Bralevan.Player.Forms
             if (playlist != null && MessageBox.Show(this, "Are you sure you wish to delete the selected playlist?", "Bralevan", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
             {
                 _handler.Playlist.Delete(Playlist.Field.Id, playlist.ValueLong(Playlist.Field.Id));
-                RefreshView();
+                UpdatePlaylists();
             }
         }
 

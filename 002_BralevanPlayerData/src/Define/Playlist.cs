@@ -176,9 +176,10 @@ namespace Bralevan.Player.Data.Define
                 // The filter and search may name columns of any of the five joined tables, so
                 // every table definition is passed in.
                 Db.ApplyFilter(command, sql, filter, search, new IDb[] { this, new PlaylistItem(), new Track(), new Work(), new Album() });
-                // The order text is appended exactly as given after the filter.
+                // The order text is appended as given after the filter, and each playlist's
+                // entries follow in play order.
                 if (!String.IsNullOrEmpty(order))
-                    sql.Append(order);
+                    sql.Append(order + ", " + Db.Alias(PlaylistItem.Field.Sequence));
                 // No LIMIT for "one": it would apply to joined rows, not to playlists, and cut the
                 // playlist's entries; the caller takes the first playlist.
                                
