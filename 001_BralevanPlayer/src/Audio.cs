@@ -38,13 +38,13 @@ namespace Bralevan.Player {
 
                 string work_name;
                 // With no grouping, the work title becomes "Album: Title", or just whichever part
-                // is present.
+                // is present, or the file name when neither is.
                 if (string.IsNullOrEmpty(tag.Grouping))
                 {
                     work_name = tag.Album;
                     if (!string.IsNullOrEmpty(work_name)) { work_name += ": "; }
                     work_name += tag.Title;
-                    if (!string.IsNullOrEmpty(work_name)) { work[Work.Field.Title] = work_name; }
+                    work[Work.Field.Title] = string.IsNullOrEmpty(work_name) ? System.IO.Path.GetFileNameWithoutExtension(sFile) : work_name;
                 }
                 else
                 {

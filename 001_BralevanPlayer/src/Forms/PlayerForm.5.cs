@@ -593,6 +593,8 @@ namespace Bralevan.Player.Forms
                             string filename = Path.Combine(Config.MusicFolder, entry.Name);
                             if (!IsInsideFolder(Config.MusicFolder, filename))
                                 continue;
+                            // A zip need not hold entries for its folders, so the file's folder is made first.
+                            Directory.CreateDirectory(Path.GetDirectoryName(filename));
                             using (FileStream output = File.Create(filename))
                             {
                                 // An existing file with the same name is overwritten. A failure on

@@ -578,7 +578,7 @@ namespace Bralevan.Player.Data.Define {
             List<Proxy> fromBefore) {
             var albumIds = Proxy<Field>.ExtractProxyField<long>
                 (fromBefore.ConvertAll<Proxy<Field>> (
-                 Proxy.ToGeneric<Field>), Field.AlbumId);
+                 Proxy.ToGeneric<Field>).FindAll (w => w[Field.AlbumId] != null), Field.AlbumId);
             // Works with no album give no id here; with no ids no album is looked up or deleted.
             if (albumIds.Count > 0) {
                 var albums = new Album (_conn).Get (Album.Field.Id, albumIds);

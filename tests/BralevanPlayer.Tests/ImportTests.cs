@@ -1,0 +1,316 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Bralevan.Player.Controls;
+using Bralevan.Player.Data;
+using Bralevan.Player.Data.Define;
+using Bralevan.Player.Forms;
+using Xunit;
+using View = Bralevan.Player.Data.View;
+
+namespace Bralevan.Player.Tests
+{
+    public class ImportTests
+    {
+        private const string SampleAlbum = "Bralevan Sample", SampleWork = "Goldberg Variations, BWV 988 (excerpts)";
+        private const string Suites = "Bach: Orchestral Suites Nos. 2 & 3 (Highlights)";
+        private static readonly string[] Titles = { "Aria", "Variation 1", "Variation 2" };
+
+        /// <summary>Tagged mp3 clips (5, 6, 7 s) of an album's first tracks, by default the sample album's, as the catalogue knows them.</summary>
+        private static List<string> Clips(string name, int count, string album = SampleAlbum, string artist = "Bralevan Ensemble", params string[] titles)
+        {
+            string folder = Path.Combine(Library.Home, "clips", name + Guid.NewGuid().ToString("N"));
+            titles = titles.Length > 0 ? titles : Titles;
+            var clips = new List<string>();
+            for (int i = 1; i <= count; i++)
+            {
+                string wav = PlaybackTests.Wav(Path.Combine(folder, i + ".wav"), 4 + i);
+                string mp3 = Path.Combine(folder, i.ToString("00") + " " + titles[i - 1] + ".mp3");
+                string tags = "--tt \"" + titles[i - 1] + "\" --ta \"" + artist + "\" --tl \"" + album + "\" --tn " + i;
+                Process.Start(new ProcessStartInfo("lame", "--quiet " + tags + " \"" + wav + "\" \"" + mp3 + "\"") { UseShellExecute = false }).WaitForExit();
+                File.Delete(wav);
+                clips.Add(mp3);
+            }
+            return clips;
+        }
+
+        /// <summary>Answers the next visible form of one of Mono's own form types (e.g. a common dialog's "DialogForm").</summary>
+        private static void Answer(string typeName, Action<Form> answer)
+        {
+            EventHandler idle = null;
+            idle = (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == typeName);
+                if (form == null)
+                    return;
+                Application.Idle -= idle;
+                answer(form);
+            };
+            Application.Idle += idle;
+        }
+
+        private static T Inherited<T>(object o, string name)
+        {
+            return (T)o.GetType().BaseType.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(o);
+        }
+
+        /// <summary>Picks the files in the next open-file dialog.</summary>
+        private static void AnswerFileDialog(IEnumerable<string> files)
+        {
+            Answer("DialogForm", form =>
+            {
+                var dialog = WindowTests.Field<CommonDialog>(form, "owner");
+                Inherited<ComboBox>(dialog, "fileNameComboBox").Text = string.Join(" ", files.Select(f => "\"" + f + "\""));
+                Inherited<Button>(dialog, "openSaveButton").PerformClick();
+            });
+        }
+
+        /// <summary>Lets the next ImportForm identify its files, then imports what it checked.</summary>
+        private static void AnswerImportForm()
+        {
+            Service.Answer<ImportForm>(form =>
+            {
+                // Waits for every group: the worker's own "Finished" is posted through Mono's synchronisation
+                // context of the first window thread, which is gone after the first test.
+                var watch = Stopwatch.StartNew();
+                while (WindowTests.Field<int>(form, "_currentGroup") < WindowTests.Field<Identifier.Identifier>(form, "_i").GroupCount && watch.Elapsed.TotalSeconds < 60)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                WindowTests.Call(form, "buttonImport_Click", form, EventArgs.Empty);
+            });
+        }
+
+        private static List<T> All<T>(Control root) where T : Control
+        {
+            var found = new List<T>();
+            var controls = new Stack<Control>(new[] { root });
+            while (controls.Count > 0)
+            {
+                Control control = controls.Pop();
+                if (control is T)
+                    found.Add((T)control);
+                foreach (Control child in control.Controls)
+                    controls.Push(child);
+            }
+            return found;
+        }
+
+        /// <summary>The items the window lists in the given view.</summary>
+        private static List<DisplayItem> Items(PlayerForm form, View view)
+        {
+            WindowTests.Call(form, "SetViewState", view);
+            return All<DisplayItem>(WindowTests.Field<Panel>(form, "panelTopLeft"));
+        }
+
+        private static List<string> Shown(PlayerForm form, View view)
+        {
+            return Items(form, view).ConvertAll(i => i.DisplayTitle);
+        }
+
+        private static DisplayItem Item(PlayerForm form, View view, string title)
+        {
+            return Items(form, view).Single(i => i.DisplayTitle == title);
+        }
+
+        /// <summary>The files are tracks identified as the catalogue's (from firstId on), shown under its album and work alone.</summary>
+        private static void AssertIdentified(PlayerForm form, Handler handler, IList<string> files, long firstId = 4001, string album = SampleAlbum, string work = "BWV 988: " + SampleWork)
+        {
+            for (int i = 0; i < files.Count; i++)
+                Assert.Equal(firstId + i, handler.Track.GetOne(Track.Field.FilePath, files[i]).ValueLong(Track.Field.RemoteId));
+            Assert.Single(Shown(form, View.Album), album);
+            Assert.Contains(work, Shown(form, View.Work));
+        }
+
+        [Fact]
+        public void FilesChosenInTheDialogAreImportedIdentifiedAndShownUnderAlbumAndWork()
+        {
+            using (Service.Start())
+            {
+                WindowTests.Run((form, handler, player) =>
+                {
+                    Assert.True(Service.Register(handler, Service.RegisteredEmail));
+                    var files = Clips("files", 2);
+                    AnswerFileDialog(files);
+                    AnswerImportForm();
+                    WindowTests.Call(form, "dropZone_ClickedFile", form, EventArgs.Empty);
+                    AssertIdentified(form, handler, files);
+                });
+            }
+        }
+
+        [Fact]
+        public void FolderChosenInTheDialogIsImportedAndIdentified()
+        {
+            using (Service.Start())
+            {
+                WindowTests.Run((form, handler, player) =>
+                {
+                    Assert.True(Service.Register(handler, Service.RegisteredEmail));
+                    var files = Clips("folder", 3);
+                    Answer("DialogForm", dialog =>
+                    {
+                        var browser = WindowTests.Field<FolderBrowserDialog>(dialog, "owner");
+                        browser.SelectedPath = Path.GetDirectoryName(files[0]);
+                        WindowTests.Field<Button>(browser, "okButton").PerformClick();
+                    });
+                    AnswerImportForm();
+                    WindowTests.Call(form, "dropZone_ClickedFolder", form, EventArgs.Empty);
+                    AssertIdentified(form, handler, files);
+                });
+            }
+        }
+
+        private static readonly string ShippedZip = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Bralevan.zip");
+
+        /// <summary>Where the sample zip's clips unzip to; none are there yet.</summary>
+        private static List<string> SampleClips()
+        {
+            string folder = Path.Combine(Config.MusicFolder, SampleAlbum);
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+            return new List<string> { "01 Aria.mp3", "02 Variation 1.mp3", "03 Variation 2.mp3" }.ConvertAll(f => Path.Combine(folder, f));
+        }
+
+        [Fact]
+        public void ZipChosenInTheDialogIsUnzippedImportedAndIdentified()
+        {
+            using (Service.Start())
+            {
+                WindowTests.Run((form, handler, player) =>
+                {
+                    Assert.True(Service.Register(handler, Service.RegisteredEmail));
+                    var files = SampleClips();
+                    AnswerFileDialog(new[] { ShippedZip });
+                    AnswerImportForm();
+                    WindowTests.Call(form, "dropZone_ClickedZip", form, EventArgs.Empty);
+                    AssertIdentified(form, handler, files);
+                });
+            }
+        }
+
+        [Fact]
+        public void FilesDroppedOnTheWindowAreImportedAndIdentified()
+        {
+            using (Service.Start())
+            {
+                WindowTests.Run((form, handler, player) =>
+                {
+                    Assert.True(Service.Register(handler, Service.RegisteredEmail));
+                    var files = Clips("drop", 2);
+                    var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, files.ToArray()), 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
+                    WindowTests.Call(form, "dropZone_DragEnter", form, drop);
+                    Assert.Equal(DragDropEffects.Copy, drop.Effect);
+                    AnswerImportForm();
+                    WindowTests.Call(form, "dropZone_DragDrop", form, drop);
+                    AssertIdentified(form, handler, files);
+                });
+            }
+        }
+
+        [Fact]
+        public void SampleClipsCopiedByTheInstallerAreOfferedOnceImportedAndIdentified()
+        {
+            using (Service.Start())
+            {
+                WindowTests.Run((form, handler, player) =>
+                {
+                    var files = SampleClips();
+                    string zip = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Bralevan.zip");
+                    Directory.CreateDirectory(Path.GetDirectoryName(zip));
+                    try
+                    {
+                        Process.Start(new ProcessStartInfo("mono", "/usr/lib/mono/4.5/installutil.exe BralevanPlayer.exe") { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory }).WaitForExit();
+                        Assert.True(File.Exists(zip));
+                        // No user is registered: the sample import needs none.
+                        Answer("MessageBoxForm", box => box.DialogResult = DialogResult.Yes);
+                        // What PlayerForm_Load does first on a start.
+                        WindowTests.Call(form, "ProcessSamples");
+                        Assert.False(File.Exists(zip));
+                        AssertIdentified(form, handler, files);
+                    }
+                    finally
+                    {
+                        File.Delete(zip);
+                    }
+                });
+            }
+        }
+
+        [Fact]
+        public void IdentifyLinksOfAnAlbumAndAWorkIdentifyTheirFilesAndIdentifyAllTheRest()
+        {
+            using (Service.Start())
+            {
+                WindowTests.Run((form, handler, player) =>
+                {
+                    Assert.True(Service.Register(handler, Service.RegisteredEmail));
+                    var sample = Clips("album", 2);
+                    var suites = Clips("suites", 2, Suites, "Leipzig Baroque Players", "Air", "Gavotte I & II");
+                    TrackUI.Import(handler, sample.Concat(suites).ToList());
+                    Func<string, long?> remoteId = file => handler.Track.GetOne(Track.Field.FilePath, file).ValueLong(Track.Field.RemoteId);
+
+                    AnswerImportForm();
+                    WindowTests.Call(form, "album_LinkClickedIdentify", Item(form, View.Album, SampleAlbum), EventArgs.Empty);
+                    AssertIdentified(form, handler, sample);
+                    Assert.Null(remoteId(suites[0]));
+
+                    AnswerImportForm();
+                    WindowTests.Call(form, "work_LinkClickedIdentify", Item(form, View.Work, Suites + ": Air"), EventArgs.Empty);
+                    Assert.Equal(4004, remoteId(suites[0]));
+                    Assert.Null(remoteId(suites[1]));
+
+                    AnswerImportForm();
+                    WindowTests.Call(form, "headedPanelTopLeft_LinkClickedIdentifyAll", form, EventArgs.Empty);
+                    AssertIdentified(form, handler, suites, 4004, Suites, "BWV 1068: Orchestral Suite No. 3 in D major, BWV 1068");
+                    AssertIdentified(form, handler, sample);
+                });
+            }
+        }
+
+        [Fact]
+        public void TrackWorkAndAlbumAreDeletedFromTheWindow()
+        {
+            WindowTests.Run((form, handler, player) =>
+            {
+                var sample = Clips("delete", 3);
+                var suites = Clips("kept", 1, Suites, "Leipzig Baroque Players", "Air");
+                TrackUI.Import(handler, sample.Concat(suites).ToList());
+                Answer("MessageBoxForm", box => box.DialogResult = DialogResult.Yes);
+                WindowTests.Call(form, "workItem_Click", Item(form, View.Work, SampleAlbum + ": Aria"), EventArgs.Empty);
+                var track = All<TrackItem>(WindowTests.Field<Panel>(form, "panelTopRight")).Single();
+                // The context-menu key on the track opens its menu (WM_CONTEXTMENU).
+                typeof(Control).GetMethod("WndProc", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(track, new object[] { Message.Create(track.Handle, 0x7B, track.Handle, new IntPtr(-1)) });
+                WindowTests.Field<ToolStripMenuItem>(form, "menuTrackDelete").PerformClick();
+                Assert.Null(handler.Track.GetOne(Track.Field.FilePath, sample[0]));
+                Assert.DoesNotContain(SampleAlbum + ": Aria", Shown(form, View.Work));
+
+                Answer("MessageBoxForm", box => box.DialogResult = DialogResult.Yes);
+                WindowTests.Call(form, "work_LinkClickedDelete", Item(form, View.Work, SampleAlbum + ": Variation 1"), EventArgs.Empty);
+                Assert.Equal(new[] { Suites + ": Air", SampleAlbum + ": Variation 2" }, Shown(form, View.Work).OrderBy(t => t));
+
+                Answer("MessageBoxForm", box => box.DialogResult = DialogResult.Yes);
+                WindowTests.Call(form, "album_LinkClickedDelete", Item(form, View.Album, SampleAlbum), EventArgs.Empty);
+                Assert.Equal(new[] { Suites }, Shown(form, View.Album));
+                Assert.Equal(suites, handler.Track.GetStringField(Track.Field.FilePath));
+            });
+        }
+
+        [Fact]
+        public void UntaggedFileIsImportedUnderItsNameAndOnlyOnce()
+        {
+            var handler = Library.Fresh();
+            string wav = PlaybackTests.Wav(Path.Combine(Library.Home, "clips", Guid.NewGuid().ToString("N"), "Untagged.wav"), 1);
+            Assert.Single(TrackUI.Import(handler, wav));
+            Assert.Empty(TrackUI.Import(handler, wav));
+            var track = handler.Track.Get().Single();
+            Assert.Equal("Untagged", track.ValueString(Track.Field.Title));
+            Assert.Equal("Untagged", track.FirstSpecificProxy<Work.Field>().ValueString(Work.Field.Title));
+        }
+    }
+}
