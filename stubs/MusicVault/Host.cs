@@ -85,10 +85,13 @@ namespace MusicVault
             }) { IsBackground = true }.Start();
         }
 
+        /// <summary>
+        /// Stops listening. The application domain is left to end with the process: unloading it
+        /// would abort the caller's thread, which came in from outside.
+        /// </summary>
         public void Stop()
         {
             _http.Close();
-            HttpRuntime.UnloadAppDomain();
         }
 
         public override object InitializeLifetimeService()
