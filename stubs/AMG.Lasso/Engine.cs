@@ -129,7 +129,7 @@ namespace AMG.Lasso
 
         private static IEnumerable<XElement> Albums()
         {
-            string path = Path.Combine(Path.GetDirectoryName(typeof(Engine).Assembly.Location), "catalogue.xml");
+            string path = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Engine).Assembly.CodeBase).LocalPath), "catalogue.xml");
             return XDocument.Load(path).Root.Elements("album");
         }
 

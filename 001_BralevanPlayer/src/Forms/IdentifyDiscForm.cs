@@ -291,6 +291,12 @@ namespace Bralevan.Player.Forms
                 this.Close(DialogResult.OK);
             }
             else if (item == null) {
+                // With no album found there is none to select: OK hands the lookup's Result
+                // (NoMatch or NoInfo) to the caller, which tells the user.
+                if (_result != TrackUI.DiscIdResult.OK) {
+                    this.Close(DialogResult.OK);
+                    return;
+                }
                 MessageBox.Show(this, "No album was selected. You must select an album before clicking OK.");
             }
             else {
