@@ -24,6 +24,22 @@ namespace Bralevan.Player.Tests
                 Array.ConvertAll(args, a => a.GetType()), null).Invoke(o, args);
         }
 
+        /// <summary>Posts to a control of the thread that runs the window.</summary>
+        private class ThreadContext : SynchronizationContext
+        {
+            private readonly Control _control;
+
+            public ThreadContext(Control control)
+            {
+                _control = control;
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                _control.BeginInvoke(d, state);
+            }
+        }
+
         internal static void Run(Action<PlayerForm, Handler, PlayerBase> test)
         {
             Exception error = null;
@@ -31,7 +47,12 @@ namespace Bralevan.Player.Tests
             {
                 try
                 {
-                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                    // Mono's WindowsFormsSynchronizationContext posts to a control made by the first thread that
+                    // used it: this thread gets one of its own, and the player posts to this thread alone.
+                    var control = new Control();
+                    control.CreateControl();
+                    typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, control);
+                    SynchronizationContext.SetSynchronizationContext(new ThreadContext(control));
                     var handler = Library.Fresh();
                     var player = new PlayerWmp();
                     using (var form = new PlayerForm(player, handler, new Engine(Lasso.Uri, Lasso.User, Lasso.Key, Lasso.Timeout)))
