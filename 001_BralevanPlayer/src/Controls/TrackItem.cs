@@ -236,7 +236,7 @@ namespace Bralevan.Player.Controls
 
         private void iconClip_Click(object sender, EventArgs e)
         {
-            Process.Start(_clipFilePath);
+            Process.Start("xdg-open", _clipFilePath);
         }
 
         private void iconClip_MouseEnter(object sender, EventArgs e)

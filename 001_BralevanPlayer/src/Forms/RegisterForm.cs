@@ -137,7 +137,7 @@ namespace Bralevan.Player.Forms
 
 		private void linkRegister_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			Process.Start("https://www.bralevan.example/register/?playerId=" + Utility.PlayerId());
+			Process.Start("xdg-open", "https://www.bralevan.example/register/?playerId=" + Utility.PlayerId());
 		}
 
 		private void buttonCancel_Click(object sender, EventArgs e)
