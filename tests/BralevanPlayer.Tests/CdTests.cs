@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using Timer = System.Windows.Forms.Timer;
 using System.Windows.Forms;
 using Bralevan.Player.Controls;
 using Bralevan.Player.Data;
@@ -190,8 +192,14 @@ namespace Bralevan.Player.Tests
                 WindowTests.Run((form, handler, player) =>
                 {
                     RipperForm ripper = OpenRipper(form, handler);
+                    // The rip's first progress report waits until Cancel is pressed, so no track
+                    // can be finished before it.
+                    var gate = new Gate(SynchronizationContext.Current);
+                    SynchronizationContext.SetSynchronizationContext(gate);
                     WindowTests.Call(ripper, "buttonRip_Click", ripper, EventArgs.Empty);
+                    SynchronizationContext.SetSynchronizationContext(gate.Inner);
                     WindowTests.Call(ripper, "buttonCancel_Click", ripper, EventArgs.Empty);
+                    gate.Open.Set();
                     PlaybackTests.Until(() => WindowTests.Field<Label>(ripper, "labelStatus").Text == "The rip was cancelled.", 30);
                     Assert.Equal(2, WindowTests.Field<CheckedListBox>(ripper, "listTracks").Items.Count);
                     Assert.All(handler.Track.Get(Track.Field.Sequence), t => Assert.Null(t.ValueString(Track.Field.FilePath)));
@@ -202,6 +210,21 @@ namespace Bralevan.Player.Tests
                     Assert.Null(WindowTests.Field<RipperForm>(form, "_ripper"));
                     Assert.True(WindowTests.Field<Control>(form, "buttonRip").Enabled);
                 });
+            }
+        }
+
+        /// <summary>Holds what a worker thread posts until it is opened.</summary>
+        private class Gate : SynchronizationContext
+        {
+            public readonly SynchronizationContext Inner;
+            public readonly ManualResetEvent Open = new ManualResetEvent(false);
+
+            public Gate(SynchronizationContext inner) { Inner = inner; }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                Open.WaitOne();
+                Inner.Post(d, state);
             }
         }
 
