@@ -37,21 +37,6 @@ namespace Bralevan.Player.Tests
             return clips;
         }
 
-        /// <summary>Answers the next visible form of one of Mono's own form types (e.g. a common dialog's "DialogForm").</summary>
-        private static void Answer(string typeName, Action<Form> answer)
-        {
-            EventHandler idle = null;
-            idle = (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == typeName);
-                if (form == null)
-                    return;
-                Application.Idle -= idle;
-                answer(form);
-            };
-            Application.Idle += idle;
-        }
-
         private static T Inherited<T>(object o, string name)
         {
             return (T)o.GetType().BaseType.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(o);
@@ -60,7 +45,7 @@ namespace Bralevan.Player.Tests
         /// <summary>Picks the files in the next open-file dialog.</summary>
         private static void AnswerFileDialog(IEnumerable<string> files)
         {
-            Answer("DialogForm", form =>
+            WindowTests.Answer("DialogForm", form =>
             {
                 var dialog = WindowTests.Field<CommonDialog>(form, "owner");
                 Inherited<ComboBox>(dialog, "fileNameComboBox").Text = string.Join(" ", files.Select(f => "\"" + f + "\""));
@@ -152,7 +137,7 @@ namespace Bralevan.Player.Tests
                 {
                     Assert.True(Service.Register(handler, Service.RegisteredEmail));
                     var files = Clips("folder", 3);
-                    Answer("DialogForm", dialog =>
+                    WindowTests.Answer("DialogForm", dialog =>
                     {
                         var browser = WindowTests.Field<FolderBrowserDialog>(dialog, "owner");
                         browser.SelectedPath = Path.GetDirectoryName(files[0]);
@@ -227,7 +212,7 @@ namespace Bralevan.Player.Tests
                         Process.Start(new ProcessStartInfo("mono", "/usr/lib/mono/4.5/installutil.exe BralevanPlayer.exe") { UseShellExecute = false, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory }).WaitForExit();
                         Assert.True(File.Exists(zip));
                         // No user is registered: the sample import needs none.
-                        Answer("MessageBoxForm", box => box.DialogResult = DialogResult.Yes);
+                        WindowTests.Answer("MessageBoxForm", box => box.DialogResult = DialogResult.Yes);
                         // What PlayerForm_Load does first on a start.
                         WindowTests.Call(form, "ProcessSamples");
                         Assert.False(File.Exists(zip));
@@ -280,7 +265,7 @@ namespace Bralevan.Player.Tests
                 var sample = Clips("delete", 3);
                 var suites = Clips("kept", 1, Suites, "Leipzig Baroque Players", "Air");
                 TrackUI.Import(handler, sample.Concat(suites).ToList());
-                Answer("MessageBoxForm", box => box.DialogResult = DialogResult.Yes);
+                WindowTests.Answer("MessageBoxForm", box => box.DialogResult = DialogResult.Yes);
                 WindowTests.Call(form, "workItem_Click", Item(form, View.Work, SampleAlbum + ": Aria"), EventArgs.Empty);
                 var track = All<TrackItem>(WindowTests.Field<Panel>(form, "panelTopRight")).Single();
                 // The context-menu key on the track opens its menu (WM_CONTEXTMENU).
@@ -290,11 +275,11 @@ namespace Bralevan.Player.Tests
                 Assert.Null(handler.Track.GetOne(Track.Field.FilePath, sample[0]));
                 Assert.DoesNotContain(SampleAlbum + ": Aria", Shown(form, View.Work));
 
-                Answer("MessageBoxForm", box => box.DialogResult = DialogResult.Yes);
+                WindowTests.Answer("MessageBoxForm", box => box.DialogResult = DialogResult.Yes);
                 WindowTests.Call(form, "work_LinkClickedDelete", Item(form, View.Work, SampleAlbum + ": Variation 1"), EventArgs.Empty);
                 Assert.Equal(new[] { Suites + ": Air", SampleAlbum + ": Variation 2" }, Shown(form, View.Work).OrderBy(t => t));
 
-                Answer("MessageBoxForm", box => box.DialogResult = DialogResult.Yes);
+                WindowTests.Answer("MessageBoxForm", box => box.DialogResult = DialogResult.Yes);
                 WindowTests.Call(form, "album_LinkClickedDelete", Item(form, View.Album, SampleAlbum), EventArgs.Empty);
                 Assert.Equal(new[] { Suites }, Shown(form, View.Album));
                 Assert.Equal(suites, handler.Track.GetStringField(Track.Field.FilePath));

@@ -16,25 +16,10 @@ namespace Bralevan.Player.Tests
 {
     public class PlaylistTests
     {
-        /// <summary>Answers the next visible form of the named type: Mono's dialog forms are internal types.</summary>
-        private static void Answer(string type, Action<Form> answer)
-        {
-            EventHandler idle = null;
-            idle = (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().FullName == type);
-                if (form == null)
-                    return;
-                Application.Idle -= idle;
-                answer(form);
-            };
-            Application.Idle += idle;
-        }
-
         /// <summary>Types the path into Mono's file dialog and presses its Open/Save button.</summary>
         private static void AnswerFile(string path)
         {
-            Answer("System.Windows.Forms.CommonDialog+DialogForm", form =>
+            WindowTests.Answer("DialogForm", form =>
             {
                 object dialog = WindowTests.Field<object>(form, "owner");
                 Func<string, FieldInfo> field = name => typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
@@ -47,7 +32,7 @@ namespace Bralevan.Player.Tests
         private static Func<string> AnswerMessage(DialogResult result)
         {
             string text = null;
-            Answer("System.Windows.Forms.MessageBox+MessageBoxForm", form =>
+            WindowTests.Answer("MessageBoxForm", form =>
             {
                 text = WindowTests.Field<string>(form, "msgbox_text");
                 form.DialogResult = result;
