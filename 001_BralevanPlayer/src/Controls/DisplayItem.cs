@@ -14,7 +14,7 @@ namespace Bralevan.Player.Controls
     /// itself, so handlers always get the item, and its Tag, as sender; dragging the item carries
     /// its Tag.
     /// </summary>
-    public class DisplayItem : UserControl
+    public class DisplayItem : ItemControl
     {
         private const int PICTURE_SIZE = 64;
         private const int ICON_SIZE = 16;
@@ -249,44 +249,6 @@ namespace Bralevan.Player.Controls
 
             int bottom = Math.Max(picture != null ? picture.Bottom : 0, labelText.Bottom);
             Height = bottom + GAP;
-        }
-
-        /// <summary>
-        /// Hooks a part so its clicks and mouse events are raised by the item, with mouse
-        /// positions turned into item coordinates.
-        /// </summary>
-        private void ForwardEvents(Control part)
-        {
-            part.Click += new EventHandler(part_Click);
-            part.DoubleClick += new EventHandler(part_DoubleClick);
-            part.MouseDown += new MouseEventHandler(part_MouseDown);
-            part.MouseMove += new MouseEventHandler(part_MouseMove);
-            part.MouseUp += new MouseEventHandler(part_MouseUp);
-        }
-
-        private void part_Click(object sender, EventArgs e)
-        {
-            OnClick(e);
-        }
-
-        private void part_DoubleClick(object sender, EventArgs e)
-        {
-            OnDoubleClick(e);
-        }
-
-        private void part_MouseDown(object sender, MouseEventArgs e)
-        {
-            OnMouseDown(Utils.GetSubControlMouseEventArgs(sender, e));
-        }
-
-        private void part_MouseMove(object sender, MouseEventArgs e)
-        {
-            OnMouseMove(Utils.GetSubControlMouseEventArgs(sender, e));
-        }
-
-        private void part_MouseUp(object sender, MouseEventArgs e)
-        {
-            OnMouseUp(Utils.GetSubControlMouseEventArgs(sender, e));
         }
 
         private void picture_MouseEnter(object sender, EventArgs e)

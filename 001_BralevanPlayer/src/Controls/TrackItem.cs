@@ -14,7 +14,7 @@ namespace Bralevan.Player.Controls
     /// them opens the item's menu with the item as source; their clicks and mouse events are
     /// raised by the item itself, and dragging the item carries its Tag.
     /// </summary>
-    public class TrackItem : UserControl
+    public class TrackItem : ItemControl
     {
         private const int ROW_HEIGHT = 20;
         private const int ICON_SIZE = 16;
@@ -115,40 +115,6 @@ namespace Bralevan.Player.Controls
                 }
             }
             labelTitle.SetBounds(labelNumber.Right + GAP, 0, Math.Max(0, right - labelNumber.Right - GAP), height);
-        }
-
-        private void ForwardEvents(Control part)
-        {
-            part.Click += new EventHandler(part_Click);
-            part.DoubleClick += new EventHandler(part_DoubleClick);
-            part.MouseDown += new MouseEventHandler(part_MouseDown);
-            part.MouseMove += new MouseEventHandler(part_MouseMove);
-            part.MouseUp += new MouseEventHandler(part_MouseUp);
-        }
-
-        private void part_Click(object sender, EventArgs e)
-        {
-            OnClick(e);
-        }
-
-        private void part_DoubleClick(object sender, EventArgs e)
-        {
-            OnDoubleClick(e);
-        }
-
-        private void part_MouseDown(object sender, MouseEventArgs e)
-        {
-            OnMouseDown(Utils.GetSubControlMouseEventArgs(sender, e));
-        }
-
-        private void part_MouseMove(object sender, MouseEventArgs e)
-        {
-            OnMouseMove(Utils.GetSubControlMouseEventArgs(sender, e));
-        }
-
-        private void part_MouseUp(object sender, MouseEventArgs e)
-        {
-            OnMouseUp(Utils.GetSubControlMouseEventArgs(sender, e));
         }
 
         protected override void Dispose(bool disposing)
