@@ -11,7 +11,7 @@ namespace Bralevan.Player
     {
         /// <summary>
         /// Opens the library and the player, then runs the main window; either failing to start
-        /// is reported and ends the program.
+        /// is reported and ends the program. Later exceptions on the window's thread are reported.
         /// </summary>
         [STAThread]
         static void Main()
@@ -43,8 +43,15 @@ namespace Bralevan.Player
                 return;
             }
 
+            // An exception that leaves an event handler is reported and the program goes on.
+            Application.ThreadException += Application_ThreadException;
             Engine engine = new Engine(Lasso.Uri, Lasso.User, Lasso.Key, Lasso.Timeout);
             Application.Run(new PlayerForm(player, handler, engine));
+        }
+
+        private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
+        {
+            MessageBox.Show(e.Exception.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 }

@@ -640,8 +640,7 @@ namespace Bralevan.Player
 
 
         /// <summary>
-        /// Value on RemoteId throws when the work has no remote id. Empty performance or sound
-        /// ratings convert to 0.
+        /// The work must have a remote id. Empty performance or sound ratings convert to 0.
         /// </summary>
         private static Bralevan.Player.BralevanServiceRef.Rating RatingFromWork(Proxy<Work.Field> work)
         {
@@ -667,19 +666,21 @@ namespace Bralevan.Player
 
         public static void SendRatings(Handler handler)
         {
-            // All rated works and tracks are sent together in one call. Exceptions from the
-            // service reach the caller.
+            // All rated works and tracks that the service knows (with a remote id) are sent
+            // together in one call. Exceptions from the service reach the caller.
             IList<Proxy<Work.Field>> ratedWorks = handler.Work.Ratings();
             IList<Proxy<Track.Field>> ratedTracks = handler.Track.Ratings();
 
             List<Bralevan.Player.BralevanServiceRef.Rating> list = new List<Bralevan.Player.BralevanServiceRef.Rating>(ratedWorks.Count + ratedTracks.Count);
             foreach (Proxy<Work.Field> work in ratedWorks)
             {
-                list.Add(RatingFromWork(work));
+                if (work.ValueLong(Work.Field.RemoteId).HasValue)
+                    list.Add(RatingFromWork(work));
             }
             foreach (Proxy<Track.Field> track in ratedTracks)
             {
-                list.Add(RatingFromTrack(track));
+                if (track.ValueLong(Track.Field.RemoteId).HasValue)
+                    list.Add(RatingFromTrack(track));
             }
 
             using (Bralevan.Player.BralevanServiceRef.MusicVault service = new Bralevan.Player.BralevanServiceRef.MusicVault(

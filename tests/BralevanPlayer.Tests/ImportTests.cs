@@ -249,10 +249,16 @@ namespace Bralevan.Player.Tests
                     Assert.Equal(4004, remoteId(suites[0]));
                     Assert.Null(remoteId(suites[1]));
 
+                    // Identify all leaves the identified tracks and their edits alone.
+                    var aria = handler.Track.GetOne(Track.Field.FilePath, sample[0]);
+                    aria[Track.Field.Title] = "My Aria";
+                    aria[Track.Field.IsEditedTitle] = true;
+                    handler.Track.Update(aria, Track.Field.Id, Track.Field.Title, Track.Field.IsEditedTitle);
                     AnswerImportForm();
                     WindowTests.Call(form, "headedPanelTopLeft_LinkClickedIdentifyAll", form, EventArgs.Empty);
                     AssertIdentified(form, handler, suites, 4004, Suites, "BWV 1068: Orchestral Suite No. 3 in D major, BWV 1068");
                     AssertIdentified(form, handler, sample);
+                    Assert.Equal("My Aria", handler.Track.GetOne(Track.Field.FilePath, sample[0]).ValueString(Track.Field.Title));
                 });
             }
         }
@@ -286,16 +292,22 @@ namespace Bralevan.Player.Tests
             });
         }
 
+        /// <summary>A file with no tags and no number in its name is imported once, under its name, and its track shows with no number.</summary>
         [Fact]
         public void UntaggedFileIsImportedUnderItsNameAndOnlyOnce()
         {
-            var handler = Library.Fresh();
-            string wav = PlaybackTests.Wav(Path.Combine(Library.Home, "clips", Guid.NewGuid().ToString("N"), "Untagged.wav"), 1);
-            Assert.Single(TrackUI.Import(handler, wav));
-            Assert.Empty(TrackUI.Import(handler, wav));
-            var track = handler.Track.Get().Single();
-            Assert.Equal("Untagged", track.ValueString(Track.Field.Title));
-            Assert.Equal("Untagged", track.FirstSpecificProxy<Work.Field>().ValueString(Work.Field.Title));
+            WindowTests.Run((form, handler, player) =>
+            {
+                string wav = PlaybackTests.Wav(Path.Combine(Library.Home, "clips", Guid.NewGuid().ToString("N"), "Untagged.wav"), 1);
+                Assert.Single(TrackUI.Import(handler, wav));
+                Assert.Empty(TrackUI.Import(handler, wav));
+                var track = handler.Track.Get().Single();
+                Assert.Equal("Untagged", track.ValueString(Track.Field.Title));
+                Assert.Equal("Untagged", track.FirstSpecificProxy<Work.Field>().ValueString(Work.Field.Title));
+                WindowTests.Call(form, "workItem_Click", Items(form, View.Work).Single(), EventArgs.Empty);
+                var item = All<TrackItem>(WindowTests.Field<Panel>(form, "panelTopRight")).Single();
+                Assert.Equal(new[] { "", "Untagged" }, new[] { item.TrackNumber, item.TrackTitle });
+            });
         }
     }
 }

@@ -184,6 +184,7 @@ namespace Bralevan.Player.Tests
                 WindowTests.Call(form, "headedPanelBottomRight_LinkClickedImport", form, EventArgs.Empty);
                 var imported = handler.Playlist.GetOne(Playlist.Field.Name, m3u).SpecificProxies<PlaylistItem.Field>();
                 Assert.Equal(new[] { "Marcia funebre", "Aria", "Allegro con brio" }, imported.Select(i => i.FirstSpecificProxy<Track.Field>().ValueString(Track.Field.Title)));
+                Assert.Equal(File.ReadAllLines(m3u), imported.Select(i => i.FirstSpecificProxy<Track.Field>().ValueString(Track.Field.FilePath)));
                 Assert.Equal(new long?[] { 1, 2, 3 }, imported.Select(i => i.ValueLong(PlaylistItem.Field.Sequence)));
                 Assert.Contains(m3u + " (3)", Nodes(form));
             });

@@ -2,6 +2,8 @@ extern alias musicvault;
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Bralevan.Player.Controls;
 using Bralevan.Player.Data;
@@ -32,6 +34,12 @@ namespace Bralevan.Player.Tests
         /// <summary>A library album whose album and work were identified as the catalogue's 2001 and 3001, shown in the window.</summary>
         private static void Identified(PlayerForm form, Handler handler)
         {
+            Identified(handler);
+            WindowTests.Call(form, "RefreshView");
+        }
+
+        private static void Identified(Handler handler)
+        {
             long id = Library.AddAlbum(handler, "Sample", "Goldberg", "Instrumental", "Baroque", "Aria", "Variation 1");
             Proxy<Album.Field> album = handler.Album.GetOne(Album.Field.Id, id);
             album[Album.Field.RemoteId] = 2001L;
@@ -39,7 +47,6 @@ namespace Bralevan.Player.Tests
             Proxy<Work.Field> work = handler.Work.GetOne(Work.Field.AlbumId, id);
             work[Work.Field.RemoteId] = 3001L;
             handler.Work.Update(work, Work.Field.Id, Work.Field.RemoteId);
-            WindowTests.Call(form, "RefreshView");
         }
 
         /// <summary>The first item the window lists, grouped under its category or not.</summary>
@@ -95,26 +102,63 @@ namespace Bralevan.Player.Tests
                 });
         }
 
+        /// <summary>The program started by its Main reports the refusal under its name and goes on.</summary>
         [Fact]
-        public void EditWithoutRegisteringFetchesNothing()
+        public void EditWithoutRegisteringFetchesNothingAndIsReported()
         {
             Config.DefaultView = View.Album;
-            using (Service.Start())
-                WindowTests.Run((form, handler, player) =>
+            Config.DefaultTab = Tab.Collection;
+            Identified(Library.Fresh());
+            string caption = null, message = null;
+            PlayerForm window = null;
+            Assembly program = typeof(PlayerForm).Assembly;
+            var reported = (ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(ThreadExceptionEventHandler),
+                program.EntryPoint.DeclaringType.GetMethod("Application_ThreadException", BindingFlags.Static | BindingFlags.NonPublic));
+            try
+            {
+                using (Service.Start())
                 {
-                    Identified(form, handler);
                     Service.Answer<RegisterForm>(register => WindowTests.Call(register, "buttonCancel_Click", register, EventArgs.Empty));
-                    Exception e = Assert.ThrowsAny<Exception>(() => WindowTests.Call(form, "album_LinkClickedEdit", Item(form), EventArgs.Empty));
-                    Assert.IsType<BralevanServiceRef.MusicVault.NotValidatedException>(e.InnerException);
-                });
+                    WindowTests.Answer("MessageBoxForm", box =>
+                    {
+                        caption = box.Text;
+                        message = WindowTests.Field<string>(box, "msgbox_text");
+                        box.DialogResult = DialogResult.OK;
+                    });
+                    Service.Answer<PlayerForm>(form =>
+                    {
+                        // A click on the item's Edit icon, posted to the window's message loop.
+                        Type msg = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
+                        MethodInfo post = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage",
+                            BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+                        foreach (int button in new[] { 0x201, 0x202 })
+                            post.Invoke(null, new object[] { WindowTests.Field<PictureBox>(Item(form), "iconEdit").Handle, Enum.ToObject(msg, button), new IntPtr(1), new IntPtr(5 << 16 | 5) });
+                        window = form;
+                    });
+                    var main = new Thread(() => program.EntryPoint.Invoke(null, null));
+                    main.SetApartmentState(ApartmentState.STA);
+                    main.Start();
+                    for (int i = 0; i < 600 && (caption == null || Application.OpenForms.Count > 1); i++)
+                        Thread.Sleep(50);
+                    Assert.True((bool)window.Invoke((Func<bool>)(() => window.Visible)));
+                    window.Invoke((Action)WindowTests.Field<ToolStripMenuItem>(window, "exitToolStripMenuItem").PerformClick);
+                    Assert.True(main.Join(30000));
+                }
+            }
+            finally { Application.ThreadException -= reported; }
+            Assert.Equal("Bralevan Player", caption);
+            Assert.Equal("Web services cannot be used until email address has been verified", message);
         }
 
-        /// <summary>Ratings reach the service only while the user lets them be sent; each send carries every rated work.</summary>
+        /// <summary>
+        /// Ratings reach the service only while the user lets them be sent; each send carries every rated work the
+        /// service knows, and a rated work that was never identified stops neither the start nor a send.
+        /// </summary>
         [Fact]
         public void StarsClickedOnAWorkAreSavedAndSentWhenSendingIsOn()
         {
             Config.DefaultView = View.Work;
-            Config.SendRatings = false;
+            Config.SendRatings = true;
             string log = Path.Combine(musicvault::MusicVault.Catalogue.Folder, "ratings.log");
             File.Delete(log);
             try
@@ -122,7 +166,9 @@ namespace Bralevan.Player.Tests
                 using (Service.Start())
                     WindowTests.Run((form, handler, player) =>
                     {
-                        Identified(form, handler);
+                        Assert.False(form.IsDisposed);
+                        Assert.False(File.Exists(log));
+                        Config.SendRatings = false;
                         // Presses and clicks the middle of the star-th of five.
                         Action<string, int> click = (name, star) =>
                         {
@@ -137,6 +183,12 @@ namespace Bralevan.Player.Tests
                         click("ratingQuality", 2);
                         Assert.Equal(2L, handler.Work.GetOne(Work.Field.RemoteId, 3001L).ValueLong(Work.Field.RatingQuality));
                         Assert.Equal(new[] { Utility.PlayerId() + "\tdummy\tWork\t3001\t4\t2" }, File.ReadAllLines(log));
+                    }, handler =>
+                    {
+                        Identified(handler);
+                        Proxy<Work.Field> own = handler.Work.GetOne(Work.Field.AlbumId, Library.AddAlbum(handler, "Unknown", "Partita", "Instrumental", "Baroque", "Allemande"));
+                        own[Work.Field.RatingPerformance] = 3L;
+                        handler.Work.Update(own, Work.Field.Id, Work.Field.RatingPerformance);
                     });
             }
             finally { Config.SendRatings = false; }

@@ -44,7 +44,8 @@ namespace Bralevan.Player.Tests
             }
         }
 
-        internal static void Run(Action<PlayerForm, Handler, PlayerBase> test)
+        /// <summary>Opens the window on a fresh library, which before may fill first.</summary>
+        internal static void Run(Action<PlayerForm, Handler, PlayerBase> test, Action<Handler> before = null)
         {
             Exception error = null;
             var thread = new Thread(() =>
@@ -58,6 +59,8 @@ namespace Bralevan.Player.Tests
                     typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, control);
                     SynchronizationContext.SetSynchronizationContext(new ThreadContext(control));
                     var handler = Library.Fresh();
+                    if (before != null)
+                        before(handler);
                     var player = new PlayerWmp();
                     using (var form = new PlayerForm(player, handler, new Engine(Lasso.Uri, Lasso.User, Lasso.Key, Lasso.Timeout)))
                     {
@@ -274,7 +277,7 @@ namespace Bralevan.Player.Tests
                     string about = null;
                     Service.Answer<AboutForm>(f => { about = f.Text; Call(f, "commandOk_Click", f, EventArgs.Empty); });
                     Call(form, "commandManageCollectionAbout_Click", form, EventArgs.Empty);
-                    Assert.StartsWith("About ", about);
+                    Assert.Equal("About Bralevan Player", about);
 
                     Call(form, "linkLabel1_LinkClicked", form, new LinkLabelLinkClickedEventArgs(null));
                     Call(form, "linkLabel2_LinkClicked", form, new LinkLabelLinkClickedEventArgs(null));

@@ -248,7 +248,7 @@ namespace Bralevan.Player.Forms
                             {
                                 String loc = node2.NextSibling.InnerText;
                                 loc = HttpUtility.UrlDecode(loc);
-                                String file = loc.Replace("file://localhost/", "").Replace("/", "\\");
+                                String file = loc.Replace("file://localhost/", "").Replace('/', System.IO.Path.DirectorySeparatorChar);
                                 files.Add(file);
                             }
 
@@ -263,7 +263,7 @@ namespace Bralevan.Player.Forms
                         {
                             // Here the prefix and slashes are replaced first and the URL decoding
                             // comes after.
-                            String file = HttpUtility.UrlDecode(line.Replace("file://localhost/", "").Replace("/", "\\"));
+                            String file = HttpUtility.UrlDecode(line.Replace("file://localhost/", "").Replace('/', System.IO.Path.DirectorySeparatorChar));
                             files.Add(file);
                         }
                     }
@@ -280,7 +280,7 @@ namespace Bralevan.Player.Forms
                             // column (index 26). Each line is split on tabs, and the location is
                             // HTML-decoded after its URL prefix is stripped and its slashes are
                             // flipped.
-                            string text3 = HttpUtility.HtmlDecode(text2[26].Replace("file://localhost/", "").Replace("/", "\\"));
+                            string text3 = HttpUtility.HtmlDecode(text2[26].Replace("file://localhost/", "").Replace('/', System.IO.Path.DirectorySeparatorChar));
                             files.Add(text3);
                         }
                     }

@@ -187,10 +187,8 @@ namespace Bralevan.Player.Forms
                                 {
                                     ti.DoubleClick += Track_DoubleClick;
                                     new DragManager(ti);
-                                    // Number is dereferenced with .Value, so a track without a
-                                    // number throws here and the method leaves through the finally
-                                    // with _displayed still null.
-                                    ti.TrackNumber = trackResult.ValueLong(Track.Field.Sequence ).Value.ToString();
+                                    // A track without a number shows an empty number.
+                                    ti.TrackNumber = trackResult.ValueLong(Track.Field.Sequence ).ToString();
                                     ti.TrackTitle = trackResult.ValueString(Track.Field.Title);
                                     ti.TrackDuration = trackResult.ValueString(Track.Field.Duration);
                                     ti.InfoToolTip = TrackToolTipText(trackResult);

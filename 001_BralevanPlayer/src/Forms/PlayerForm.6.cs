@@ -249,8 +249,11 @@ namespace Bralevan.Player.Forms
 
         private void headedPanelTopLeft_LinkClickedIdentifyAll(object sender, EventArgs e)
         {
+            // Only the tracks not identified yet, so identified ones keep the user's edits.
+            Dictionary<object, object> where = new Dictionary<object, object>(1);
+            where.Add(Track.Field.RemoteId, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.None));
             List<string> paths = new List<string>();
-            foreach (string path in _handler.Track.GetStringField(Track.Field.FilePath))
+            foreach (string path in _handler.Track.GetStringField(Track.Field.FilePath, where, true, null, false))
             {
                 if (!string.IsNullOrEmpty(path))
                     paths.Add(path);
