@@ -26,10 +26,12 @@ namespace CdRom
         public static string[] TrackFiles()
         {
             string folder = Folder;
-            if (String.IsNullOrEmpty(folder) || !Directory.Exists(folder))
-                return new string[0];
-            string[] files = Directory.GetFiles(folder, "track*.wav").OrderBy(f => f, StringComparer.OrdinalIgnoreCase).ToArray();
-            // An ejected disc stays out until the folder holds another set of tracks.
+            string[] files = String.IsNullOrEmpty(folder) || !Directory.Exists(folder) ? new string[0]
+                : Directory.GetFiles(folder, "track*.wav").OrderBy(f => f, StringComparer.OrdinalIgnoreCase).ToArray();
+            // An ejected disc stays out until it is taken out (no folder or no tracks) or the
+            // folder holds another set of tracks.
+            if (files.Length == 0)
+                _ejected = null;
             if (_ejected != null && _ejected == String.Join("|", files))
                 return new string[0];
             return files;

@@ -157,7 +157,9 @@ namespace Bralevan.Player.Tests
                         Application.DoEvents();
                         Assert.True(WindowTests.Field<Control>(form, "buttonRip").Enabled);
 
-                        var tracks = handler.Track.Get(Track.Field.DiscNumber, 1L).OrderBy(t => t.ValueLong(Track.Field.Sequence)).ToList();
+                        var ripped = new Dictionary<object, object> { { Track.Field.DiscNumber, 1L }, { Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.Not) } };
+                        var tracks = handler.Track.Get(ripped, Track.Field.Sequence);
+                        Assert.Equal(2, tracks.Count);
                         string folder = Path.Combine(Config.RipFolder, "Bach_ Orchestral Suites Nos. 2 & 3 (Highlights)");
                         Assert.Equal(Path.Combine(folder, "02 Gavotte I & II." + format), tracks[1].ValueString(Track.Field.FilePath));
                         Assert.Equal("00:05", tracks[1].ValueString(Track.Field.Duration));
@@ -175,6 +177,24 @@ namespace Bralevan.Player.Tests
                         WindowTests.Call(form, "Track_DoubleClick", second, EventArgs.Empty);
                         PlaybackTests.Until(() => player.State == PlayState.Play, 10);
                         Assert.Equal(tracks[1].ValueString(Track.Field.FilePath), player.CurrentTrack.ValueString(Track.Field.FilePath));
+
+                        // Taken out and put back, the disc shows in the CD view with all its tracks and plays,
+                        // and the ripper offers nothing more to rip.
+                        string disc = Environment.GetEnvironmentVariable("BRALEVAN_CD");
+                        var radioCd = WindowTests.Field<RadioButton>(form, "radioFilterCd");
+                        Insert();
+                        PlaybackTests.Until(() => !radioCd.Enabled, 5);
+                        Environment.SetEnvironmentVariable("BRALEVAN_CD", disc);
+                        PlaybackTests.Until(() => radioCd.Enabled, 5);
+                        radioCd.Checked = true;
+                        Assert.Equal("2 tracks", WindowTests.Field<Panel>(form, "panelTopLeft").Controls.OfType<DisplayItem>().Single().DisplayText);
+                        second = Controls(WindowTests.Field<Panel>(form, "panelTopRight")).OfType<TrackItem>().Single(t => t.TrackTitle == "Gavotte I & II");
+                        WindowTests.Call(form, "Track_DoubleClick", second, EventArgs.Empty);
+                        PlaybackTests.Until(() => player.State == PlayState.Play && player.CurrentTrack.ValueString(Track.Field.FilePath).EndsWith("track02.wav"), 10);
+                        WindowTests.Field<ToolStripMenuItem>(form, "ripCDToolStripMenuItem").PerformClick();
+                        ripper = WindowTests.Field<RipperForm>(form, "_ripper");
+                        Assert.Empty(WindowTests.Field<CheckedListBox>(ripper, "listTracks").Items);
+                        ripper.Close();
                     });
                 }
             }

@@ -69,6 +69,7 @@ namespace Bralevan.Player.Forms
             labelAlbum.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             labelAlbum.Location = new Point(12, 9);
             labelAlbum.Size = new Size(376, 20);
+            labelAlbum.UseMnemonic = false;
 
             listTracks.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             listTracks.BackColor = Color.Black;
@@ -151,7 +152,8 @@ namespace Bralevan.Player.Forms
                 return;
             }
 
-            // The disc row carries its album with only the tracks that have no file yet.
+            // The disc row carries its album with the disc's catalogue tracks (no file); those
+            // ripped already have a row of their own with a file and are not offered again.
             Proxy<Disc.Field> disc = _handler.Disc.GetOne(Disc.Field.Id, _discId);
             _album = disc == null ? null : disc.FirstSpecificProxy<Album.Field>();
             if (_album == null)
@@ -164,7 +166,10 @@ namespace Bralevan.Player.Forms
             foreach (Proxy<Track.Field> track in _album.SpecificProxies<Track.Field>())
             {
                 long? number = track.ValueLong(Track.Field.Sequence);
-                if (number.HasValue && _drive.IsAudioTrack((int)number.Value))
+                Dictionary<object, object> ripped = new Dictionary<object, object>(2);
+                ripped.Add(Track.Field.RemoteId, track.ValueLong(Track.Field.RemoteId));
+                ripped.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.Not));
+                if (number.HasValue && _drive.IsAudioTrack((int)number.Value) && _handler.Track.GetOne(ripped) == null)
                 {
                     listTracks.Items.Add(new RipItem(track), true);
                 }
@@ -428,10 +433,11 @@ namespace Bralevan.Player.Forms
             }
             else if (e.UserState is RipItem)
             {
-                // The ripped track now plays from its file, so it leaves the list.
+                // The ripped file gets a track row of its own, as an identified import does, and
+                // the disc's catalogue row stays; the track leaves the list.
                 RipItem item = (RipItem)e.UserState;
-                _handler.Track.Update(item.Row, Track.Field.Id, Track.Field.FilePath, Track.Field.Bitrate,
-                    Track.Field.SampleRate, Track.Field.Channels, Track.Field.Duration);
+                item.Row.Remove(Track.Field.Id);
+                _handler.Track.Create(item.Row);
                 listTracks.Items.Remove(item);
             }
         }
