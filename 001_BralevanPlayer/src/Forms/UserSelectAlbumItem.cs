@@ -27,6 +27,7 @@ namespace Bralevan.Player.Forms
             _picture.SizeMode = PictureBoxSizeMode.Zoom;
             _label.Dock = DockStyle.Fill;
             _label.TextAlign = ContentAlignment.MiddleLeft;
+            _label.UseMnemonic = false;
             this.Controls.Add(_label);
             this.Controls.Add(_picture);
 
