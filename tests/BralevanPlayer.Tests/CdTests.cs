@@ -183,7 +183,7 @@ namespace Bralevan.Player.Tests
                         string disc = Environment.GetEnvironmentVariable("BRALEVAN_CD");
                         var radioCd = WindowTests.Field<RadioButton>(form, "radioFilterCd");
                         Insert();
-                        PlaybackTests.Until(() => !radioCd.Enabled, 5);
+                        PlaybackTests.Until(() => !radioCd.Enabled && !Drive.CDDrive.IsReady('D'), 5);
                         Environment.SetEnvironmentVariable("BRALEVAN_CD", disc);
                         PlaybackTests.Until(() => radioCd.Enabled, 5);
                         radioCd.Checked = true;
