@@ -59,28 +59,35 @@ namespace Bralevan.Player.Data
             try
             {
                 _conn.Open();
+                // Open reads nothing from the file; reading the version shows a corrupt one here.
+                GetVersion();
             }
             catch
             {
-                // if current file is corrupt, move to backup
+                // if current file is corrupt, move the older generation in
                 if (haveDb)
                 {
                     // Only reached when a file existed before opening; a failure with no file
-                    // rethrows instead.
+                    // rethrows instead. The file is held until closed, and cannot be deleted open.
+                    _conn.Close();
                     File.Delete(filename);
 
-                    if (File.Exists(filenameBackup))
+                    // The backup was just copied from the corrupt file, so the temp copy is the
+                    // last good one.
+                    if (File.Exists(filenameTemp))
                     {
-                        // The backup is moved rather than copied, so if it is also unreadable it
+                        // The temp copy is moved rather than copied, so if it is also unreadable it
                         // is deleted below and the next open starts an empty file.
-                        File.Move(filenameBackup, filename);
+                        File.Move(filenameTemp, filename);
 
                         try
                         {
                             _conn.Open();
+                            GetVersion();
                         }
                         catch
                         {
+                            _conn.Close();
                             File.Delete(filename);
                         }
                     }

@@ -181,6 +181,16 @@ namespace Bralevan.Player.Tests
         }
 
         [Fact]
+        public void CorruptLibraryIsRestoredFromTheLastGoodCopy()
+        {
+            var handler = Library.Fresh();
+            Library.AddAlbum(handler, "Goldberg", "Goldberg Variations", "Keyboard", "Baroque", "Aria");
+            new Handler();
+            File.WriteAllText(Db, "not a library");
+            Assert.Single(new Handler().Album.Get());
+        }
+
+        [Fact]
         public void ConfigValueSetIsTheValueRead()
         {
             Config.DefaultView = View.Work;
