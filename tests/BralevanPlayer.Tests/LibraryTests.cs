@@ -181,6 +181,20 @@ namespace Bralevan.Player.Tests
         }
 
         [Fact]
+        public void FailedCreateLeavesLaterChangesCommitted()
+        {
+            var handler = Library.Fresh();
+            var album = handler.Album.CreateProxy();
+            album[Album.Field.Title] = "Goldberg";
+            album[Album.Field.RemoteId] = 7L;
+            handler.Album.Create(album);
+            // The same catalogue album stored twice breaks the unique remote id.
+            Assert.ThrowsAny<SQLiteException>(() => handler.Album.Create(album));
+            handler.SaveSetting(Handler.SETTING_USERID, "1001");
+            Assert.Equal("1001", Scalar("select value from setting where name='" + Handler.SETTING_USERID + "'"));
+        }
+
+        [Fact]
         public void CorruptLibraryIsRestoredFromTheLastGoodCopy()
         {
             var handler = Library.Fresh();

@@ -826,6 +826,9 @@ namespace Bralevan.Player.Data.Define
             {
                 t = _conn.BeginTransaction();
             }
+            // Disposing an own transaction that was not committed rolls it back, so a failed
+            // delete leaves none open.
+            using ( supplied ? null : t )
             using ( SQLiteCommand command = _conn.CreateCommand() )
             {
                 // BeforeDelete runs on the same command and transaction before the DELETE.
@@ -837,11 +840,10 @@ namespace Bralevan.Player.Data.Define
                 command.CommandText = query.ToString();
                 command.ExecuteNonQuery();
                 AfterDelete( command, filter, t, fromBefore );
-            }
-            if ( !supplied )
-            {
-                t.Commit();
-                t.Dispose();
+                if ( !supplied )
+                {
+                    t.Commit();
+                }
             }
         }
 
@@ -892,6 +894,8 @@ namespace Bralevan.Player.Data.Define
             {
                 t = _conn.BeginTransaction();
             }
+            // As in Delete, an own transaction that was not committed is rolled back on dispose.
+            using ( supplied ? null : t )
             using ( SQLiteCommand command = _conn.CreateCommand() )
             {
                 StringBuilder parameters = new StringBuilder();
@@ -936,11 +940,10 @@ namespace Bralevan.Player.Data.Define
                 // AfterCreate runs inside the same transaction, so dependent inserts roll back
                 // with the main row.
                 AfterCreate( command, proxy, t );
-            }
-            if ( !supplied )
-            {
-                t.Commit();
-                t.Dispose();
+                if ( !supplied )
+                {
+                    t.Commit();
+                }
             }
             return id;
         }
