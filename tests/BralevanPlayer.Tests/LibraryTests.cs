@@ -89,6 +89,8 @@ namespace Bralevan.Player.Tests
             var works = handler.Work.Get(new FilterCriteria { Category = "Orchestral", Period = "Classical" });
             Assert.Equal("Symphony No. 3", works.Single().ValueString(Work.Field.Title));
             Assert.Empty(handler.Work.Get(new FilterCriteria { Category = "Orchestral", Period = "Baroque" }));
+            // The untyped select names each column and then its alias.
+            Assert.Equal("Eroica", Scalar("select " + Bralevan.Player.Data.Define.Db.Select("Album", false, "Title") + "from Album order by Album_Title"));
         }
 
         [Fact]
@@ -178,6 +180,10 @@ namespace Bralevan.Player.Tests
             handler.UpdateUserId();
             Assert.Equal(1002, handler.UserId);
             Assert.Equal("1002", new Handler().GetSetting(Handler.SETTING_USERID));
+            // Settings have no Id; they sort on their name.
+            var settings = new List<Proxy<Setting.Field>>(handler.Setting.Get(Setting.Field.Value));
+            settings.Sort();
+            Assert.Equal(new[] { Handler.SETTING_USERID, "version" }, settings.Select(s => s.ValueString(Setting.Field.Name)));
         }
 
         [Fact]

@@ -316,10 +316,10 @@ namespace Bralevan.Player.Data.Define
             Populate( reader, descriptor, null );
         }
 
-        // implements IComparer
+        // implements IComparer, on the first primary key field (Id, or Name for Setting)
         static public int Compare(Proxy<T> x, Proxy<T> y)
         {
-            var comparer = new ProxyFieldComparer<T>( ( T )Enum.Parse( typeof( T ), "Id" ) );
+            var comparer = new ProxyFieldComparer<T>( x.Db.PrimaryKey( )[0] );
             return comparer.Compare( x, y );
         }
 

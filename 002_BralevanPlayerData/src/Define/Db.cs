@@ -212,7 +212,7 @@ namespace Bralevan.Player.Data.Define {
                     if (table.Length > 0) {
                         q.Append(table + ".");
                     }
-                    q.Append(fields[i]);
+                    q.Append(fields[i] + " ");
                 }
                 if (table.Length > 0) {
                     q.Append(table + "_");
