@@ -89,6 +89,8 @@ namespace Bralevan.Player.Tests
             var works = handler.Work.Get(new FilterCriteria { Category = "Orchestral", Period = "Classical" });
             Assert.Equal("Symphony No. 3", works.Single().ValueString(Work.Field.Title));
             Assert.Empty(handler.Work.Get(new FilterCriteria { Category = "Orchestral", Period = "Baroque" }));
+            // The untyped select names each column and then its alias.
+            Assert.Equal("Eroica", Scalar("select " + Bralevan.Player.Data.Define.Db.Select("Album", false, "Title") + "from Album order by Album_Title"));
         }
 
         [Fact]
@@ -178,6 +180,34 @@ namespace Bralevan.Player.Tests
             handler.UpdateUserId();
             Assert.Equal(1002, handler.UserId);
             Assert.Equal("1002", new Handler().GetSetting(Handler.SETTING_USERID));
+            // Settings have no Id; they sort on their name.
+            var settings = new List<Proxy<Setting.Field>>(handler.Setting.Get(Setting.Field.Value));
+            settings.Sort();
+            Assert.Equal(new[] { Handler.SETTING_USERID, "version" }, settings.Select(s => s.ValueString(Setting.Field.Name)));
+        }
+
+        [Fact]
+        public void FailedCreateLeavesLaterChangesCommitted()
+        {
+            var handler = Library.Fresh();
+            var album = handler.Album.CreateProxy();
+            album[Album.Field.Title] = "Goldberg";
+            album[Album.Field.RemoteId] = 7L;
+            handler.Album.Create(album);
+            // The same catalogue album stored twice breaks the unique remote id.
+            Assert.ThrowsAny<SQLiteException>(() => handler.Album.Create(album));
+            handler.SaveSetting(Handler.SETTING_USERID, "1001");
+            Assert.Equal("1001", Scalar("select value from setting where name='" + Handler.SETTING_USERID + "'"));
+        }
+
+        [Fact]
+        public void CorruptLibraryIsRestoredFromTheLastGoodCopy()
+        {
+            var handler = Library.Fresh();
+            Library.AddAlbum(handler, "Goldberg", "Goldberg Variations", "Keyboard", "Baroque", "Aria");
+            new Handler();
+            File.WriteAllText(Db, "not a library");
+            Assert.Single(new Handler().Album.Get());
         }
 
         [Fact]
