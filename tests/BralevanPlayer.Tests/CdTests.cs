@@ -118,6 +118,12 @@ namespace Bralevan.Player.Tests
                     DisplayItem album = WindowTests.Field<Panel>(form, "panelTopLeft").Controls.OfType<DisplayItem>().Single();
                     Assert.Equal("Bach: Orchestral Suites Nos. 2 & 3 (Highlights)", album.DisplayTitle);
                     Assert.Equal("2 tracks", album.DisplayText);
+
+                    // Deleted from the library, the album leaves the known disc without tracks.
+                    handler.Album.Delete(Album.Field.Title, album.DisplayTitle);
+                    WindowTests.Call(form, "RefreshView");
+                    Assert.Empty(WindowTests.Field<Panel>(form, "panelTopLeft").Controls);
+                    Assert.Equal("The tracks of this disc are not in the library.", messages.Last());
                 });
             }
         }

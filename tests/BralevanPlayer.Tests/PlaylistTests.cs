@@ -67,7 +67,7 @@ namespace Bralevan.Player.Tests
 
         private static void Drop(PlayerForm form, string playlist, object proxy)
         {
-            TreeNode node = form.treePlaylist.Nodes.Cast<TreeNode>().First(n => n.Text.StartsWith(playlist + " ("));
+            TreeNode node = form.treePlaylist.Nodes.Cast<TreeNode>().First(n => n.Text == playlist || n.Text.StartsWith(playlist + " ("));
             Point p = form.treePlaylist.PointToScreen(new Point(node.Bounds.X + 2, node.Bounds.Y + 2));
             var drag = new DragEventArgs(new DataObject(proxy), 0, p.X, p.Y, DragDropEffects.All, DragDropEffects.None);
             WindowTests.Call(form, "PlayTreeView_DragEnter", form.treePlaylist, drag);
@@ -125,6 +125,7 @@ namespace Bralevan.Player.Tests
                 Assert.Equal(new long?[] { 1, 2, 3, 4, 5 }, evening.Select(i => i.ValueLong(PlaylistItem.Field.Sequence)));
                 Drop(form, "Dawn", handler.Playlist.GetOne(Playlist.Field.Name, "Evening"));
                 Drop(form, "Dawn", "not a proxy");
+                Drop(form, "New", handler.Track.GetOne(Track.Field.Title, "Aria"));
                 Assert.Equal(new[] { "New", "Dawn (5)", "Evening (5)" }, Nodes(form));
 
                 WindowTests.Call(form, "PlayTreeView_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(tree.Nodes[2], MouseButtons.Left, 1, 0, 0));
@@ -187,6 +188,23 @@ namespace Bralevan.Player.Tests
                 Assert.Equal(File.ReadAllLines(m3u), imported.Select(i => i.FirstSpecificProxy<Track.Field>().ValueString(Track.Field.FilePath)));
                 Assert.Equal(new long?[] { 1, 2, 3 }, imported.Select(i => i.ValueLong(PlaylistItem.Field.Sequence)));
                 Assert.Contains(m3u + " (3)", Nodes(form));
+            });
+        }
+
+        [Fact]
+        public void TextPlaylistImportsTheFilesUnderItsHeaderRow()
+        {
+            WindowTests.Run((form, handler, player) =>
+            {
+                // Under a header row, the 27th column holds the location; the last line is empty.
+                string txt = Path.Combine(Library.Home, "lists", "list.txt");
+                string wav = PlaybackTests.Wav(Path.Combine(Library.Home, "lists", "Sarabande.wav"), 3);
+                string tabs = new string('\t', 26);
+                File.WriteAllLines(txt, new[] { "Name" + tabs + "Location", "Sarabande" + tabs + wav, "" });
+                AnswerFile(txt);
+                WindowTests.Call(form, "headedPanelBottomRight_LinkClickedImport", form, EventArgs.Empty);
+                var imported = handler.Playlist.GetOne(Playlist.Field.Name, txt).SpecificProxies<PlaylistItem.Field>();
+                Assert.Equal(new[] { wav }, imported.Select(i => i.FirstSpecificProxy<Track.Field>().ValueString(Track.Field.FilePath)));
             });
         }
 

@@ -134,7 +134,10 @@ namespace Bralevan.Player.Tests
                 Assert.Equal(2, Items<TrackItem>(right).Count);
                 Assert.Contains(details.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "Goldberg");
 
+                // The items a new view replaces are disposed.
+                List<Control> shown = Items<Control>(left).Concat(Items<Control>(right)).ToList();
                 Field<RadioButton>(form, "radioFilterWork").PerformClick();
+                Assert.True(shown.TrueForAll(c => c.IsDisposed));
                 var works = Items<DisplayItem>(left);
                 Assert.Equal(new[] { "Goldberg Variations", "Nocturnes Op. 9" }, works.ConvertAll(i => i.DisplayTitle));
                 Call(form, "workItem_Click", works[1], EventArgs.Empty);

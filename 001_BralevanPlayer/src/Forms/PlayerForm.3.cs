@@ -271,10 +271,14 @@ namespace Bralevan.Player.Forms
 				}
 
 				// The panel is hidden and its layout suspended while its children are rebuilt. The
-				// finally block always restores both, even if the loader delegate throws.
+				// finally block always restores both, even if the loader delegate throws. The old
+				// children are disposed, which also removes them, so their handles go with them.
 				panelTopLeft.Visible = false;
 				panelTopLeft.SuspendLayout();
-				panelTopLeft.Controls.Clear();
+				while (panelTopLeft.Controls.Count > 0)
+				{
+					panelTopLeft.Controls[0].Dispose();
+				}
 
 				d();
 			}
@@ -586,6 +590,12 @@ namespace Bralevan.Player.Forms
 								item.Image = File.Exists(imagePath)
 									? Image.FromFile(imagePath)
 									: Resources.NoImage;
+								// A cover read from its file is released with the item.
+								if (File.Exists(imagePath))
+								{
+									Image cover = item.Image;
+									item.Disposed += delegate { cover.Dispose(); };
+								}
 							}
 							else
 							{

@@ -240,6 +240,11 @@ namespace Bralevan.Player.Forms
                     // key node whose text is "Location" is followed by a sibling node that holds
                     // the value.
                     xmlNode = xmlDocument.SelectSingleNode("plist/dict/dict");
+                    // An XML file without that structure lists no tracks.
+                    if (xmlNode == null)
+                    {
+                        break;
+                    }
                     foreach (System.Xml.XmlNode node in xmlNode)
                     {
                         foreach (System.Xml.XmlNode node2 in node)
@@ -247,7 +252,7 @@ namespace Bralevan.Player.Forms
                             if (node2.InnerText == "Location")
                             {
                                 String loc = node2.NextSibling.InnerText;
-                                loc = HttpUtility.UrlDecode(loc);
+                                loc = Uri.UnescapeDataString(loc);
                                 String file = loc.Replace("file://localhost/", "").Replace('/', System.IO.Path.DirectorySeparatorChar);
                                 files.Add(file);
                             }
@@ -262,8 +267,8 @@ namespace Bralevan.Player.Forms
                         while ((line = m3uReader.ReadLine()) != null)
                         {
                             // Here the prefix and slashes are replaced first and the URL decoding
-                            // comes after.
-                            String file = HttpUtility.UrlDecode(line.Replace("file://localhost/", "").Replace('/', System.IO.Path.DirectorySeparatorChar));
+                            // comes after. A plus sign stays a plus sign, as in a file name.
+                            String file = Uri.UnescapeDataString(line.Replace("file://localhost/", "").Replace('/', System.IO.Path.DirectorySeparatorChar));
                             files.Add(file);
                         }
                     }
@@ -277,9 +282,14 @@ namespace Bralevan.Player.Forms
                         {
                             text2 = text.Split(new char[] { Convert.ToChar("\t") });
                             // Tab-separated text playlists hold the file location in the 27th
-                            // column (index 26). Each line is split on tabs, and the location is
-                            // HTML-decoded after its URL prefix is stripped and its slashes are
-                            // flipped.
+                            // column (index 26), under the header row's "Location". Each line is
+                            // split on tabs, and the location is HTML-decoded after its URL prefix
+                            // is stripped and its slashes are flipped. The header row and a line
+                            // without that column name no file.
+                            if (text2.Length < 27 || text2[26] == "Location")
+                            {
+                                continue;
+                            }
                             string text3 = HttpUtility.HtmlDecode(text2[26].Replace("file://localhost/", "").Replace('/', System.IO.Path.DirectorySeparatorChar));
                             files.Add(text3);
                         }
@@ -367,13 +377,25 @@ namespace Bralevan.Player.Forms
                         where.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.None));
 
                         // Only the first album matching the album id, disc number and location
-                        // condition is used.
-                        Proxy<Album.Field> targetAlbum = _handler.Album.Get(where)[0];
+                        // condition is used. None matches when the library holds no such tracks,
+                        // for example after the album was deleted.
+                        IList<Proxy<Album.Field>> albums = _handler.Album.Get(where);
+                        if (albums.Count == 0)
+                        {
+                            MessageBox.Show(this, "The tracks of this disc are not in the library.");
+
+                            return;
+                        }
+                        Proxy<Album.Field> targetAlbum = albums[0];
                         foreach(Proxy<Track.Field> track in targetAlbum.SpecificProxies<Track.Field>())
                         {
                             // Track numbers are 1-based and the track files come in track order,
                             // so track 1 gets filenames[0], track 2 gets filenames[1], and so on.
-                            track[Track.Field.FilePath] = filenames[track.ValueLong(Track.Field.Sequence).Value - 1];
+                            // A track beyond the disc's files keeps no file.
+                            if (track.ValueLong(Track.Field.Sequence).Value <= filenames.Length)
+                            {
+                                track[Track.Field.FilePath] = filenames[track.ValueLong(Track.Field.Sequence).Value - 1];
+                            }
                         }
                         DisplayItem item = new DisplayItem(true);
                         if (firstItem == null)
@@ -402,6 +424,12 @@ namespace Bralevan.Player.Forms
                                 // the NoImage resource is shown instead.
                                 String imagename = Path.Combine(Filenames.AlbumImageFolder, albumid.Value + "Large.jpg");
                                 item.Image = File.Exists(imagename) ? Image.FromFile(imagename) : Properties.Resources.NoImage;
+                                // A cover read from its file is released with the item.
+                                if (File.Exists(imagename))
+                                {
+                                    Image cover = item.Image;
+                                    item.Disposed += delegate { cover.Dispose(); };
+                                }
                             }
                             else
                             {
@@ -426,7 +454,8 @@ namespace Bralevan.Player.Forms
         {
             Point p = ((TreeView)sender).PointToClient(new Point(e.X, e.Y));
             TreeNode nodeTarget = ((TreeView)sender).GetNodeAt(p.X, p.Y);
-            if (nodeTarget != null)
+            // The "New" node holds no playlist, so a drop on it adds nothing.
+            if (nodeTarget != null && nodeTarget.Tag != null)
             {
                 treePlaylist.SelectedNode = nodeTarget;
                 if (e.Data.GetDataPresent(typeof(Proxy<Track.Field>)))

@@ -45,7 +45,11 @@ namespace Bralevan.Player.Forms
         {
             panelTopRight.Visible = false;
             panelTopRight.SuspendLayout();
-            panelTopRight.Controls.Clear();
+            // The old panels are disposed, which also removes them, so their handles go with them.
+            while (panelTopRight.Controls.Count > 0)
+            {
+                panelTopRight.Controls[0].Dispose();
+            }
             try
             {
                 // _displayed stays null until the panels are built, so an early return or an
