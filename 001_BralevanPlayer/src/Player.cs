@@ -143,7 +143,7 @@ namespace Bralevan.Player {
         private readonly WindowsMediaPlayerClass _player;
         /// <summary>
         /// Interval is one second; the timer starts once the player reports ready with a URL, and
-        /// its one tick starts playback.
+        /// its one tick starts playback; a stop or pause before the tick cancels it.
         /// </summary>
         private readonly Timer _timer = new Timer(1000) { AutoReset = false };
 
@@ -200,11 +200,13 @@ namespace Bralevan.Player {
 
         public override void Stop() {
             Console.WriteLine("Stop");
+            _timer.Stop();
             _player.stop();
         }
 
         public override void Pause() {
             Console.WriteLine("Pause");
+            _timer.Stop();
             _player.pause();
         }
 

@@ -59,9 +59,11 @@ namespace Bralevan.Player.Tests
 
                 WindowTests.Call(form, "buttonPause_Click", form, EventArgs.Empty);
                 Until(() => player.State == PlayState.Pause, 10);
+                // The pause holds past the second after loading, when the ready state's timer ticks.
                 double? held = player.Position;
-                System.Threading.Thread.Sleep(300);
+                System.Threading.Thread.Sleep(1500);
                 Application.DoEvents();
+                Assert.Equal(PlayState.Pause, player.State);
                 Assert.Equal(held, player.Position);
 
                 WindowTests.Call(form, "buttonSkipForward_Click", form, EventArgs.Empty);
