@@ -369,9 +369,10 @@ namespace Bralevan.Player
                 }
                 catch (Exception e)
                 {
-                    // Errors are only shown to the user. Execution then reaches return true below,
-                    // so true here also covers a download that stopped partway.
+                    // The error is shown, and false rolls back what a download that stopped
+                    // partway had written.
                     MessageBox.Show(owner, e.Message);
+                    return false;
                 }
                 finally
                 {
@@ -777,8 +778,8 @@ namespace Bralevan.Player
                 }
                 info.duration = track.ValueString(Track.Field.Duration) ?? string.Empty;
                 info.file_path = track.ValueString(Track.Field.FilePath) ?? string.Empty;
-                // The file name is the last part of the stored path.
-                info.filename = new FileInfo(info.file_path).Name;
+                // The file name is the last part of the stored path, empty with no path.
+                info.filename = info.file_path.Length == 0 ? string.Empty : new FileInfo(info.file_path).Name;
                 if (similarTrackNames != null)
                 {
                     info.related_tracks = similarTrackNames.ToArray();

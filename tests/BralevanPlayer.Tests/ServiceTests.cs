@@ -151,6 +151,42 @@ namespace Bralevan.Player.Tests
         }
 
         /// <summary>
+        /// An album whose download fails partway leaves no rows and reports the failure; once downloaded, a track of it,
+        /// which has no file, converts to track info.
+        /// </summary>
+        [Fact]
+        public void AlbumDownloadFailingPartwayKeepsNothingAndItsTracksConvertToTrackInfo()
+        {
+            string catalogue = Path.Combine(musicvault::MusicVault.Catalogue.Folder, "catalogue.xml");
+            string original = File.ReadAllText(catalogue);
+            try
+            {
+                using (Service.Start())
+                    WindowTests.Run((form, handler, player) =>
+                    {
+                        string message = null;
+                        WindowTests.Answer("MessageBoxForm", box =>
+                        {
+                            message = WindowTests.Field<string>(box, "msgbox_text");
+                            box.DialogResult = DialogResult.OK;
+                        });
+                        File.WriteAllText(catalogue, original.Replace("id=\"4003\"", "id=\"4003a\""));
+                        Assert.False(TrackUI.DownloadAlbumInfo(null, handler, 2001, false, true, true));
+                        Assert.Equal("Input string was not in a correct format.", message);
+                        Assert.Null(handler.Album.GetOne(Album.Field.RemoteId, 2001L));
+                        Assert.Null(handler.Work.GetOne(Work.Field.RemoteId, 3001L));
+
+                        File.WriteAllText(catalogue, original);
+                        Assert.True(TrackUI.DownloadAlbumInfo(null, handler, 2001, false, true, true));
+                        var info = TrackUI.TrackInfoFromTrack(handler.Track.GetOne(Track.Field.RemoteId, 4001L), null);
+                        Assert.Equal("Aria", info.track_title);
+                        Assert.Equal("", info.filename);
+                    });
+            }
+            finally { File.WriteAllText(catalogue, original); }
+        }
+
+        /// <summary>
         /// Ratings reach the service only while the user lets them be sent; each send carries every rated work the
         /// service knows, and a rated work that was never identified stops neither the start nor a send.
         /// </summary>
