@@ -87,13 +87,11 @@ namespace Bralevan.Player {
                     if (s != null && s.Length > 0) { t[Track.Field.ISRC] = s[0]; }
 
                     s = xiph.GetField("bralevanTrackId");
-                    // Convert.ToInt64 throws on non-numeric text, which aborts the rest of the
-                    // method through the outer catch, so title, album and track number are never
-                    // set.
-                    if (s != null && s.Length > 0) { t[Track.Field.RemoteId] = Convert.ToInt64(s[0]); }
+                    // Non-numeric text is skipped, so title, album and track number are still set.
+                    if (s != null && s.Length > 0 && long.TryParse(s[0], out long trackId)) { t[Track.Field.RemoteId] = trackId; }
 
                     s = xiph.GetField("bralevanAlbumId");
-                    if (s != null && s.Length > 0) { album[Album.Field.RemoteId] = Convert.ToInt64(s[0]); }
+                    if (s != null && s.Length > 0 && long.TryParse(s[0], out long albumId)) { album[Album.Field.RemoteId] = albumId; }
 
                     s = xiph.GetField("bralevanAlbumUrl");
                     if (s != null && s.Length > 0) { t[Track.Field.StoreUrl] = s[0]; }
@@ -132,7 +130,7 @@ namespace Bralevan.Player {
                         if (itif.Description.ToLowerInvariant() == "bralevantrackid")
                         {
                             string[] s = itif.Text;
-                            if (s != null && s.Length > 0 && !string.IsNullOrEmpty(s[0])) { t[Track.Field.RemoteId] = Convert.ToInt64(s[0]); }
+                            if (s != null && s.Length > 0 && !string.IsNullOrEmpty(s[0]) && long.TryParse(s[0], out long id)) { t[Track.Field.RemoteId] = id; }
                             // The shared counter c stops the scan once four recognised
                             // descriptions have been seen, even if some were repeats of the same
                             // description.
@@ -142,7 +140,7 @@ namespace Bralevan.Player {
                         if (itif.Description.ToLowerInvariant() == "bralevanalbumid")
                         {
                             string[] s = itif.Text;
-                            if (s != null && s.Length > 0 && !string.IsNullOrEmpty(s[0])) { album[Album.Field.RemoteId] = Convert.ToInt64(s[0]); }
+                            if (s != null && s.Length > 0 && !string.IsNullOrEmpty(s[0]) && long.TryParse(s[0], out long id)) { album[Album.Field.RemoteId] = id; }
                             if (++c == 4) { break; }
                         }
 

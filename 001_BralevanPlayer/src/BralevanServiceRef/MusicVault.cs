@@ -55,13 +55,13 @@ namespace Bralevan.Player.BralevanServiceRef
                     {
                         // Pumps UI messages while waiting so the window stays responsive. It
                         // rechecks every 3 seconds while more than MAX_CONCURRENT calls are
-                        // counted.
-                        while (_concurrent > MAX_CONCURRENT)
+                        // counted. The check and the count are taken together under the lock.
+                        while (true)
                         {
+                            lock (_lock) { if (_concurrent <= MAX_CONCURRENT) { ++_concurrent; break; } }
                             Application.DoEvents();
                             Thread.Sleep(1000*3);
                         }
-                        lock (_lock) { ++_concurrent; }
                         result = Invoke2(methodName, parameters);
                     }
                     finally { lock (_lock) { --_concurrent; } }
