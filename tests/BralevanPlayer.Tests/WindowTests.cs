@@ -261,6 +261,32 @@ namespace Bralevan.Player.Tests
         }
 
         [Fact]
+        public void CommandButtonPaintsItsFaceBeforeItsTextIsSet()
+        {
+            using (var button = new CommandButton())
+            using (var bitmap = new System.Drawing.Bitmap(96, 26))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(bitmap))
+                    Call(button, "OnPaint", new PaintEventArgs(g, button.ClientRectangle));
+                Assert.Equal(Colors.Red.ToArgb(), bitmap.GetPixel(40, 10).ToArgb());
+            }
+        }
+
+        /// <summary>The Identify all link keeps to the top right corner of a panel sized before it is shown.</summary>
+        [Fact]
+        public void IdentifyAllLinkKeepsToTheTopRightCorner()
+        {
+            using (var panel = new HeadedPanelMain { Size = new System.Drawing.Size(300, 100) })
+            {
+                LinkLabel link = Field<LinkLabel>(panel, "link");
+                panel.LinkVisibleIdentifyAll = true;
+                Assert.Equal(new System.Drawing.Point(300 - 1 - link.Width, 1), link.Location);
+                panel.Width = 400;
+                Assert.Equal(new System.Drawing.Point(400 - 1 - link.Width, 1), link.Location);
+            }
+        }
+
+        [Fact]
         public void AboutLinksLogoTrayAndExit()
         {
             Config.DefaultTab = Tab.Collection;
@@ -275,9 +301,19 @@ namespace Bralevan.Player.Tests
                 Run((form, handler, player) =>
                 {
                     string about = null;
-                    Service.Answer<AboutForm>(f => { about = f.Text; Call(f, "commandOk_Click", f, EventArgs.Empty); });
+                    bool entered = false;
+                    // Enter presses the dialog's OK button.
+                    Service.Answer<AboutForm>(f =>
+                    {
+                        about = f.Text;
+                        Field<CommandButton>(f, "commandOk").Click += (s, e) => entered = true;
+                        Call(f, "ProcessDialogKey", Keys.Enter);
+                        if (!entered)
+                            Call(f, "commandOk_Click", f, EventArgs.Empty);
+                    });
                     Call(form, "commandManageCollectionAbout_Click", form, EventArgs.Empty);
                     Assert.Equal("About Bralevan Player", about);
+                    Assert.True(entered);
 
                     Call(form, "linkLabel1_LinkClicked", form, new LinkLabelLinkClickedEventArgs(null));
                     Call(form, "linkLabel2_LinkClicked", form, new LinkLabelLinkClickedEventArgs(null));

@@ -87,6 +87,9 @@ namespace Bralevan.Player.Controls
 		public CommandButton()
 		{
 			this.EnabledChanged += new EventHandler(CommandButton_EnabledChanged);
+			// The state bitmaps exist from the start, so a button shown before its Text is set
+			// paints an empty face.
+			OverlayText();
 		}
 
 		void CommandButton_EnabledChanged(object sender, EventArgs e)
@@ -279,6 +282,11 @@ namespace Bralevan.Player.Controls
 		{
 			// NOTA: le immagini statiche non cambiano mai
 
+			// The previous clones belong to this button alone.
+			foreach (Image image in new Image[] { this._imageHover, this._imageNormal, this._imagePressed, this._imageDisabled }) {
+				if (image != null) image.Dispose();
+			}
+
 			this._imageHover = OverlayTextOnImage(this._shadow ? _staticShadowImageHover : _staticImageHover, this.Text, this._shadow);
 			this._imageNormal = OverlayTextOnImage(this._shadow ? _staticShadowImageNormal : _staticImageNormal, this.Text, this._shadow);
 			this._imagePressed = OverlayTextOnImage(this._shadow ? _staticShadowImagePressed : _staticImagePressed, this.Text, this._shadow);
@@ -307,7 +315,7 @@ namespace Bralevan.Player.Controls
 				// This matches the face of the shadowless image at (4,4). The outline is shown
 				// only while the button is the default and enabled.
 				Point point = new Point(4, 4);
-				GraphicsPath path = Utils.CreateRoundedRectanglePath(point, _imageSize);
+				using (GraphicsPath path = Utils.CreateRoundedRectanglePath(point, _imageSize))
 				using (Pen pen = new Pen(Colors.White)) {
 					pe.Graphics.DrawPath(pen, path);
 				}
@@ -330,9 +338,10 @@ namespace Bralevan.Player.Controls
 
 		public new void PerformClick()
 		{
-			// OnClick is raised only when the control can be selected, so a hidden or disabled
-			// button ignores PerformClick.
-			if (this.CanSelect) {
+			// OnClick is raised only when the button and its parents are visible and enabled, so a
+			// hidden or disabled button ignores PerformClick. CanSelect is always false for a
+			// PictureBox.
+			if (this.Visible && this.Enabled) {
 				this.OnClick(EventArgs.Empty);
 			}
 		}

@@ -81,11 +81,15 @@ namespace Bralevan.Player.Controls
 
         private void _control_MouseDown(object sender, MouseEventArgs e)
         {
-            // When not draggable the press point stays as it was, so a point stored earlier can
-            // still start a drag.
+            // When not draggable the press point is cleared, so a point stored earlier cannot
+            // start a drag.
             if (_draggable)
             {
                 _pointMouseDown = e.Location;
+            }
+            else
+            {
+                _pointMouseDown = Point.Empty;
             }
         }
     }

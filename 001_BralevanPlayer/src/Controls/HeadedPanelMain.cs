@@ -10,6 +10,8 @@ namespace Bralevan.Player.Controls
     public class HeadedPanelMain : HeadedPanel
     {
         private LinkLabel link;
+        // The link's own setting: link.Visible reads false while the panel itself is hidden.
+        private bool linkVisible;
 
         public event EventHandler LinkClickedIdentifyAll;
 
@@ -23,8 +25,8 @@ namespace Bralevan.Player.Controls
 
         public bool LinkVisibleIdentifyAll
         {
-            get { return link.Visible; }
-            set { link.Visible = value; }
+            get { return linkVisible; }
+            set { link.Visible = linkVisible = value; HeadedPanelMain_Resize(this, EventArgs.Empty); }
         }
 
         public Color LinkColor

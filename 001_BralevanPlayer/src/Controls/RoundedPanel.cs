@@ -48,6 +48,7 @@ namespace Bralevan.Player.Controls {
                 pen.Width = 1;
                 e.Graphics.DrawPath(pen, path);
             }
+            path.Dispose();
         }
 
         protected override void OnResize(System.EventArgs eventargs) {
