@@ -102,6 +102,39 @@ namespace Bralevan.Player.Tests
                 });
         }
 
+        /// <summary>Edits on a track are saved to that track, or kept on Cancel, when the unimported-tracks box rebuilds the tree.</summary>
+        [Fact]
+        public void TrackEditsSurviveTheTreeRebuiltByTheUnimportedTracksBox()
+        {
+            WindowTests.Run((form, handler, player) =>
+            {
+                long id = Library.AddAlbum(handler, "Sample", "Goldberg", "Instrumental", "Baroque", "Aria");
+                Action<EditAlbumForm, string, DialogResult> edit = (f, title, answer) =>
+                {
+                    TreeView tree = WindowTests.Field<TreeView>(f, "tv");
+                    tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0];
+                    ((CheckBox)Cell(f, Track.Field.Title, 2)).Checked = true;
+                    Cell(f, Track.Field.Title, 1).Text = title;
+                    WindowTests.Answer("MessageBoxForm", box => box.DialogResult = answer);
+                    CheckBox empties = WindowTests.Field<CheckBox>(f, "checkEmpties");
+                    empties.Checked = !empties.Checked;
+                };
+                string saved = null;
+                Service.Answer<EditAlbumForm>(f =>
+                {
+                    edit(f, "Aria da capo", DialogResult.Yes);
+                    saved = handler.Track.GetOne(Track.Field.AlbumId, id).ValueString(Track.Field.Title);
+                    edit(f, "Aria again", DialogResult.Cancel);
+                    WindowTests.Call(f, "buttonSave_Click", f, EventArgs.Empty);
+                    f.Close();
+                });
+                using (var f = new EditAlbumForm(handler, EditingItem.Album, id))
+                    f.ShowDialog(form);
+                Assert.Equal("Aria da capo", saved);
+                Assert.Equal("Aria again", handler.Track.GetOne(Track.Field.AlbumId, id).ValueString(Track.Field.Title));
+            });
+        }
+
         /// <summary>The program started by its Main reports the refusal under its name and goes on.</summary>
         [Fact]
         public void EditWithoutRegisteringFetchesNothingAndIsReported()

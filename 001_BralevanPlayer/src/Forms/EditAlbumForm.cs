@@ -250,8 +250,11 @@ namespace Bralevan.Player.Forms
         /// </summary>
         private void SelectNode(TreeNode node)
         {
+            // The selection moves first, so a save prompt it raises saves the node the panel shows;
+            // a cancelled prompt keeps that node and its unsaved panel.
+            this.tv.SelectedNode = node;
+            if (this.tv.SelectedNode != node) return;
             this._selectedNode = node;
-            this.tv.SelectedNode = this._selectedNode;
 
             if (node == null) return;
 
@@ -633,6 +636,8 @@ namespace Bralevan.Player.Forms
             {
                 this.components.Dispose();
             }
+            // The picture box does not dispose its image, which holds the cover file open.
+            if (disposing && this.pic.Image != null) this.pic.Image.Dispose();
             base.Dispose(disposing);
         }
 
