@@ -160,7 +160,7 @@ namespace Bralevan.Player.Forms
                         builder.AppendLine(album.Title);
                       	int num = 1;
                         // With no disc list the album is shown as disc 1.
-                        if (album.Discs.Count > 0) {
+                        if (album.Discs != null && album.Discs.Count > 0) {
                         	num = album.Discs[0].Number;
                         }
                         builder.AppendLine("Disk " + num + " of " + album.DiscCount);
