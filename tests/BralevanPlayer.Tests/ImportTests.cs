@@ -292,6 +292,73 @@ namespace Bralevan.Player.Tests
             });
         }
 
+        /// <summary>65 files of the sample album that recognition does not know: the first is matched by its number.</summary>
+        [Fact]
+        public void FolderOfMoreThan64UnrecognisedFilesIsIdentified()
+        {
+            using (Service.Start())
+            {
+                WindowTests.Run((form, handler, player) =>
+                {
+                    Assert.True(Service.Register(handler, Service.RegisteredEmail));
+                    var files = Clips("many", 1, SampleAlbum, "Bralevan Ensemble", "Unknown");
+                    for (int i = 2; i <= 65; i++)
+                        File.Copy(files[0], files[0].Replace("01 Unknown", i + " Unknown"));
+                    AnswerImportForm();
+                    WindowTests.Call(form, "dropZone_DragDrop", form, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { Path.GetDirectoryName(files[0]) }), 0, 0, 0, DragDropEffects.All, DragDropEffects.None));
+                    Assert.Equal(4001, handler.Track.GetOne(Track.Field.FilePath, files[0]).ValueLong(Track.Field.RemoteId));
+                });
+            }
+        }
+
+        /// <summary>Clicks on the waiting row, an album forced while other groups are identified, and a click on the View cell of an unmatched row.</summary>
+        [Fact]
+        public void ImportFormAnswersClicksWhileIdentifyingAndAfterAnAlbumIsForced()
+        {
+            using (Service.Start())
+            {
+                WindowTests.Run((form, handler, player) =>
+                {
+                    Assert.True(Service.Register(handler, Service.RegisteredEmail));
+                    var files = Clips("g0", 2).Concat(Clips("g1", 2, Suites, "Leipzig Baroque Players", "Air", "Gavotte I & II")).ToList();
+                    files.Add(PlaybackTests.Wav(Path.Combine(Library.Home, "clips", "g2" + Guid.NewGuid().ToString("N"), "Untagged.wav"), 1));
+                    Service.Answer<ImportForm>(import =>
+                    {
+                        var lv = WindowTests.Field<ListView>(import, "lv");
+                        Action<MouseButtons, System.Drawing.Rectangle> click = (button, cell) =>
+                            WindowTests.Call(import, "lv_MouseUp", lv, new MouseEventArgs(button, 1, cell.X + 2, cell.Y + 2, 0));
+                        Action<int> wait = groups =>
+                        {
+                            for (var watch = Stopwatch.StartNew(); WindowTests.Field<int>(import, "_currentGroup") < groups && watch.Elapsed.TotalSeconds < 60; System.Threading.Thread.Sleep(20))
+                                Application.DoEvents();
+                        };
+                        // The "Please wait..." row while the first group is identified.
+                        Assert.Null(lv.Items[0].Tag);
+                        click(MouseButtons.Left, lv.Items[0].Bounds);
+                        click(MouseButtons.Right, lv.Items[0].Bounds);
+                        Assert.False(WindowTests.Field<ContextMenuStrip>(import, "menu").Visible);
+
+                        // The first group's album, forced from its menu while the others are identified.
+                        wait(1);
+                        click(MouseButtons.Right, lv.Items[files[0]].Bounds);
+                        WindowTests.Field<ToolStripMenuItem>(import, "menuItemChangeAlbum").DropDownItems.OfType<ToolStripAlbumMenuItem>().First().PerformClick();
+                        WindowTests.Field<ContextMenuStrip>(import, "menu").Close();
+                        wait(3);
+
+                        Assert.Equal(5, lv.Items.Count);
+                        var untagged = lv.Items[files[4]];
+                        Assert.False(untagged.Checked);
+                        click(MouseButtons.Left, untagged.SubItems[WindowTests.Field<ColumnHeader>(import, "colView").Index].Bounds);
+                        WindowTests.Call(import, "buttonImport_Click", import, EventArgs.Empty);
+                    });
+                    var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, files.ToArray()), 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
+                    WindowTests.Call(form, "dropZone_DragDrop", form, drop);
+                    AssertIdentified(form, handler, files.Take(2).ToList());
+                    Assert.Equal(4004, handler.Track.GetOne(Track.Field.FilePath, files[2]).ValueLong(Track.Field.RemoteId));
+                });
+            }
+        }
+
         /// <summary>A file with no tags and no number in its name is imported once, under its name, and its track shows with no number.</summary>
         [Fact]
         public void UntaggedFileIsImportedUnderItsNameAndOnlyOnce()

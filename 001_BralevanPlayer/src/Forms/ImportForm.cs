@@ -388,8 +388,8 @@ namespace Bralevan.Player.Forms
       if (e.UpdateType == StatusUpdateType.Complete)
       {
         // The group counter advances before the rows are refreshed, so later progress events land
-        // in the next group's band.
-        _currentGroup++;
+        // in the next group's band. A group that completes again (a forced album) is not counted.
+        if (this.lv.Groups[e.Group.Name] == null) _currentGroup++;
         this.UpdateGroup(e.Group);
       }
     }
@@ -592,7 +592,8 @@ namespace Bralevan.Player.Forms
 
     private void ShowMenu(ListViewItem lvi, Point p)
     {
-      if (lvi != null)
+      // The "Please wait..." row has no file, so it has no menu.
+      if (lvi != null && lvi.Tag != null)
       {
         IdentifierFile file = (IdentifierFile) lvi.Tag;
         // Both submenus are rebuilt on every open from the clicked row's current group and match.
@@ -687,14 +688,14 @@ namespace Bralevan.Player.Forms
       {
         this.ShowMenu(lvi, this.lv.PointToScreen(e.Location));
       }
-      else if (lvsi != null)
+      else if (lvsi != null && lvi.Tag != null)
       {
         // A left click on the Edit cell opens the same menu as a right click.
         if (lvsi.Equals(lvi.SubItems[colEdit.Index]))
         {
           this.ShowMenu(lvi, this.lv.PointToScreen(e.Location));
         }
-        else if (lvsi.Equals(lvi.SubItems[colView.Index]))
+        else if (lvsi.Equals(lvi.SubItems[colView.Index]) && ((IdentifierFile)lvi.Tag).RemoteTrackId.HasValue)
         {
           var l = this._handler.Track.GetFieldOne<long>(Track.Field.Id, Track.Field.RemoteId, ((IdentifierFile)lvi.Tag).RemoteTrackId.Value);
           if (l.HasValue)

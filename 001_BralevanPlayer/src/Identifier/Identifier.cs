@@ -249,9 +249,9 @@ namespace Bralevan.Player.Identifier
                     if (file.RemoteAlbumId == null) processfiles.Add(file);
                 }
 
-                // One thread per unmatched file, all running at once. WaitAll blocks until every
-                // thread has set its event, so LassoResponses are complete before the matching
-                // below reads them.
+                // One thread per unmatched file, all running at once. Each event is waited for in
+                // turn, then closed, so LassoResponses are complete before the matching below reads
+                // them.
                 WaitHandle[] waitHandles = new WaitHandle[processfiles.Count];
                 int i = 0;
                 foreach (IdentifierFile processfile in processfiles) {
@@ -259,7 +259,10 @@ namespace Bralevan.Player.Identifier
                     i++;
                 }
 
-                WaitHandle.WaitAll(waitHandles);
+                foreach (WaitHandle waitHandle in waitHandles) {
+                    waitHandle.WaitOne();
+                    waitHandle.Close();
+                }
             }
 
             group.Update("Matching results", StatusUpdateType.Progress, 60);
@@ -439,7 +442,7 @@ namespace Bralevan.Player.Identifier
 
         /// <summary>
         /// Runs DoLasso for one file on its own thread. The event is set whether DoLasso succeeds
-        /// or throws, so the WaitAll in IdentifyGroup is released even when a file's lookup fails.
+        /// or throws, so the wait in IdentifyGroup is released even when a file's lookup fails.
         /// </summary>
         private class BackgroundLasso
         {
