@@ -590,12 +590,10 @@ namespace Bralevan.Player.Forms
 								item.Image = File.Exists(imagePath)
 									? Image.FromFile(imagePath)
 									: Resources.NoImage;
-								// A cover read from its file is released with the item.
-								if (File.Exists(imagePath))
-								{
-									Image cover = item.Image;
-									item.Disposed += delegate { cover.Dispose(); };
-								}
+								// The cover, read from its file or a fresh copy of the placeholder, is released
+								// with the item.
+								Image cover = item.Image;
+								item.Disposed += delegate { cover.Dispose(); };
 							}
 							else
 							{

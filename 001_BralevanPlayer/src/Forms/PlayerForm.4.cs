@@ -424,12 +424,10 @@ namespace Bralevan.Player.Forms
                                 // the NoImage resource is shown instead.
                                 String imagename = Path.Combine(Filenames.AlbumImageFolder, albumid.Value + "Large.jpg");
                                 item.Image = File.Exists(imagename) ? Image.FromFile(imagename) : Properties.Resources.NoImage;
-                                // A cover read from its file is released with the item.
-                                if (File.Exists(imagename))
-                                {
-                                    Image cover = item.Image;
-                                    item.Disposed += delegate { cover.Dispose(); };
-                                }
+                                // The cover, read from its file or a fresh copy of the placeholder, is released
+                                // with the item.
+                                Image cover = item.Image;
+                                item.Disposed += delegate { cover.Dispose(); };
                             }
                             else
                             {
