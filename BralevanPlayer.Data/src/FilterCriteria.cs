@@ -22,22 +22,22 @@ namespace Bralevan.Player.Data
                 return null;
             }
 
-            var dic = new Dictionary<object, object>();
+            var filter = new Dictionary<object, object>();
 
             if ( !string.IsNullOrEmpty( c.Category ) )
             {
-                dic.Add( Define.Work.Field.Genre, c.Category );
+                filter.Add( Define.Work.Field.Genre, c.Category );
             }
             if ( !string.IsNullOrEmpty( c.Period ) )
             {
-                dic.Add( Define.Work.Field.Period, c.Period );
+                filter.Add( Define.Work.Field.Period, c.Period );
             }
 
             // Always restricts to tracks whose file path is not null, so even with no genre or
             // period the filter is never empty.
-            dic.Add( Define.Track.Field.FilePath, new ExtendedValue( ExtendedValueType.Null, ExtendedValueOperation.Not ) );
+            filter.Add( Define.Track.Field.FilePath, new ExtendedValue( ExtendedValueType.Null, ExtendedValueOperation.Not ) );
 
-            return dic;
+            return filter;
         }
         #endregion
 
