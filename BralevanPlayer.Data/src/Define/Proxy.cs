@@ -107,7 +107,7 @@ namespace Bralevan.Player.Data.Define
         /// </summary>
         public static IDictionary<string, IList<int>> Descriptor( SQLiteDataReader reader )
         {
-            var dic = new Dictionary<string, IList<int>>( );
+            var groups = new Dictionary<string, IList<int>>( );
 
             for ( var i = 0; i < reader.FieldCount; i++ )
             {
@@ -116,24 +116,24 @@ namespace Bralevan.Player.Data.Define
                 if ( p > 0 ) // we expect at least one char for the name of the db
                 {
                     column = column.Substring( 0, p );
-                    if ( dic.ContainsKey( column ) )
+                    if ( groups.ContainsKey( column ) )
                     {
-                        var l = dic[column];
-                        l.Add( i );
-                        dic[column] = l;
+                        var indices = groups[column];
+                        indices.Add( i );
+                        groups[column] = indices;
                     }
                     else
                     {
-                        dic.Add( column, new List<int> { i } );
+                        groups.Add( column, new List<int> { i } );
                     }
                 }
             }
 
-            return dic;
+            return groups;
         }
 
         /// <summary>
-        /// Plain casts; a Proxy of another T throws InvalidCastException.
+        /// A plain cast; a Proxy of another T throws InvalidCastException.
         /// </summary>
         public static Proxy<T> ToGeneric<T>( Proxy p ) where T : struct
         {
@@ -142,7 +142,7 @@ namespace Bralevan.Player.Data.Define
 
         public static Proxy FromGeneric<T>( Proxy<T> p ) where T : struct
         {
-            return ( Proxy )p;
+            return p;
         }
 
         // this utility method converts a list of proxies into a data table.

@@ -30,37 +30,37 @@ namespace Bralevan.Player.Data.Define
             {
                 case DataType.Boolean:
                     {
-                        var xV = x.ValueBool( _e );
-                        var yV = y.ValueBool( _e );
-                        if ( xV == null || yV == null )
+                        var xValue = x.ValueBool( _e );
+                        var yValue = y.ValueBool( _e );
+                        if ( xValue == null || yValue == null )
                         {
-                            if ( xV != null || yV != null )
+                            if ( xValue != null || yValue != null )
                             {
-                                return xV == null ? -1 : 1;
+                                return xValue == null ? -1 : 1;
                             }
                             else
                             {
                                 return 0;
                             }
                         }
-                        return xV.Value.CompareTo( yV.Value );
+                        return xValue.Value.CompareTo( yValue.Value );
                     }
                 case DataType.Integer:
                     {
-                        var xV = x.ValueLong( _e );
-                        var yV = y.ValueLong( _e );
-                        if ( xV == null || yV == null )
+                        var xValue = x.ValueLong( _e );
+                        var yValue = y.ValueLong( _e );
+                        if ( xValue == null || yValue == null )
                         {
-                            if ( xV != null || yV != null )
+                            if ( xValue != null || yValue != null )
                             {
-                                return xV == null ? -1 : 1;
+                                return xValue == null ? -1 : 1;
                             }
                             else
                             {
                                 return 0;
                             }
                         }
-                        return xV.Value.CompareTo( yV.Value );
+                        return xValue.Value.CompareTo( yValue.Value );
                     }
                 case DataType.Text:
                     {
@@ -134,7 +134,7 @@ namespace Bralevan.Player.Data.Define
 
         public Proxy<T> ToGeneric( Proxy p ) { return ( Proxy<T> )p; }
 
-        public Proxy FromGeneric( Proxy<T> p ) { return ( Proxy )p; }
+        public Proxy FromGeneric( Proxy<T> p ) { return p; }
 
         #region mutated from virtual
         public Db<T> Db { get { return _db; } }
