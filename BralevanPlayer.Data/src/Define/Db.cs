@@ -124,10 +124,9 @@ namespace Bralevan.Player.Data.Define {
                     }
                     else if (o is ExtendedValue) {
                         ExtendedValue ev = (ExtendedValue)o;
-                        ExtendedValueType t = ev.Type;
                         // Only the Null type is handled. It yields IS NULL, or IS NOT NULL with
                         // Not; any other type or operation throws.
-                        if (t == ExtendedValueType.Null) {
+                        if (ev.Type == ExtendedValueType.Null) {
                             switch (ev.Operation) {
                             case ExtendedValueOperation.None:
                                 q.Append(" IS NULL ");

@@ -518,11 +518,11 @@ namespace Bralevan.Player.Data.Define
             {
                 order = "ORDER BY " + order;
             }
-            IList<Proxy<T>> protos = GetInternal( search, filter, order, true );
-            if ( null != protos && protos.Count != 0 )
+            IList<Proxy<T>> proxies = GetInternal( search, filter, order, true );
+            if ( null != proxies && proxies.Count != 0 )
             {
                 // Null means no row matched the filter and search.
-                return protos[0];
+                return proxies[0];
             }
             return null;
         }
@@ -723,19 +723,19 @@ namespace Bralevan.Player.Data.Define
                 using ( SQLiteDataReader reader = command.ExecuteReader() )
                 {
                     // A query with no matches gives an empty list, never null.
-                    List<Proxy<T>> protos = new List<Proxy<T>>();
+                    List<Proxy<T>> proxies = new List<Proxy<T>>();
                     if ( reader.HasRows )
                     {
                         // The column layout is read once per result set and reused for every row.
                         IDictionary<String, IList<Int32>> fieldInfo = Proxy.Descriptor( reader );
                         while ( reader.Read() )
                         {
-                            Proxy<T> proto = CreateProxy();
-                            proto.Populate( reader, fieldInfo );
-                            protos.Add( proto );
+                            Proxy<T> proxy = CreateProxy();
+                            proxy.Populate( reader, fieldInfo );
+                            proxies.Add( proxy );
                         }
                     }
-                    return protos;
+                    return proxies;
                 }
             }
         }
@@ -769,19 +769,19 @@ namespace Bralevan.Player.Data.Define
                 {
                     StringBuilder query = new StringBuilder( "UPDATE " + Table() + " SET " );
                     Int32 count = 0;
-                    foreach ( T t1 in toUpdate )
+                    foreach ( T field in toUpdate )
                     {
                         if ( count > 0 )
                         {
                             query.Append( ", " );
                         }
-                        query.Append( t1 + "=@param" + count );
-                        command.Parameters.AddWithValue( "@param" + count, proxy[t1] );
+                        query.Append( field + "=@param" + count );
+                        command.Parameters.AddWithValue( "@param" + count, proxy[field] );
                         count++;
                     }
                     count = 0;
                     query.Append( " WHERE " );
-                    foreach ( T t1 in selector )
+                    foreach ( T field in selector )
                     {
                         if ( count > 0 )
                         {
@@ -791,8 +791,8 @@ namespace Bralevan.Player.Data.Define
                         // with the SET parameters. For two SET and two WHERE fields the names are
                         // @param0, @param1, @param00 and @param01. Every value, in both clauses,
                         // is read from the proxy itself.
-                        query.Append( t1 + "=@param0" + count + " " );
-                        command.Parameters.AddWithValue( "@param0" + count, proxy[t1] );
+                        query.Append( field + "=@param0" + count + " " );
+                        command.Parameters.AddWithValue( "@param0" + count, proxy[field] );
                         count++;
                     }
                     command.CommandText = query.ToString();
@@ -898,24 +898,24 @@ namespace Bralevan.Player.Data.Define
             using ( supplied ? null : t )
             using ( SQLiteCommand command = _conn.CreateCommand() )
             {
-                StringBuilder parameters = new StringBuilder();
-                StringBuilder argFacility = new StringBuilder();
+                StringBuilder columns = new StringBuilder();
+                StringBuilder placeholders = new StringBuilder();
                 Int32 count = 0;
                 // Only fields holding a value are inserted, so omitted columns take their DEFAULT
                 // or NULL. If no field is set, the column list is empty.
-                foreach ( T t1 in proxy.NonNulls() )
+                foreach ( T field in proxy.NonNulls() )
                 {
                     if ( count > 0 )
                     {
-                        parameters.Append( ", " );
-                        argFacility.Append( ", " );
+                        columns.Append( ", " );
+                        placeholders.Append( ", " );
                     }
-                    parameters.Append( t1 );
-                    argFacility.Append( "@" + t1 );
-                    command.Parameters.AddWithValue( "@" + t1, proxy[t1] );
+                    columns.Append( field );
+                    placeholders.Append( "@" + field );
+                    command.Parameters.AddWithValue( "@" + field, proxy[field] );
                     count++;
                 }
-                command.CommandText = "INSERT INTO " + Table() + "(" + parameters + ") VALUES (" + argFacility + ")";
+                command.CommandText = "INSERT INTO " + Table() + "(" + columns + ") VALUES (" + placeholders + ")";
                 // A single-column primary key is treated as an auto-assigned rowid. The new key is
                 // read back with last_insert_rowid and written into the member named "Id".
                 // Enum.Parse throws if T has no such member, so any table with a one-field key
@@ -1009,18 +1009,18 @@ namespace Bralevan.Player.Data.Define
                 command.CommandText = query.ToString();
                 using ( SQLiteDataReader reader = command.ExecuteReader() )
                 {
-                    List<Proxy<T>> protos = new List<Proxy<T>>();
+                    List<Proxy<T>> proxies = new List<Proxy<T>>();
                     if ( reader.HasRows )
                     {
                         IDictionary<String, IList<Int32>> fieldInfo = Proxy.Descriptor( reader );
                         while ( reader.Read() )
                         {
-                            Proxy<T> proto = CreateProxy();
-                            proto.Populate( reader, fieldInfo );
-                            protos.Add( proto );
+                            Proxy<T> proxy = CreateProxy();
+                            proxy.Populate( reader, fieldInfo );
+                            proxies.Add( proxy );
                         }
                     }
-                    return protos;
+                    return proxies;
                 }
             }
         }
@@ -1074,13 +1074,13 @@ namespace Bralevan.Player.Data.Define
 
         private IList<X?> GetField<X>( T field, IDictionary<Object, Object> filter, Boolean distinct, String order, Boolean one ) where X : struct
         {
-            IList<Proxy<T>> protos = GetFields( new List<T>() { field }, filter, distinct, order, one );
-            List<X?> values = new List<X?>( protos.Count );
-            foreach ( Proxy<T> proto in protos )
+            IList<Proxy<T>> proxies = GetFields( new List<T>() { field }, filter, distinct, order, one );
+            List<X?> values = new List<X?>( proxies.Count );
+            foreach ( Proxy<T> proxy in proxies )
             {
                 // Unboxing to X? turns a null field into null. Any other stored type must be
                 // exactly X, or the cast throws.
-                values.Add( (X?)proto[field] );
+                values.Add( (X?)proxy[field] );
             }
             return values;
         }
@@ -1092,12 +1092,12 @@ namespace Bralevan.Player.Data.Define
 
         public IList<String> GetStringField( T field, IDictionary<Object, Object> filter, Boolean distinct, String order, Boolean one )
         {
-            IList<Proxy<T>> protos = GetFields( new List<T>() { field }, filter, distinct, order, one );
-            List<String> values = new List<String>( protos.Count );
-            foreach ( Proxy<T> proto in protos )
+            IList<Proxy<T>> proxies = GetFields( new List<T>() { field }, filter, distinct, order, one );
+            List<String> values = new List<String>( proxies.Count );
+            foreach ( Proxy<T> proxy in proxies )
             {
                 // A null field stays null in the returned list.
-                values.Add( (String)proto[field] );
+                values.Add( (String)proxy[field] );
             }
             return values;
         }
