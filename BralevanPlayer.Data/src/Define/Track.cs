@@ -93,14 +93,12 @@ namespace Bralevan.Player.Data.Define
 
 		public override IList<Track.Field> PrimaryKey()
 		{
-			var a = new Field[] { Field.Id };
-			return new List<Field>(a);
+			return new List<Field>(new Field[] { Field.Id });
 		}
 
 		public override IList<Track.Field> DefaultSort()
 		{
-			var a = new Field[] { Field.DiscNumber, Field.Sequence };
-			return new List<Field>(a);
+			return new List<Field>(new Field[] { Field.DiscNumber, Field.Sequence });
 		}
 
 		/// <summary>
@@ -410,28 +408,28 @@ namespace Bralevan.Player.Data.Define
 		protected override void AfterDelete(SQLiteCommand command, 
 						IDictionary<object, object> filter, SQLiteTransaction t, List<Proxy> fromBefore)
 		{
-			var a = fromBefore.ConvertAll<Proxy<Track.Field>>(Proxy.ToGeneric<Track.Field>);
-			var workIds = Proxy<Track.Field>.ExtractProxyField<long>(a, Track.Field.WorkId);
-			var albumIds = Proxy<Track.Field>.ExtractProxyField<long>(a, Track.Field.AlbumId);
+			var tracks = fromBefore.ConvertAll<Proxy<Track.Field>>(Proxy.ToGeneric<Track.Field>);
+			var workIds = Proxy<Track.Field>.ExtractProxyField<long>(tracks, Track.Field.WorkId);
+			var albumIds = Proxy<Track.Field>.ExtractProxyField<long>(tracks, Track.Field.AlbumId);
 			if (workIds.Count > 0) {
 				var works = new Work(_conn).Get(Work.Field.Id, workIds);
 				var nowPointless = new List<long>(workIds);
-				foreach (var doomed in works) {
+				foreach (var work in works) {
 					// The reload starts from tracks, so only works that still have a track come
 					// back; they are kept and every other work is deleted.
-					if (0 != doomed.SpecificProxies<Track.Field>().Count)
-						nowPointless.RemoveAll(id => id == doomed.ValueLong(Work.Field.Id).Value);
+					if (0 != work.SpecificProxies<Track.Field>().Count)
+						nowPointless.RemoveAll(id => id == work.ValueLong(Work.Field.Id).Value);
 				}
 				if (nowPointless.Count > 0) 
 					new Work(_conn).Delete(Work.Field.Id, nowPointless, t);
 			}
 
 			if (albumIds.Count > 0) {
-				var works = new Album(_conn).Get(Album.Field.Id, albumIds);
+				var albums = new Album(_conn).Get(Album.Field.Id, albumIds);
 				var nowPointless = new List<long>(albumIds);
-				foreach (var doomed in works) {
-					if (0 != doomed.SpecificProxies<Track.Field>().Count)
-						nowPointless.RemoveAll(id => id == doomed.ValueLong(Album.Field.Id).Value);
+				foreach (var album in albums) {
+					if (0 != album.SpecificProxies<Track.Field>().Count)
+						nowPointless.RemoveAll(id => id == album.ValueLong(Album.Field.Id).Value);
 				}
 				if (nowPointless.Count > 0) 
 					new Album(_conn).Delete(Album.Field.Id, nowPointless, t);
