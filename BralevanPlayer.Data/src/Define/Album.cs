@@ -107,15 +107,13 @@ namespace Bralevan.Player.Data.Define
 
 		public override System.Collections.Generic.IList<Field> PrimaryKey()
 		{
-			var a = new Field[] { Field.Id };
-			return new List<Field>(a);
+			return new List<Field>(new Field[] { Field.Id });
 		}
 
 		public override System.Collections.Generic.IList<Album.Field> DefaultSort()
 		{
             // Id follows Title so that albums with the same title still sort in a stable order.
-            var a = new Field[] { Field.Title, Field.Id };
-			return new List<Field>(a);
+            return new List<Field>(new Field[] { Field.Title, Field.Id });
 		}
 
 		public override string Label(Album.Field e)
@@ -253,30 +251,30 @@ namespace Bralevan.Player.Data.Define
 							var descriptor = Proxy.Descriptor(reader);
 							// This dictionary spans every album in the result, so a work is
 							// created and attached to an album only the first time its id is seen.
-							var worksD = new Dictionary<long, Proxy<Work.Field>>();
+							var works = new Dictionary<long, Proxy<Work.Field>>();
 
-							var albumsD = new Dictionary<long, Proxy<Album.Field>>();
+							var albums = new Dictionary<long, Proxy<Album.Field>>();
 
 							while (reader.Read())
 								{
 									long albumId = (long)reader[Db.Alias(Album.Field.Id)];
 									Proxy<Album.Field> album;
-									if (albumsD.ContainsKey(albumId)) album = albumsD[albumId];
+									if (albums.ContainsKey(albumId)) album = albums[albumId];
 									else
 										{
 											album = CreateProxy();
 											album.Populate(reader, descriptor);
-											albumsD.Add(albumId, album);
+											albums.Add(albumId, album);
 										}
 											
 									long workId = (long)reader[Db.Alias(Work.Field.Id)];
 									Proxy<Work.Field> work;
-									if (worksD.ContainsKey(workId)) work = worksD[workId];
+									if (works.ContainsKey(workId)) work = works[workId];
 									else
 										{
 											work = new Work().CreateProxy();
 											work.Populate(reader, descriptor);
-											worksD.Add(workId, work);
+											works.Add(workId, work);
 											album.Proxies.Add(work);
 										}
 									
@@ -290,7 +288,7 @@ namespace Bralevan.Player.Data.Define
 									album.Proxies.Add(track);
 									work.Proxies.Add(track);
 								}
-							list.AddRange(albumsD.Values);
+							list.AddRange(albums.Values);
 						}
 					return list;
 				}

@@ -73,8 +73,7 @@ namespace Bralevan.Player.Data.Define
 
         public override IList<Field> PrimaryKey()
         {
-            Field[] key = new Field[] { Field.Id };
-            return new List<Field>(key);
+            return new List<Field>(new Field[] { Field.Id });
         }
 
         public override IList<Field> DefaultSort()
