@@ -482,7 +482,7 @@ namespace Bralevan.Player.Data.Define {
                 command.CommandText = query.ToString ();
 
                 using (SQLiteDataReader reader = command.ExecuteReader ()) {
-                    List<Proxy<Field>> stuff = new List<Proxy<Field>> ();
+                    List<Proxy<Field>> list = new List<Proxy<Field>> ();
                     if (reader.HasRows) {
                         var descriptor = Proxy.Descriptor (reader);
 
@@ -540,9 +540,9 @@ namespace Bralevan.Player.Data.Define {
                         // Only works are returned; albums and tracks reach the caller through the
                         // work's Proxies. Results follow the order in which each work first
                         // appears in the rows.
-                        stuff.AddRange (works.Values);
+                        list.AddRange (works.Values);
                     }
-                    return stuff;
+                    return list;
                 }
             }
         }
@@ -561,8 +561,7 @@ namespace Bralevan.Player.Data.Define {
                 var ids = Proxy<Field>.ExtractProxyField<long> (works,
                                                                 Field.Id);
                 if (ids.Count > 0) {
-                    Track track = new Track (_conn);
-                    track.Delete (Track.Field.WorkId, ids, t);
+                    new Track (_conn).Delete (Track.Field.WorkId, ids, t);
                 }
             }
             // The returned list must keep AlbumId, as AfterDelete reads the album ids from it.
@@ -591,8 +590,7 @@ namespace Bralevan.Player.Data.Define {
                     }
                 }
                 if (albumsWithNoWorks.Count > 0) {
-                    Album album = new Album (_conn);
-                    album.Delete (Album.Field.Id, albumsWithNoWorks, t);
+                    new Album (_conn).Delete (Album.Field.Id, albumsWithNoWorks, t);
                 }
             }
         }
