@@ -158,9 +158,9 @@ namespace Bralevan.Player.Data.Define
             IDictionary<string, IList<int>> map;
             // These dictionaries, keyed by Id, make sure each playlist, album and work is built
             // only once per call, however many rows repeat it.
-            Dictionary<long, Proxy<Field>> adm = new Dictionary<long, Proxy<Field>>();
-            Dictionary<long, Proxy<Album.Field>> alb = new Dictionary<long, Proxy<Album.Field>>();
-            Dictionary<long, Proxy<Work.Field>> wrk = new Dictionary<long, Proxy<Work.Field>>();
+            Dictionary<long, Proxy<Field>> playlists = new Dictionary<long, Proxy<Field>>();
+            Dictionary<long, Proxy<Album.Field>> albums = new Dictionary<long, Proxy<Album.Field>>();
+            Dictionary<long, Proxy<Work.Field>> works = new Dictionary<long, Proxy<Work.Field>>();
             using (var command = _conn.CreateCommand())
             {
                 var sql = new StringBuilder("SELECT " + Db.Select(new string[] { Db.SelectAll<Define.Playlist.Field>(), Db.SelectAll<Define.PlaylistItem.Field>(), Db.SelectAll<Define.Track.Field>(), Db.SelectAll<Define.Work.Field>()
@@ -200,15 +200,15 @@ namespace Bralevan.Player.Data.Define
                             Proxy<Field> parent;
                             // Later rows of the same playlist reuse the proxy built from its first
                             // row.
-                            if (adm.ContainsKey(id))
+                            if (playlists.ContainsKey(id))
                             {
-                                parent = adm[id];
+                                parent = playlists[id];
                             }
                             else
                             {
                                 parent = CreateProxy();
                                 parent.Populate(reader, map);
-                                adm.Add(id, parent);
+                                playlists.Add(id, parent);
                             }
                             
                             // Because of the left join, a playlist with no entries yields a row
@@ -217,63 +217,61 @@ namespace Bralevan.Player.Data.Define
                             if (reader[Db.Alias<PlaylistItem.Field>(PlaylistItem.Field.Id)] != DBNull.Value)
                             {
                                 // Playlist item
-                                var plid = new PlaylistItem();
-                                var p = plid.CreateProxy();
-                                p.Populate(reader, map);
-                                parent.Proxies.Add(p);
+                                var item = new PlaylistItem().CreateProxy();
+                                item.Populate(reader, map);
+                                parent.Proxies.Add(item);
 
                                     // Track
-                                    var tid = new Track();
-                                    var t = tid.CreateProxy();
-                                    t.Populate(reader, map);
-                                    p.Proxies.Add(t);
+                                    var track = new Track().CreateProxy();
+                                    track.Populate(reader, map);
+                                    item.Proxies.Add(track);
                                     
                                         // Album
-                                        long ialb = (long)reader[Db.Alias<Album.Field>(Album.Field.Id)];
-                                        Proxy<Album.Field> _alb;
+                                        long albumId = (long)reader[Db.Alias<Album.Field>(Album.Field.Id)];
+                                        Proxy<Album.Field> album;
                                         // Albums are shared across every playlist in this call. A
                                         // new album is added only to the playlist where it is
                                         // first met, and later playlists reach it through their
                                         // tracks.
-                                        if (alb.ContainsKey(ialb))
+                                        if (albums.ContainsKey(albumId))
                                         {
-                                            _alb = alb[ialb];
+                                            album = albums[albumId];
                                         }
                                         else
                                         {
-                                            _alb = new Album().CreateProxy();
-                                            _alb.Populate(reader, map);
-                                            alb.Add(ialb, _alb);
-                                            parent.Proxies.Add(_alb);
+                                            album = new Album().CreateProxy();
+                                            album.Populate(reader, map);
+                                            albums.Add(albumId, album);
+                                            parent.Proxies.Add(album);
                                         }
                                         // The link goes both ways, so an album lists every track
                                         // of it loaded in this call.
-                                        t.Proxies.Add(_alb);
-                                        _alb.Proxies.Add(t);
+                                        track.Proxies.Add(album);
+                                        album.Proxies.Add(track);
 
                                         // Work
-                                        long iwrk = (long)reader[Db.Alias<Work.Field>(Work.Field.Id)];
-                                        Proxy<Work.Field> _wrk;
-                                        if (wrk.ContainsKey(iwrk))
+                                        long workId = (long)reader[Db.Alias<Work.Field>(Work.Field.Id)];
+                                        Proxy<Work.Field> work;
+                                        if (works.ContainsKey(workId))
                                         {
-                                            _wrk = wrk[iwrk];
+                                            work = works[workId];
                                         }
                                         else
                                         {
-                                            _wrk = new Work().CreateProxy();
-                                            _wrk.Populate(reader, map);
-                                            wrk.Add(iwrk, _wrk);
+                                            work = new Work().CreateProxy();
+                                            work.Populate(reader, map);
+                                            works.Add(workId, work);
                                             // A new work is attached to the album of the row where
                                             // it is first seen, as well as to that playlist.
-                                            _alb.Proxies.Add(_wrk);
-                                            parent.Proxies.Add(_wrk);
+                                            album.Proxies.Add(work);
+                                            parent.Proxies.Add(work);
                                         }
                                         // Like albums, works link both ways with their tracks.
-                                        t.Proxies.Add(_wrk);
-                                        _wrk.Proxies.Add(t);
+                                        track.Proxies.Add(work);
+                                        work.Proxies.Add(track);
                             }
                         }
-                        result.AddRange(adm.Values);
+                        result.AddRange(playlists.Values);
                     }
                     return result;
                 }
@@ -294,7 +292,7 @@ namespace Bralevan.Player.Data.Define
             // at a deleted playlist. Each removed entry also fires the renumbering trigger.
             var playlists = GetField<long>(Playlist.Field.Id, filter);
 
-            new PlaylistItem(_conn).Delete(PlaylistItem.Field.PlaylistId, (object)playlists, t);
+            new PlaylistItem(_conn).Delete(PlaylistItem.Field.PlaylistId, playlists, t);
 
             // No deleted records are reported back from here.
             return null;
