@@ -285,8 +285,7 @@ namespace Bralevan.Player.Data
                 SQLiteParameter param_name = command.CreateParameter();
                 param_name.Value = name;
                 command.Parameters.Add(param_name);
-                object value = command.ExecuteScalar();
-                return (string)value;
+                return (string)command.ExecuteScalar();
             }
         }
 

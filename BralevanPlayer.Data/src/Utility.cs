@@ -100,7 +100,7 @@ namespace Bralevan.Player.Data
             try
             {
                 uint attribs = 0;
-                uint flags = SHGFI_ICON | (uint)(argSize != IconSize.Small ? SHGFI_LARGEICON : SHGFI_SMALLICON);
+                uint flags = SHGFI_ICON | (argSize != IconSize.Small ? SHGFI_LARGEICON : SHGFI_SMALLICON);
                 // For a path that does not exist the shell is told to use the given attributes, so
                 // an icon is still found by extension or folder type.
                 if (!System.IO.Directory.Exists(filename) && !System.IO.File.Exists(filename))
