@@ -62,7 +62,7 @@ namespace Bralevan.Player.BralevanServiceRef
                             Application.DoEvents();
                             Thread.Sleep(1000*3);
                         }
-                        result = Invoke2(methodName, parameters);
+                        result = InvokeLoggingErrors(methodName, parameters);
                     }
                     finally { lock (_lock) { --_concurrent; } }
                     return result;
@@ -95,13 +95,13 @@ namespace Bralevan.Player.BralevanServiceRef
         /// Performs the SOAP call step by step through the base class's non-public members, so the
         /// request and response objects are in hand for error logging.
         /// </summary>
-        private Object[] Invoke2(String methodName, Object[] parameters)
+        private Object[] InvokeLoggingErrors(String methodName, Object[] parameters)
         {
-            WebResponse wr = null;
+            WebResponse webResponse = null;
             WebRequest webRequest = null;
             try
             {
-                #region ???
+                #region Write the request
                 webRequest = this.GetWebRequest((Uri)base.GetType().InvokeMember("Uri", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.GetProperty, null, this, null));
                 base.GetType().InvokeMember("NotifyClientCallOut", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { webRequest });
                 base.GetType().InvokeMember("PendingSyncRequest", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.SetProperty, null, this, new object[] { webRequest });
@@ -117,12 +117,12 @@ namespace Bralevan.Player.BralevanServiceRef
                 finally { requestStream.Close(); }
                 #endregion
 
-                wr = this.GetWebResponse(webRequest);
+                webResponse = this.GetWebResponse(webRequest);
                 Stream responseStream = null;
                 try
                 {
-                    responseStream = wr.GetResponseStream();
-                    return (Object[])typeof(SoapHttpClientProtocol).InvokeMember("ReadResponse", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { message, wr, responseStream, false });
+                    responseStream = webResponse.GetResponseStream();
+                    return (Object[])typeof(SoapHttpClientProtocol).InvokeMember("ReadResponse", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { message, webResponse, responseStream, false });
                 }
                 catch (System.Reflection.TargetInvocationException e) when (e.InnerException is System.Xml.XmlException)
                 {
@@ -136,7 +136,7 @@ namespace Bralevan.Player.BralevanServiceRef
                 // Goes through base.Invoke to skip the gate, the count and the retry, so a failing
                 // log call can't recurse. Its own errors are swallowed so the original exception
                 // is rethrown, unwrapped from the reflection call that carried it.
-                try { base.Invoke("logBralevanError", new String[] { methodName, webRequest == null ? null : webRequest.ToString(), wr == null ? null : wr.ToString() }); }
+                try { base.Invoke("logBralevanError", new String[] { methodName, webRequest == null ? null : webRequest.ToString(), webResponse == null ? null : webResponse.ToString() }); }
                 catch { }
                 if (e is System.Reflection.TargetInvocationException) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
                 throw;
