@@ -169,8 +169,6 @@ namespace Bralevan.Player.Identifier
             else if (e.Error != null) Update("Error: " + e.Error.Message, StatusUpdateType.Complete);
             else {
                 Update("Finished", StatusUpdateType.Complete);
-            
-                object result = e.Result;
             }
         }
 
@@ -446,12 +444,12 @@ namespace Bralevan.Player.Identifier
         /// </summary>
         private class BackgroundLasso
         {
-            private Identifier _i;
+            private Identifier _identifier;
             private IdentifierFile _file;
             private readonly AutoResetEvent _done = new AutoResetEvent(false);
 
-            private BackgroundLasso(Identifier i, IdentifierFile file) {
-                _i = i;
+            private BackgroundLasso(Identifier identifier, IdentifierFile file) {
+                _identifier = identifier;
                 _file = file;
             }
 
@@ -459,7 +457,7 @@ namespace Bralevan.Player.Identifier
                 _file.Update("Starting lasso...");
 
                 try {
-                    _i.DoLasso(_file);
+                    _identifier.DoLasso(_file);
                     _file.Update("Lasso completed successfully");
                 }
                 catch (Exception x) {
@@ -469,13 +467,13 @@ namespace Bralevan.Player.Identifier
                 _done.Set();
             }
 
-            public static WaitHandle DoBackgroundLasso(Identifier i, IdentifierFile file) {
-                BackgroundLasso l = new BackgroundLasso(i, file);
+            public static WaitHandle DoBackgroundLasso(Identifier identifier, IdentifierFile file) {
+                BackgroundLasso lasso = new BackgroundLasso(identifier, file);
                 // These are foreground threads, so they keep the process alive until each lookup
                 // returns.
-                System.Threading.Thread t = new System.Threading.Thread(l.Start);
-                t.Start();
-                return l._done;
+                System.Threading.Thread thread = new System.Threading.Thread(lasso.Start);
+                thread.Start();
+                return lasso._done;
             }
         }
 
@@ -581,17 +579,17 @@ namespace Bralevan.Player.Identifier
 
                 AMG.Lasso.Track lTrack;
                 IList<AlbumTracksResponse> atResponses;
-                TrackUI.TimeoutErrorRetryDelegate<IList<AlbumTracksResponse>> reponseGetter;
+                TrackUI.TimeoutErrorRetryDelegate<IList<AlbumTracksResponse>> responseGetter;
 
                 lTrack = new AMG.Lasso.Track(amgTrackId);
                 AlbumTracksRequest atr = new AlbumTracksRequest(new List<AMG.Lasso.Track>(new AMG.Lasso.Track[] { lTrack}));
                 atResponses = null;
                 try {
-                    reponseGetter = delegate() {
+                    responseGetter = delegate() {
                         return _engine.Lookup(atr, RESPONSE_LASSO);
                     };
 
-                    atResponses = TrackUI.TimeoutErrorRetry<IList<AlbumTracksResponse>>(reponseGetter);
+                    atResponses = TrackUI.TimeoutErrorRetry<IList<AlbumTracksResponse>>(responseGetter);
                 }
                 catch {
                     continue;
@@ -651,8 +649,8 @@ namespace Bralevan.Player.Identifier
 
                 if (album.Tag.ContainsKey("amgalbumid")) {
                     // A null conversion result becomes "0", so no album id is set.
-                    long amgAlbumIdByAmgAlbumId = long.Parse(_mv.getBralevanAlbumID((string) album.Tag["amgalbumid"]) ?? "0");
-                    if (amgAlbumIdByAmgAlbumId > 0) album[Album.Field.RemoteId] = amgAlbumIdByAmgAlbumId;
+                    long bralevanAlbumId = long.Parse(_mv.getBralevanAlbumID((string) album.Tag["amgalbumid"]) ?? "0");
+                    if (bralevanAlbumId > 0) album[Album.Field.RemoteId] = bralevanAlbumId;
                 }
 
                 long? trackId = track.ValueLong(Track.Field.RemoteId);
