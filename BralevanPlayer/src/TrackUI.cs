@@ -152,8 +152,7 @@ namespace Bralevan.Player
                             {
                                 // The dialog's own Result is returned when it closes with OK. Any
                                 // other close counts as Cancel with id -1.
-                                DialogResult result = f.ShowDialog(owner);
-                                if (result == DialogResult.OK)
+                                if (f.ShowDialog(owner) == DialogResult.OK)
                                 {
                                     id = f.DiscId;
                                     if (f.Result == DiscIdResult.NoInfo)
@@ -250,13 +249,13 @@ namespace Bralevan.Player
             // transaction.
             return handler.InTransaction(() =>
             {
-                Dictionary<Object, Object> dict = new Dictionary<Object, Object>(2);
-                dict.Add(Album.Field.RemoteId, remoteId);
+                Dictionary<Object, Object> conditions = new Dictionary<Object, Object>(2);
+                conditions.Add(Album.Field.RemoteId, remoteId);
                 // This limits the match to albums with catalogue tracks (no file path). If such an
                 // album with this remote id exists, nothing is downloaded.
-                dict.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.None));
+                conditions.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.None));
 
-                IList<Proxy<Album.Field>> albums = handler.Album.Get(dict);
+                IList<Proxy<Album.Field>> albums = handler.Album.Get(conditions);
                 if (albums != null && albums.Count > 0)
                 {
                     return true;
@@ -293,14 +292,14 @@ namespace Bralevan.Player
                         // An album row with this remote id may already exist without passing the
                         // check above. It is reused rather than duplicated.
                         IList<long?> id = handler.Album.GetField<long>(Album.Field.Id, Album.Field.RemoteId, remoteId);
-                        long a;
+                        long localAlbumId;
                         if (id == null || id.Count == 0 || !id[0].HasValue)
                         {
-                            a = handler.Album.Create(AlbumResultToProxy(albumInfo.album));
+                            localAlbumId = handler.Album.Create(AlbumResultToProxy(albumInfo.album));
                         }
                         else
                         {
-                            a = id[0].Value;
+                            localAlbumId = id[0].Value;
                         }
 
                         // get the works...
@@ -324,7 +323,7 @@ namespace Bralevan.Player
                                 workInfo = WorkResultToProxy(w);
                                 // A new work is linked to this album. An existing work with the
                                 // same remote id is reused as it is.
-                                workInfo[Work.Field.AlbumId] = a;
+                                workInfo[Work.Field.AlbumId] = localAlbumId;
                                 localWorkId = handler.Work.Create(workInfo);
                             }
                             else
@@ -359,7 +358,7 @@ namespace Bralevan.Player
                                 // Throws KeyNotFoundException when a track names a work that is
                                 // not in this answer.
                                 trackInfo[Track.Field.WorkId] = works[Convert.ToInt64(t.work)];
-                                trackInfo[Track.Field.AlbumId] = a;
+                                trackInfo[Track.Field.AlbumId] = localAlbumId;
                                 trackList.Add(trackInfo);
                             }
                         }
@@ -465,7 +464,7 @@ namespace Bralevan.Player
             workInfo[Work.Field.Title] = Decode(result.full_name);
             if (!String.IsNullOrEmpty(result.track_count))
             {
-                // The work's Length field holds the number of tracks, not a duration.
+                // TrackCount holds the number of tracks in the work.
                 workInfo[Work.Field.TrackCount] = Convert.ToInt32(Decode(result.track_count));
             }
             return workInfo;
@@ -571,12 +570,12 @@ namespace Bralevan.Player
 
         public static void DownloadAlbumImage(Handler handler, long albumId)
         {
-            Dictionary<Object, Object> dict = new Dictionary<Object, Object>(1);
+            Dictionary<Object, Object> conditions = new Dictionary<Object, Object>(1);
             // The album is found by its remote id, so albumId here is the catalogue id. The image
             // files are also named after it.
-            dict.Add(Album.Field.RemoteId, albumId);
+            conditions.Add(Album.Field.RemoteId, albumId);
 
-            Proxy<Album.Field> result = handler.Album.GetOne(dict);
+            Proxy<Album.Field> result = handler.Album.GetOne(conditions);
             if (result != null)
             {
                 string url = result.ValueString(Album.Field.ImageUrl);
@@ -809,7 +808,7 @@ namespace Bralevan.Player
         /// </summary>
         public static T TimeoutErrorRetry<T>(TimeoutErrorRetryDelegate<T> d)
         {
-            Exception internalSave = new ApplicationException("Internal error in retry loop.");
+            Exception lastTimeout = new ApplicationException("Internal error in retry loop.");
             for (int i = 0; i < 5; i++)
             {
                 try
@@ -820,7 +819,7 @@ namespace Bralevan.Player
                 {
                     if (e.Message.ToLowerInvariant().Contains("timeout"))
                     {
-                        internalSave = e;
+                        lastTimeout = e;
                         // Pumps pending window messages between attempts so the UI keeps
                         // responding during retries.
                         System.Windows.Forms.Application.DoEvents();
@@ -832,7 +831,7 @@ namespace Bralevan.Player
                 }
             }
             // After 5 timeouts, the last timeout exception is thrown.
-            throw internalSave;
+            throw lastTimeout;
         }
 
         #endregion
