@@ -229,9 +229,8 @@ namespace Bralevan.Player {
         }
 
         public override void Eject() {
-            IWMPCdromCollection cdromCollection = _player.cdromCollection;
             // Only the first CD drive is ejected.
-            IWMPCdrom drive = cdromCollection.Item(0);
+            IWMPCdrom drive = _player.cdromCollection.Item(0);
             drive.eject();
         }
 
