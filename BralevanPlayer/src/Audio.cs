@@ -106,13 +106,13 @@ namespace Bralevan.Player {
                     TagLib.Id3v2.Tag id3 = (TagLib.Id3v2.Tag)f.GetTag(TagTypes.Id3v2);
 
                     // Only the first TSRC frame is used, and only when it is a text frame.
-                    IEnumerable<TagLib.Id3v2.Frame> f1 = id3.GetFrames((TagLib.ByteVector)"TSRC");
-                    if (f1 != null)
+                    IEnumerable<TagLib.Id3v2.Frame> isrcFrames = id3.GetFrames("TSRC");
+                    if (isrcFrames != null)
                     {
-                        IEnumerator<TagLib.Id3v2.Frame> f2 = f1.GetEnumerator();
-                        if (f2.MoveNext())
+                        IEnumerator<TagLib.Id3v2.Frame> frames = isrcFrames.GetEnumerator();
+                        if (frames.MoveNext())
                         {
-                            TagLib.Id3v2.Frame frame = f2.Current;
+                            TagLib.Id3v2.Frame frame = frames.Current;
                             if (frame != null && frame is TagLib.Id3v2.TextInformationFrame)
                             {
                                 TagLib.Id3v2.TextInformationFrame tif = (TagLib.Id3v2.TextInformationFrame)frame;
@@ -187,8 +187,7 @@ namespace Bralevan.Player {
                         System.Text.RegularExpressions.Match m = mc[0];
                         if (m.Groups.Count > 1)
                         {
-                            System.Text.RegularExpressions.Group g = m.Groups[1];
-                            t[Track.Field.Sequence] = long.Parse(g.Value);
+                            t[Track.Field.Sequence] = long.Parse(m.Groups[1].Value);
                         }
                     }
                 }
