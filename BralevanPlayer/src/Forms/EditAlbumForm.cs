@@ -47,12 +47,12 @@ namespace Bralevan.Player.Forms
             this._handler = handler;
             this._readOnly = readOnly;
 
-            long? albumImageLocalId = null;
+            long? albumRemoteId = null;
             switch (item)
             {
                 case EditingItem.Album:
                     this._localAlbumId = localId;
-                    albumImageLocalId = this._handler.Album.GetFieldOne<long>(Album.Field.RemoteId, Album.Field.Id, this._localAlbumId);
+                    albumRemoteId = this._handler.Album.GetFieldOne<long>(Album.Field.RemoteId, Album.Field.Id, this._localAlbumId);
                     break;
                 case EditingItem.Work:
                     var work = this._handler.Work.GetOne(Work.Field.Id, localId);
@@ -61,27 +61,27 @@ namespace Bralevan.Player.Forms
                     if (album == null) throw new DataException("Work not attached to an album");
                     this._localAlbumId = album.ValueLong(Album.Field.Id).Value;
                     this._localWorkId = localId;
-                    albumImageLocalId = album.ValueLong(Album.Field.RemoteId);
+                    albumRemoteId = album.ValueLong(Album.Field.RemoteId);
                     break;
                 case EditingItem.Track:
                     var track = this._handler.Track.GetOne(Track.Field.Id, localId);
                     if (track == null) throw new ArgumentException("Track does not exist", "localId");
-                    var work1 = track.FirstSpecificProxy<Work.Field>();
-                    if (work1 == null) throw new DataException("Track not attached to a work");                    
-                    var album1 = track.FirstSpecificProxy<Album.Field>();
-                    if (album1 == null) throw new DataException("Track not attached to an album");
-                    this._localAlbumId = album1.ValueLong(Album.Field.Id).Value;
-                    this._localWorkId = work1.ValueLong(Work.Field.Id).Value;
+                    var trackWork = track.FirstSpecificProxy<Work.Field>();
+                    if (trackWork == null) throw new DataException("Track not attached to a work");                    
+                    var trackAlbum = track.FirstSpecificProxy<Album.Field>();
+                    if (trackAlbum == null) throw new DataException("Track not attached to an album");
+                    this._localAlbumId = trackAlbum.ValueLong(Album.Field.Id).Value;
+                    this._localWorkId = trackWork.ValueLong(Work.Field.Id).Value;
                     this._localTrackId = localId;
-                    albumImageLocalId = album1.ValueLong(Album.Field.RemoteId);
+                    albumRemoteId = trackAlbum.ValueLong(Album.Field.RemoteId);
                     break;
             }
 
-            if (albumImageLocalId != null)
+            if (albumRemoteId != null)
             {
                 // The cover is looked up as ContentId plus "Large.jpg" in the album image folder,
                 // so 42 gives 42Large.jpg. A missing file shows the placeholder.
-                string path = Path.Combine(Filenames.AlbumImageFolder, albumImageLocalId.Value + "Large.jpg");
+                string path = Path.Combine(Filenames.AlbumImageFolder, albumRemoteId.Value + "Large.jpg");
                 this.pic.Image = File.Exists(path) ? Image.FromFile(path) : Properties.Resources.NoImage;
             }
             else
@@ -174,10 +174,10 @@ namespace Bralevan.Player.Forms
 
                         foreach (TreeNode node in workNode.Nodes)
                         {
-                            Proxy<Track.Field> contentidNode = (Proxy<Track.Field>)node.Tag;
+                            Proxy<Track.Field> catalogueTrack = (Proxy<Track.Field>)node.Tag;
                             // Filename nodes from the first pass have a null ContentId, so they
                             // never match here.
-                            if (!(contentidNode.ValueLong(Track.Field.RemoteId).Equals(track.ValueLong(Track.Field.RemoteId)))) continue;
+                            if (!(catalogueTrack.ValueLong(Track.Field.RemoteId).Equals(track.ValueLong(Track.Field.RemoteId)))) continue;
 
                             string filename = track.ValueString(Track.Field.FilePath);
                             TreeNode filenameNode = new TreeNode(new FileInfo(filename).Name);
@@ -344,21 +344,21 @@ namespace Bralevan.Player.Forms
                 switch (db.Type(i))
                 {
                     case DataType.Boolean:
-                        var locald = localProxy.ValueBool(i);
-                        if (locald.HasValue) textText = locald.Value.ToString();
+                        var localFlag = localProxy.ValueBool(i);
+                        if (localFlag.HasValue) textText = localFlag.Value.ToString();
                         if (server != null)
                         {
-                            var server1 = server.ValueBool(i);
-                            if (server1 != null) textTag = server1.Value.ToString();
+                            var serverFlag = server.ValueBool(i);
+                            if (serverFlag != null) textTag = serverFlag.Value.ToString();
                         }
                         break;
                     case DataType.Integer:
-                        var longd = localProxy.ValueLong(i);
-                        if (longd.HasValue) textText = longd.Value.ToString();
+                        var number = localProxy.ValueLong(i);
+                        if (number.HasValue) textText = number.Value.ToString();
                         if (server != null)
                         {
-                            longd = server.ValueLong(i);
-                            if (longd != null) textTag = longd.Value.ToString();
+                            number = server.ValueLong(i);
+                            if (number != null) textTag = number.Value.ToString();
                         }
                         break;
                     case DataType.Text:
@@ -370,7 +370,7 @@ namespace Bralevan.Player.Forms
                 text.Tag = textTag;         
                 // Handlers are attached after the initial values are set, so filling the panel
                 // does not mark it as changed.
-                text.TextChanged +=new EventHandler(this.t1_TextChanged);
+                text.TextChanged +=new EventHandler(this.text_TextChanged);
 
                 if (this._readOnly)
                 {
@@ -428,7 +428,7 @@ namespace Bralevan.Player.Forms
             this.DataChanged = false;
         }
 
-        private void t1_TextChanged(object sender, EventArgs e)
+        private void text_TextChanged(object sender, EventArgs e)
         {
             this.DataChanged = true;
         }
@@ -547,8 +547,8 @@ namespace Bralevan.Player.Forms
 
         private bool Save<T>() where T : struct
         {          
-            Proxy<T> b = (Proxy<T>)this._selectedNode.Tag;
-            T key1;
+            Proxy<T> loaded = (Proxy<T>)this._selectedNode.Tag;
+            T idKey;
 
             Proxy<T> local;
             if (typeof(Track.Field).IsAssignableFrom(typeof(T)))
@@ -561,22 +561,22 @@ namespace Bralevan.Player.Forms
                 var contentid = (T)Enum.ToObject(typeof(Track.Field), Track.Field.RemoteId);
                 // A track with no file exists only in the catalogue, so it is matched by
                 // ContentId. An imported track is matched by its local Id.
-                key1 = String.IsNullOrEmpty(b.ValueString(filename)) ? contentid : localid;                
+                idKey = String.IsNullOrEmpty(loaded.ValueString(filename)) ? contentid : localid;                
             }
             else if (typeof(Work.Field).IsAssignableFrom(typeof(T)))
             {                
                 local = Proxy.ToGeneric<T>(Proxy.FromGeneric<Work.Field>(this._handler.Work.CreateProxy()));
-                key1 = (T)Enum.ToObject(typeof(Work.Field), Work.Field.Id);
+                idKey = (T)Enum.ToObject(typeof(Work.Field), Work.Field.Id);
             }
             else
             {                
                 local = Proxy.ToGeneric<T>(Proxy.FromGeneric<Album.Field>(this._handler.Album.CreateProxy()));
-                key1 = (T)Enum.ToObject(typeof(Album.Field), Album.Field.Id);
+                idKey = (T)Enum.ToObject(typeof(Album.Field), Album.Field.Id);
             }            
 
             // The new proxy carries only the key and the fields set below, so Update touches
             // nothing else.
-            local[key1] = b.ValueLong(key1);
+            local[idKey] = loaded.ValueLong(idKey);
 
             IList<T> list = new List<T>();
 
@@ -601,24 +601,24 @@ namespace Bralevan.Player.Forms
                 // Each editable field must have a companion enum member named "IsEdited" plus the
                 // field's name. For example, Title pairs with IsEditedTitle. Enum.Parse throws if
                 // that member is missing.
-                T key2 = (T)Enum.Parse(typeof(T), "IsEdited" + key);
-                local[key2] = ((CheckBox)panel.GetControlFromPosition(2, i)).Checked;
-                list.Add(key2);
+                T editedKey = (T)Enum.Parse(typeof(T), "IsEdited" + key);
+                local[editedKey] = ((CheckBox)panel.GetControlFromPosition(2, i)).Checked;
+                list.Add(editedKey);
             }
 
-            List<T> list1 = new List<T>();            
+            List<T> changed = new List<T>();            
             
             // Only fields that differ from the loaded proxy are written. When none differ, nothing
             // is written, but the form still counts as saved.
             foreach (T t in list)
             {
                 var comparer = new ProxyFieldComparer<T>(t);
-                if (comparer.Compare(b, local) != 0) list1.Add(t);
+                if (comparer.Compare(loaded, local) != 0) changed.Add(t);
             }
 
-            if (list1.Count > 0)
+            if (changed.Count > 0)
             {
-                ((local.DbEditable)).Update(local, key1, list1.ToArray());
+                local.DbEditable.Update(local, idKey, changed.ToArray());
                 // Reported through HasDataChanged, this stays true once any save has written
                 // during the form's life.
                 this._anyDataChanged = true;
