@@ -61,7 +61,7 @@ namespace Bralevan.Player.Tests
                 // Waits for every group: the worker's own "Finished" is posted through Mono's synchronisation
                 // context of the first window thread, which is gone after the first test.
                 var watch = Stopwatch.StartNew();
-                while (WindowTests.Field<int>(form, "_currentGroup") < WindowTests.Field<Identifier.Identifier>(form, "_i").GroupCount && watch.Elapsed.TotalSeconds < 60)
+                while (WindowTests.Field<int>(form, "_currentGroup") < WindowTests.Field<Identifier.Identifier>(form, "_identifier").GroupCount && watch.Elapsed.TotalSeconds < 60)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(20);

@@ -45,7 +45,7 @@ namespace Bralevan.Player.Forms
 
     readonly List<string> _files;
     readonly Handler _handler;
-    readonly Bralevan.Player.Identifier.Identifier _i;
+    readonly Bralevan.Player.Identifier.Identifier _identifier;
     private System.Windows.Forms.ContextMenuStrip menu;
     private System.Windows.Forms.ToolStripMenuItem menuItemChangeAlbum;
     private System.Windows.Forms.ToolStripMenuItem menuItemChangeTrack;
@@ -362,19 +362,19 @@ namespace Bralevan.Player.Forms
       this._files = new List<string>(files);
       // The caller's collection is copied and sorted before the identifier receives it.
       this._files.Sort();
-      this._i = new Bralevan.Player.Identifier.Identifier(handler, engine, this._files, this, bypass);
-      this._i.StatusUpdate += new EventHandler<StatusUpdateEventArgs>(this._i_StatusUpdate);
-      this._i.FileStatusUpdate += new EventHandler<FileStatusUpdateEventArgs>(this._i_FileStatusUpdate);
-      this._i.GroupStatusUpdate += new EventHandler<GroupStatusUpdateEventArgs>(this._i_GroupStatusUpdate);
+      this._identifier = new Bralevan.Player.Identifier.Identifier(handler, engine, this._files, this, bypass);
+      this._identifier.StatusUpdate += new EventHandler<StatusUpdateEventArgs>(this.identifier_StatusUpdate);
+      this._identifier.FileStatusUpdate += new EventHandler<FileStatusUpdateEventArgs>(this.identifier_FileStatusUpdate);
+      this._identifier.GroupStatusUpdate += new EventHandler<GroupStatusUpdateEventArgs>(this.identifier_GroupStatusUpdate);
     }
 
     // The identifier raises its updates on worker threads, so each handler hands itself over to
     // the UI thread before touching controls.
-    void _i_GroupStatusUpdate(object sender, GroupStatusUpdateEventArgs e)
+    void identifier_GroupStatusUpdate(object sender, GroupStatusUpdateEventArgs e)
     {
       if (this.InvokeRequired)
       {
-        this.BeginInvoke(new EventHandler<GroupStatusUpdateEventArgs>(this._i_GroupStatusUpdate), sender, e);
+        this.BeginInvoke(new EventHandler<GroupStatusUpdateEventArgs>(this.identifier_GroupStatusUpdate), sender, e);
         return;
       }
       this.boxUpdate.Items.Add("Group: " + e.Entry);
@@ -394,11 +394,11 @@ namespace Bralevan.Player.Forms
       }
     }
 
-    void _i_FileStatusUpdate(object sender, FileStatusUpdateEventArgs e)
+    void identifier_FileStatusUpdate(object sender, FileStatusUpdateEventArgs e)
     {
       if (this.InvokeRequired)
       {
-        this.BeginInvoke(new EventHandler<FileStatusUpdateEventArgs>(this._i_FileStatusUpdate), sender, e);
+        this.BeginInvoke(new EventHandler<FileStatusUpdateEventArgs>(this.identifier_FileStatusUpdate), sender, e);
         return;
       }
       this.boxUpdate.Items.Add("File: " + e.Entry);
@@ -409,11 +409,11 @@ namespace Bralevan.Player.Forms
       }
     }
 
-    void _i_StatusUpdate(object sender, StatusUpdateEventArgs e)
+    void identifier_StatusUpdate(object sender, StatusUpdateEventArgs e)
     {
       if (this.InvokeRequired)
       {
-        this.BeginInvoke(new EventHandler<StatusUpdateEventArgs>(this._i_StatusUpdate), sender, e);
+        this.BeginInvoke(new EventHandler<StatusUpdateEventArgs>(this.identifier_StatusUpdate), sender, e);
         return;
       }
       this.boxUpdate.Items.Add(e.Entry);
@@ -430,12 +430,12 @@ namespace Bralevan.Player.Forms
       // The wait cursor stays on until the identifier reports overall completion.
       this.Cursor = Cursors.WaitCursor;
       Bralevan.Player.Controls.Utils.DoubleBufferListView(this.lv);
-      this._i.Initialise();
+      this._identifier.Initialise();
       this.pbProgress.Minimum = 0;
       // GroupCount is read only after Initialise, and Go runs only once Maximum is set, so the
       // first progress values already fit the range. Until then the designer's maximum is 1.
-      this.pbProgress.Maximum = this._i.GroupCount * 100;
-      this._i.Go();
+      this.pbProgress.Maximum = this._identifier.GroupCount * 100;
+      this._identifier.Go();
     }
 
     void linkLog_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -490,12 +490,11 @@ namespace Bralevan.Player.Forms
 
     void UpdateFile(IdentifierFile file)
     {
-      var imf = file.Group;
       // The file's group must already be in the list view under its name.
-      var imfg = this.lv.Groups[imf.Name];
+      var listGroup = this.lv.Groups[file.Group.Name];
       // Rows are keyed by file name within their group. A new row gets an empty cell for every
       // column after the first, so later code can index cells by column index.
-      ListViewItem lvi = imfg.Items[file.Filename];
+      ListViewItem lvi = listGroup.Items[file.Filename];
       if (lvi == null)
       {
         lvi = this.lv.Items.Add(file.Filename, file.Filename, null);
@@ -506,16 +505,16 @@ namespace Bralevan.Player.Forms
           lvi.SubItems.Add("");
         }
         lvi.Tag = file;
-        imfg.Items.Add(lvi);        
+        listGroup.Items.Add(lvi);        
       }
       // Only files with a matched remote track get filled in and checked. New rows start
       // unchecked, so files with no match are left out of the import. With no remote track id
       // the lookup is skipped, as filtering on null would match local-only tracks.
-      var trx = file.RemoteTrackId.HasValue ? this._handler.Track.GetOne(Track.Field.RemoteId, file.RemoteTrackId) : null;
-      if (trx != null)
+      var remoteTrack = file.RemoteTrackId.HasValue ? this._handler.Track.GetOne(Track.Field.RemoteId, file.RemoteTrackId) : null;
+      if (remoteTrack != null)
       {
-        Proxy<Work.Field> pw = trx.FirstSpecificProxy<Work.Field>();
-        Proxy<Album.Field> pa = trx.FirstSpecificProxy<Album.Field>();
+        Proxy<Work.Field> pw = remoteTrack.FirstSpecificProxy<Work.Field>();
+        Proxy<Album.Field> pa = remoteTrack.FirstSpecificProxy<Album.Field>();
         lvi.SubItems[colEdit.Index].Text = "Edit";
         lvi.SubItems[colEdit.Index].ForeColor = Colors.Red;
         lvi.SubItems[colEdit.Index].Font = new Font(lvi.Font, FontStyle.Underline);
@@ -530,13 +529,13 @@ namespace Bralevan.Player.Forms
         long remSequence, remDiscNo;
         // Shown as sequence, then disc number, for example "4-1". Both values must be present on
         // the remote track.
-        lvi.SubItems[colSequence.Index].Text = (remSequence = trx.ValueLong(Track.Field.Sequence).Value) + "-" + (remDiscNo = trx.ValueLong(Track.Field.DiscNumber).Value);
-        // seqmatch is true when a local value is present and differs from the remote one. Local
+        lvi.SubItems[colSequence.Index].Text = (remSequence = remoteTrack.ValueLong(Track.Field.Sequence).Value) + "-" + (remDiscNo = remoteTrack.ValueLong(Track.Field.DiscNumber).Value);
+        // sequenceDiffers is true when a local value is present and differs from the remote one. Local
         // sequence 3 against remote 4 highlights the cell, while a missing local value never does.
-        var seqmatch = (localSequence.HasValue && localSequence.Value != remSequence) || (localDiscNo.HasValue && localDiscNo.Value != remDiscNo);
-        lvi.SubItems[colSequence.Index].Font = seqmatch ? new Font(lvi.Font, FontStyle.Bold) : lvi.Font;
-        lvi.SubItems[colSequence.Index].BackColor = seqmatch ? Colors.Red : lv.BackColor;
-        lvi.SubItems[colTrack.Index].Text = trx.ValueString(Track.Field.Title);
+        var sequenceDiffers = (localSequence.HasValue && localSequence.Value != remSequence) || (localDiscNo.HasValue && localDiscNo.Value != remDiscNo);
+        lvi.SubItems[colSequence.Index].Font = sequenceDiffers ? new Font(lvi.Font, FontStyle.Bold) : lvi.Font;
+        lvi.SubItems[colSequence.Index].BackColor = sequenceDiffers ? Colors.Red : lv.BackColor;
+        lvi.SubItems[colTrack.Index].Text = remoteTrack.ValueString(Track.Field.Title);
         // Every refresh of a matched row re-checks it, even if the user had unchecked it.
         if (!lvi.Checked)
         {
@@ -559,7 +558,7 @@ namespace Bralevan.Player.Forms
 
       // The delegate's result is true only when DoImport returns at least one entry. The form
       // closes with OK either way.
-      this._handler.InTransaction(delegate { return this._i.DoImport(files).Count > 0; });
+      this._handler.InTransaction(delegate { return this._identifier.DoImport(files).Count > 0; });
 
       this.DialogResult = DialogResult.OK;
       this.Close();
@@ -583,9 +582,9 @@ namespace Bralevan.Player.Forms
       {
         // With MultiSelect off, SelectedItems[0] is the only selection. Every row of its group is
         // tinted while the menu is open and reset to the window colour when it closes.
-        foreach (ListViewItem liv in lv.SelectedItems[0].Group.Items)
+        foreach (ListViewItem row in lv.SelectedItems[0].Group.Items)
         {
-          liv.BackColor = c;
+          row.BackColor = c;
         }
       }
     }
@@ -630,10 +629,10 @@ namespace Bralevan.Player.Forms
         // returns at least one track.
         if (file.RemoteAlbumId.HasValue && file.RemoteAlbumId.Value > 0)
         {
-          Dictionary<object, object> fkv = new Dictionary<object, object>(2);
-          fkv.Add(Album.Field.RemoteId, file.RemoteAlbumId.Value);
-          fkv.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.None));
-          Proxy<Album.Field> pa = this._handler.Album.GetOne(fkv);
+          Dictionary<object, object> filter = new Dictionary<object, object>(2);
+          filter.Add(Album.Field.RemoteId, file.RemoteAlbumId.Value);
+          filter.Add(Track.Field.FilePath, new ExtendedValue(ExtendedValueType.Null, ExtendedValueOperation.None));
+          Proxy<Album.Field> pa = this._handler.Album.GetOne(filter);
           if (pa != null)
           {
             var pts = pa.SpecificProxies<Track.Field>();
@@ -715,11 +714,11 @@ namespace Bralevan.Player.Forms
 
     void getByBarcode_Click(object sender, EventArgs e)
     {
-      var ti2 = (ToolStripLabelTextBoxMenuItem)sender;
-      var barcode = ti2.TextBoxText;
-      var lvi = (ListViewItem)ti2.Tag;
+      var barcodeItem = (ToolStripLabelTextBoxMenuItem)sender;
+      var barcode = barcodeItem.TextBoxText;
+      var lvi = (ListViewItem)barcodeItem.Tag;
       var file = (IdentifierFile)lvi.Tag;
-      this._i.InsertIntoPossibleAlbumsByBarcode(file.Group, barcode);
+      this._identifier.InsertIntoPossibleAlbumsByBarcode(file.Group, barcode);
     }
 
     void changeTrackItem_Click(object sender, EventArgs e)
@@ -727,9 +726,9 @@ namespace Bralevan.Player.Forms
       var tsmi = (ToolStripDropDownItem)sender;
       object[] vals = (object[])tsmi.Tag;
       var lvi = (ListViewItem)vals[0];
-      var ptid = (long)vals[1];
+      var trackId = (long)vals[1];
       IdentifierFile file = (IdentifierFile)lvi.Tag;
-      this._i.ForceTrack(file, ptid);
+      this._identifier.ForceTrack(file, trackId);
     }
 
     void getMoreAlbumsItem_Click(object sender, EventArgs e)
@@ -737,7 +736,7 @@ namespace Bralevan.Player.Forms
       ToolStripDropDownItem tsmi = (ToolStripDropDownItem)sender;
       ListViewItem lvi = (ListViewItem)tsmi.Tag;
       var file = (IdentifierFile)lvi.Tag;
-      this._i.GetMorePossibleAlbums(file.Group);
+      this._identifier.GetMorePossibleAlbums(file.Group);
     }
 
     void changeAlbumItem_Click(object sender, EventArgs e)
@@ -745,9 +744,9 @@ namespace Bralevan.Player.Forms
       var tsmi = (ToolStripAlbumMenuItem)sender;
       object[] vals = (object[])tsmi.Tag;
       var lvi = (ListViewItem)vals[0];
-      var paid = Convert.ToInt64(vals[1]);
+      var albumId = Convert.ToInt64(vals[1]);
       var file = (IdentifierFile)lvi.Tag;
-      this._i.ForceAlbum(file.Group, paid);
+      this._identifier.ForceAlbum(file.Group, albumId);
     }
     #endregion
   }
