@@ -119,8 +119,7 @@ namespace Bralevan.Player.Controls
 					matrix.Translate(-1f, -1f);
 
 					// crea un rettangolo arrotondato
-					Point point = new Point(8, 8);
-					GraphicsPath path = Utils.CreateRoundedRectanglePath(point, _imageSize);
+					GraphicsPath path = Utils.CreateRoundedRectanglePath(new Point(8, 8), _imageSize);
 
 					using (SolidBrush brush = new SolidBrush(Color.FromArgb(32, buttonColor))) {
 						// disegna l'ombra
@@ -141,8 +140,7 @@ namespace Bralevan.Player.Controls
 				}
 				else {
 					// crea un rettangolo arrotondato
-					Point point = new Point(4, 4);
-					GraphicsPath path = Utils.CreateRoundedRectanglePath(point, _imageSize);
+					GraphicsPath path = Utils.CreateRoundedRectanglePath(new Point(4, 4), _imageSize);
 
 					// disegna il rettangolo arrotondato
 					using (SolidBrush brush = new SolidBrush(buttonColor)) {
@@ -307,15 +305,13 @@ namespace Bralevan.Player.Controls
 			}
 
 			// disegna l'immagine in base allo stato del bottone
-			Image image = ImageFromState();
-			pe.Graphics.DrawImage(image, 0, 0);
+			pe.Graphics.DrawImage(ImageFromState(), 0, 0);
 
 			// disegna il bordo se il comando è impostato di default
 			if (this._default && Enabled) {
 				// This matches the face of the shadowless image at (4,4). The outline is shown
 				// only while the button is the default and enabled.
-				Point point = new Point(4, 4);
-				using (GraphicsPath path = Utils.CreateRoundedRectanglePath(point, _imageSize))
+				using (GraphicsPath path = Utils.CreateRoundedRectanglePath(new Point(4, 4), _imageSize))
 				using (Pen pen = new Pen(Colors.White)) {
 					pe.Graphics.DrawPath(pen, path);
 				}

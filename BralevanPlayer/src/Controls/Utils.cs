@@ -24,8 +24,7 @@ namespace Bralevan.Player.Controls
         {
             // Reading the current styles first lets the OR keep any flags already set.
             Utils.ListViewExtendedStyles exStyle = (Utils.ListViewExtendedStyles)Utils.SendMessage(lv.Handle, (int)Utils.ListViewMessages.GetExtendedStyle, 0, 0);
-            const Utils.ListViewExtendedStyles DoubleBuffer = Utils.ListViewExtendedStyles.DoubleBuffer;
-            exStyle |= Utils.ListViewExtendedStyles.BorderSelect | DoubleBuffer;
+            exStyle |= Utils.ListViewExtendedStyles.BorderSelect | Utils.ListViewExtendedStyles.DoubleBuffer;
             Utils.SendMessage(lv.Handle, (int)Utils.ListViewMessages.SetExtendedStyle, 0, (int)exStyle);
         }
 
@@ -62,19 +61,19 @@ namespace Bralevan.Player.Controls
         [System.Diagnostics.DebuggerStepThrough()]
         internal static System.Drawing.Drawing2D.GraphicsPath CreateRoundedRectanglePath(System.Drawing.Point location, System.Drawing.Size size)
         {
-            Rectangle returnlocationSize = new Rectangle(location, size);
+            Rectangle bounds = new Rectangle(location, size);
             System.Drawing.Drawing2D.GraphicsPath path = default(System.Drawing.Drawing2D.GraphicsPath);
             path = new System.Drawing.Drawing2D.GraphicsPath();
             // The path runs clockwise from the top-left corner; each arc spans a 14 by 14 square,
             // twice the radius.
-            path.AddArc(returnlocationSize.X, returnlocationSize.Y, 2 * CORNER_RADIUS, 2 * CORNER_RADIUS, 180, 90);
-            path.AddLine(returnlocationSize.X + CORNER_RADIUS, returnlocationSize.Y, returnlocationSize.Right - 2 * CORNER_RADIUS, returnlocationSize.Y);
-            path.AddArc(returnlocationSize.X + returnlocationSize.Width - 2 * CORNER_RADIUS, returnlocationSize.Y, 2 * CORNER_RADIUS, 2 * CORNER_RADIUS, 270, 90);
-            path.AddLine(returnlocationSize.Right, returnlocationSize.Y + 2 * CORNER_RADIUS, returnlocationSize.Right, returnlocationSize.Y + returnlocationSize.Height - 2 * CORNER_RADIUS);
-            path.AddArc(returnlocationSize.X + returnlocationSize.Width - 2 * CORNER_RADIUS, returnlocationSize.Y + returnlocationSize.Height - (2 * CORNER_RADIUS), 2 * CORNER_RADIUS, 2 * CORNER_RADIUS, 0, 90);
-            path.AddLine(returnlocationSize.Right - 2 * CORNER_RADIUS, returnlocationSize.Bottom, returnlocationSize.X + 2 * CORNER_RADIUS, returnlocationSize.Bottom);
-            path.AddArc(returnlocationSize.X, returnlocationSize.Bottom - 2 * CORNER_RADIUS, 2 * CORNER_RADIUS, 2 * CORNER_RADIUS, 90, 90);
-            path.AddLine(returnlocationSize.X, returnlocationSize.Bottom - 2 * CORNER_RADIUS, returnlocationSize.X, returnlocationSize.Y + 2 * CORNER_RADIUS);
+            path.AddArc(bounds.X, bounds.Y, 2 * CORNER_RADIUS, 2 * CORNER_RADIUS, 180, 90);
+            path.AddLine(bounds.X + CORNER_RADIUS, bounds.Y, bounds.Right - 2 * CORNER_RADIUS, bounds.Y);
+            path.AddArc(bounds.X + bounds.Width - 2 * CORNER_RADIUS, bounds.Y, 2 * CORNER_RADIUS, 2 * CORNER_RADIUS, 270, 90);
+            path.AddLine(bounds.Right, bounds.Y + 2 * CORNER_RADIUS, bounds.Right, bounds.Y + bounds.Height - 2 * CORNER_RADIUS);
+            path.AddArc(bounds.X + bounds.Width - 2 * CORNER_RADIUS, bounds.Y + bounds.Height - (2 * CORNER_RADIUS), 2 * CORNER_RADIUS, 2 * CORNER_RADIUS, 0, 90);
+            path.AddLine(bounds.Right - 2 * CORNER_RADIUS, bounds.Bottom, bounds.X + 2 * CORNER_RADIUS, bounds.Bottom);
+            path.AddArc(bounds.X, bounds.Bottom - 2 * CORNER_RADIUS, 2 * CORNER_RADIUS, 2 * CORNER_RADIUS, 90, 90);
+            path.AddLine(bounds.X, bounds.Bottom - 2 * CORNER_RADIUS, bounds.X, bounds.Y + 2 * CORNER_RADIUS);
             // Closing the figure joins the last line back to the first arc so the shape fills as
             // one region.
             path.CloseFigure();
