@@ -323,8 +323,7 @@ namespace Bralevan.Player.Forms
                         IList<AlbumDisc> discs = selectedAlbum.Album.Discs;
                         // DiscNumber stays unset when the album carries no disc list.
                         if (discs != null && discs.Count > 0) {
-                        	AlbumDisc disc = discs[0];
-                        	newDisc[Disc.Field.DiscNumber] = disc.Number;
+                        	newDisc[Disc.Field.DiscNumber] = discs[0].Number;
                         }
                         
                         if (TrackUI.DownloadAlbumInfo(this, _handler, BralevanId, false, false)) {
