@@ -61,7 +61,7 @@ namespace Bralevan.Player.Controls {
             pic.Image = IsExpanded ? _expandedImage : _collapsedImage;
             RecalculateHeight();
         }
-        void CollapseLabel_Click(object sender, EventArgs e) {
+        void CollapseControl_Click(object sender, EventArgs e) {
             IsExpanded = !IsExpanded;
         }
 
@@ -77,7 +77,7 @@ namespace Bralevan.Player.Controls {
             RecalculateHeight();
         }
         void Control_Click(object sender, EventArgs e) {
-            // Raising this control's own Click runs CollapseLabel_Click, so a click on the child,
+            // Raising this control's own Click runs CollapseControl_Click, so a click on the child,
             // the picture or the table toggles IsExpanded and also reaches the owner's Click
             // handlers.
             OnClick(new EventArgs());
@@ -139,7 +139,7 @@ namespace Bralevan.Player.Controls {
             this.Font = new Font("Arial", 9F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
             this.Name = "CollapseControl";
             this.Size = new Size(197, 41);
-            this.Click += new EventHandler(this.CollapseLabel_Click);
+            this.Click += new EventHandler(this.CollapseControl_Click);
             this.table.ResumeLayout(false);
             this.table.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pic)).EndInit();
