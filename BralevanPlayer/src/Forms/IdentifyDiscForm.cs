@@ -23,7 +23,7 @@ namespace Bralevan.Player.Forms
         /// Row height of each album item; row n is placed at n * 100, e.g. the third row at y =
         /// 200.
         /// </summary>
-        private const int PANEL_HEIGHT = 100;
+        private const int ITEM_HEIGHT = 100;
 
         private readonly Engine _engine;
         private readonly Handler _handler;
@@ -152,8 +152,8 @@ namespace Bralevan.Player.Forms
                     // preselected.
                     if (!String.IsNullOrEmpty(album.Id)) {
                         UserSelectAlbumItem item = new UserSelectAlbumItem();
-                        item.Location = new Point(0, index * PANEL_HEIGHT);
-                        item.Size = new Size(panel.Width, PANEL_HEIGHT);
+                        item.Location = new Point(0, index * ITEM_HEIGHT);
+                        item.Size = new Size(panel.Width, ITEM_HEIGHT);
                         item.Tag = response;
 
                         StringBuilder builder = new StringBuilder();
