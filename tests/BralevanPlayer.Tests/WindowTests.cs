@@ -318,8 +318,8 @@ namespace Bralevan.Player.Tests
                     Assert.Equal("About Bralevan Player", about);
                     Assert.True(entered);
 
-                    Call(form, "linkLabel1_LinkClicked", form, new LinkLabelLinkClickedEventArgs(null));
-                    Call(form, "linkLabel2_LinkClicked", form, new LinkLabelLinkClickedEventArgs(null));
+                    Call(form, "linkUserGuide_LinkClicked", form, new LinkLabelLinkClickedEventArgs(null));
+                    Call(form, "linkSurvey_LinkClicked", form, new LinkLabelLinkClickedEventArgs(null));
                     Call(form, "picLogo_Click", form, EventArgs.Empty);
                     Call(form, "picBannerAd_Click", form, EventArgs.Empty);
                     string home = "http://www.music-home.example/?playerId=" + Utility.PlayerId();

@@ -102,13 +102,13 @@ namespace Bralevan.Player.Forms {
 			this.radioFilterAlbum = new System.Windows.Forms.RadioButton();
 			this.radioFilterPlaying = new System.Windows.Forms.RadioButton();
 			this.flowFilterRight = new System.Windows.Forms.FlowLayoutPanel();
-			this.linkLabel1 = new System.Windows.Forms.LinkLabel();
+			this.linkUserGuide = new System.Windows.Forms.LinkLabel();
 			this.flowFilterLeft = new System.Windows.Forms.FlowLayoutPanel();
 			this.comboMyCollectionFilterCategory = new Bralevan.Player.Controls.ComboBoxEx();
 			this.comboMyCollectionFilterPeriod = new Bralevan.Player.Controls.ComboBoxEx();
 			this.tableFilter = new System.Windows.Forms.TableLayoutPanel();
 			this.timerPosition = new System.Windows.Forms.Timer(this.components);
-			this.pictureBox1 = new System.Windows.Forms.PictureBox();
+			this.picHelp = new System.Windows.Forms.PictureBox();
 			this.buttonSearch = new Bralevan.Player.Controls.ImageButton();
 			this.panelLogo = new Bralevan.Player.Controls.RoundedPanel();
 			this.picLogo = new System.Windows.Forms.PictureBox();
@@ -125,7 +125,7 @@ namespace Bralevan.Player.Forms {
 			this.buttonPlay = new Bralevan.Player.Controls.ImageButton();
 			this.trackVolume = new Dotnetrix.Controls.TrackBar();
 			this.buttonRip = new Bralevan.Player.Controls.ImageButton();
-			this.linkLabel2 = new System.Windows.Forms.LinkLabel();
+			this.linkSurvey = new System.Windows.Forms.LinkLabel();
 			this.menuPlaylistTreeClick.SuspendLayout();
 			this.menuPlaylistTreeContext.SuspendLayout();
 			this.menuTrack.SuspendLayout();
@@ -160,7 +160,7 @@ namespace Bralevan.Player.Forms {
 			this.flowFilterRight.SuspendLayout();
 			this.flowFilterLeft.SuspendLayout();
 			this.tableFilter.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.picHelp)).BeginInit();
 			this.panelLogo.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.picLogo)).BeginInit();
 			this.panelBannerAd.SuspendLayout();
@@ -1241,20 +1241,20 @@ namespace Bralevan.Player.Forms {
 			this.flowFilterRight.Size = new System.Drawing.Size(708, 26);
 			this.flowFilterRight.TabIndex = 52;
 			// 
-			// linkLabel1
+			// linkUserGuide
 			// 
-			this.linkLabel1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.linkLabel1.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.linkLabel1.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
-			this.linkLabel1.LinkColor = System.Drawing.Color.White;
-			this.linkLabel1.Location = new System.Drawing.Point(785, 30);
-			this.linkLabel1.Name = "linkLabel1";
-			this.linkLabel1.Size = new System.Drawing.Size(78, 25);
-			this.linkLabel1.TabIndex = 52;
-			this.linkLabel1.TabStop = true;
-			this.linkLabel1.Text = "User Guide";
-			this.linkLabel1.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.linkLabel1.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
+			this.linkUserGuide.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.linkUserGuide.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.linkUserGuide.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
+			this.linkUserGuide.LinkColor = System.Drawing.Color.White;
+			this.linkUserGuide.Location = new System.Drawing.Point(785, 30);
+			this.linkUserGuide.Name = "linkUserGuide";
+			this.linkUserGuide.Size = new System.Drawing.Size(78, 25);
+			this.linkUserGuide.TabIndex = 52;
+			this.linkUserGuide.TabStop = true;
+			this.linkUserGuide.Text = "User Guide";
+			this.linkUserGuide.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			this.linkUserGuide.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkUserGuide_LinkClicked);
 			// 
 			// flowFilterLeft
 			// 
@@ -1328,16 +1328,16 @@ namespace Bralevan.Player.Forms {
 			this.timerPosition.Enabled = true;
 			this.timerPosition.Tick += new System.EventHandler(this.timerPosition_Tick);
 			// 
-			// pictureBox1
+			// picHelp
 			// 
-			this.pictureBox1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.pictureBox1.Image = global::Bralevan.Player.Properties.Resources.help_2_;
-			this.pictureBox1.Location = new System.Drawing.Point(762, 29);
-			this.pictureBox1.Name = "pictureBox1";
-			this.pictureBox1.Size = new System.Drawing.Size(26, 27);
-			this.pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
-			this.pictureBox1.TabIndex = 55;
-			this.pictureBox1.TabStop = false;
+			this.picHelp.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.picHelp.Image = global::Bralevan.Player.Properties.Resources.help_2_;
+			this.picHelp.Location = new System.Drawing.Point(762, 29);
+			this.picHelp.Name = "picHelp";
+			this.picHelp.Size = new System.Drawing.Size(26, 27);
+			this.picHelp.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+			this.picHelp.TabIndex = 55;
+			this.picHelp.TabStop = false;
 			// 
 			// buttonSearch
 			// 
@@ -1582,33 +1582,33 @@ namespace Bralevan.Player.Forms {
 			this.buttonRip.UseVisualStyleBackColor = true;
 			this.buttonRip.Click += new System.EventHandler(this.buttonRip_Click);
 			// 
-			// linkLabel2
+			// linkSurvey
 			// 
-			this.linkLabel2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.linkLabel2.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.linkLabel2.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
-			this.linkLabel2.LinkColor = System.Drawing.Color.White;
-			this.linkLabel2.Location = new System.Drawing.Point(807, 54);
-			this.linkLabel2.Name = "linkLabel2";
-			this.linkLabel2.Size = new System.Drawing.Size(56, 25);
-			this.linkLabel2.TabIndex = 56;
-			this.linkLabel2.TabStop = true;
-			this.linkLabel2.Text = "Survey";
-			this.linkLabel2.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.linkLabel2.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel2_LinkClicked);
+			this.linkSurvey.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.linkSurvey.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.linkSurvey.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
+			this.linkSurvey.LinkColor = System.Drawing.Color.White;
+			this.linkSurvey.Location = new System.Drawing.Point(807, 54);
+			this.linkSurvey.Name = "linkSurvey";
+			this.linkSurvey.Size = new System.Drawing.Size(56, 25);
+			this.linkSurvey.TabIndex = 56;
+			this.linkSurvey.TabStop = true;
+			this.linkSurvey.Text = "Survey";
+			this.linkSurvey.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			this.linkSurvey.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkSurvey_LinkClicked);
 			// 
 			// PlayerForm
 			// 
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.BackColor = System.Drawing.Color.Black;
 			this.ClientSize = new System.Drawing.Size(1017, 553);
-			this.Controls.Add(this.linkLabel2);
-			this.Controls.Add(this.linkLabel1);
+			this.Controls.Add(this.linkSurvey);
+			this.Controls.Add(this.linkUserGuide);
 			this.Controls.Add(this.picTabCollection);
 			this.Controls.Add(this.picTabHome);
 			this.Controls.Add(this.textSearch);
 			this.Controls.Add(this.buttonSearch);
-			this.Controls.Add(this.pictureBox1);
+			this.Controls.Add(this.picHelp);
 			this.Controls.Add(this.panelContent);
 			this.Controls.Add(this.panelLogo);
 			this.Controls.Add(this.panelBannerAd);
@@ -1665,7 +1665,7 @@ namespace Bralevan.Player.Forms {
 			this.flowFilterLeft.PerformLayout();
 			this.tableFilter.ResumeLayout(false);
 			this.tableFilter.PerformLayout();
-			((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.picHelp)).EndInit();
 			this.panelLogo.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.picLogo)).EndInit();
 			this.panelBannerAd.ResumeLayout(false);

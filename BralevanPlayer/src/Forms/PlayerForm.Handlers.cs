@@ -307,13 +307,13 @@ namespace Bralevan.Player.Forms
 
         #region Links, tray and exit
 
-        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkUserGuide_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             // Mono opens no address through the shell, so the desktop's opener is started with it.
             Process.Start("xdg-open", Config.URL_HELP);
         }
 
-        private void linkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkSurvey_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             Process.Start("xdg-open", Config.URL_SURVEY);
         }

@@ -115,7 +115,7 @@ namespace Bralevan.Player.Forms
         private WebBrowser webMainMiddle;
         private Controls.RoundedPanel panelMainBottomRightContainer;
         private WebBrowser webMainRight;
-        private LinkLabel linkLabel1;
+        private LinkLabel linkUserGuide;
         private HeadedPanel headedPanelBottomLeft;
         private HeadedPanelPlaylist headedPanelBottomRight;
         private HeadedPanel headedPanelTopRight;
@@ -127,8 +127,8 @@ namespace Bralevan.Player.Forms
         private Panel panelRatings;
         private Label labelPerformance;
         private Label labelQuality;
-        private PictureBox pictureBox1;
-        private LinkLabel linkLabel2;
+        private PictureBox picHelp;
+        private LinkLabel linkSurvey;
 
         #endregion UI
 
