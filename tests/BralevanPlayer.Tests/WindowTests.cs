@@ -239,12 +239,12 @@ namespace Bralevan.Player.Tests
             {
                 Library.AddAlbum(handler, "Goldberg", "Goldberg Variations", "Keyboard", "Baroque", "Aria");
                 Answer("MessageBoxForm", f => f.DialogResult = DialogResult.No);
-                Call(form, "commandManageCollectionManageCollectionPurgeDatabase_Click", form, EventArgs.Empty);
+                Call(form, "commandManageCollectionPurgeDatabase_Click", form, EventArgs.Empty);
                 Assert.True(form.Visible);
                 Assert.Single(handler.Album.Get());
 
                 Answer("MessageBoxForm", f => f.DialogResult = DialogResult.Yes);
-                Call(form, "commandManageCollectionManageCollectionPurgeDatabase_Click", form, EventArgs.Empty);
+                Call(form, "commandManageCollectionPurgeDatabase_Click", form, EventArgs.Empty);
                 Assert.True(form.IsDisposed);
                 Assert.False(File.Exists(Filenames.WorkingFolder + Filenames.dbFilename));
                 // The program is started again, under mono; the test ends it.

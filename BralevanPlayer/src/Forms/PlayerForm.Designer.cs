@@ -40,7 +40,7 @@ namespace Bralevan.Player.Forms {
 			this.panelMainMiddleContainer = new Bralevan.Player.Controls.RoundedPanel();
 			this.webMainMiddle = new System.Windows.Forms.WebBrowser();
 			this.panelOptions = new Bralevan.Player.Controls.RoundedPanel();
-			this.commandManageCollectionManageCollectionPurgeDatabase = new Bralevan.Player.Controls.CommandButton();
+			this.commandManageCollectionPurgeDatabase = new Bralevan.Player.Controls.CommandButton();
 			this.commandManageCollectionAbout = new Bralevan.Player.Controls.CommandButton();
 			this.buttonOptionsRipFolder = new System.Windows.Forms.Button();
 			this.buttonOptionsMusicFolder = new System.Windows.Forms.Button();
@@ -136,7 +136,7 @@ namespace Bralevan.Player.Forms {
 			this.panelMainLeftContainer.SuspendLayout();
 			this.panelMainMiddleContainer.SuspendLayout();
 			this.panelOptions.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.commandManageCollectionManageCollectionPurgeDatabase)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.commandManageCollectionPurgeDatabase)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.commandManageCollectionAbout)).BeginInit();
 			this.panelCollectionContainer.SuspendLayout();
 			this.splitCollection.Panel1.SuspendLayout();
@@ -373,7 +373,7 @@ namespace Bralevan.Player.Forms {
 			// 
 			this.panelOptions.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
 			this.panelOptions.BackColor = System.Drawing.Color.Black;
-			this.panelOptions.Controls.Add(this.commandManageCollectionManageCollectionPurgeDatabase);
+			this.panelOptions.Controls.Add(this.commandManageCollectionPurgeDatabase);
 			this.panelOptions.Controls.Add(this.commandManageCollectionAbout);
 			this.panelOptions.Controls.Add(this.buttonOptionsRipFolder);
 			this.panelOptions.Controls.Add(this.buttonOptionsMusicFolder);
@@ -403,23 +403,23 @@ namespace Bralevan.Player.Forms {
 			this.panelOptions.Size = new System.Drawing.Size(445, 247);
 			this.panelOptions.TabIndex = 2;
 			// 
-			// commandManageCollectionManageCollectionPurgeDatabase
+			// commandManageCollectionPurgeDatabase
 			// 
-			this.commandManageCollectionManageCollectionPurgeDatabase.DialogResult = System.Windows.Forms.DialogResult.None;
-			this.commandManageCollectionManageCollectionPurgeDatabase.ErrorImage = null;
-			this.commandManageCollectionManageCollectionPurgeDatabase.InitialImage = null;
-			this.commandManageCollectionManageCollectionPurgeDatabase.Location = new System.Drawing.Point(240, 214);
-			this.commandManageCollectionManageCollectionPurgeDatabase.Margin = new System.Windows.Forms.Padding(2, 3, 2, 3);
-			this.commandManageCollectionManageCollectionPurgeDatabase.MaximumSize = new System.Drawing.Size(96, 26);
-			this.commandManageCollectionManageCollectionPurgeDatabase.MinimumSize = new System.Drawing.Size(96, 26);
-			this.commandManageCollectionManageCollectionPurgeDatabase.Name = "commandManageCollectionManageCollectionPurgeDatabase";
-			this.commandManageCollectionManageCollectionPurgeDatabase.Padding = new System.Windows.Forms.Padding(2, 3, 2, 3);
-			this.commandManageCollectionManageCollectionPurgeDatabase.Shadow = false;
-			this.commandManageCollectionManageCollectionPurgeDatabase.Size = new System.Drawing.Size(96, 26);
-			this.commandManageCollectionManageCollectionPurgeDatabase.TabIndex = 15;
-			this.commandManageCollectionManageCollectionPurgeDatabase.TabStop = false;
-			this.commandManageCollectionManageCollectionPurgeDatabase.Text = "Purge database";
-			this.commandManageCollectionManageCollectionPurgeDatabase.Click += new System.EventHandler(this.commandManageCollectionManageCollectionPurgeDatabase_Click);
+			this.commandManageCollectionPurgeDatabase.DialogResult = System.Windows.Forms.DialogResult.None;
+			this.commandManageCollectionPurgeDatabase.ErrorImage = null;
+			this.commandManageCollectionPurgeDatabase.InitialImage = null;
+			this.commandManageCollectionPurgeDatabase.Location = new System.Drawing.Point(240, 214);
+			this.commandManageCollectionPurgeDatabase.Margin = new System.Windows.Forms.Padding(2, 3, 2, 3);
+			this.commandManageCollectionPurgeDatabase.MaximumSize = new System.Drawing.Size(96, 26);
+			this.commandManageCollectionPurgeDatabase.MinimumSize = new System.Drawing.Size(96, 26);
+			this.commandManageCollectionPurgeDatabase.Name = "commandManageCollectionPurgeDatabase";
+			this.commandManageCollectionPurgeDatabase.Padding = new System.Windows.Forms.Padding(2, 3, 2, 3);
+			this.commandManageCollectionPurgeDatabase.Shadow = false;
+			this.commandManageCollectionPurgeDatabase.Size = new System.Drawing.Size(96, 26);
+			this.commandManageCollectionPurgeDatabase.TabIndex = 15;
+			this.commandManageCollectionPurgeDatabase.TabStop = false;
+			this.commandManageCollectionPurgeDatabase.Text = "Purge database";
+			this.commandManageCollectionPurgeDatabase.Click += new System.EventHandler(this.commandManageCollectionPurgeDatabase_Click);
 			// 
 			// commandManageCollectionAbout
 			// 
@@ -977,7 +977,7 @@ namespace Bralevan.Player.Forms {
 			this.checkMyCollectionFilterGroupByCategory.TabIndex = 35;
 			this.checkMyCollectionFilterGroupByCategory.Text = "&Group by category";
 			this.checkMyCollectionFilterGroupByCategory.UseVisualStyleBackColor = false;
-			this.checkMyCollectionFilterGroupByCategory.CheckedChanged += new System.EventHandler(this.chkGrpbyCatagory_CheckedChanged);
+			this.checkMyCollectionFilterGroupByCategory.CheckedChanged += new System.EventHandler(this.checkMyCollectionFilterGroupByCategory_CheckedChanged);
 			// 
 			// textSearch
 			// 
@@ -1636,7 +1636,7 @@ namespace Bralevan.Player.Forms {
 			this.panelMainMiddleContainer.ResumeLayout(false);
 			this.panelOptions.ResumeLayout(false);
 			this.panelOptions.PerformLayout();
-			((System.ComponentModel.ISupportInitialize)(this.commandManageCollectionManageCollectionPurgeDatabase)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.commandManageCollectionPurgeDatabase)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.commandManageCollectionAbout)).EndInit();
 			this.panelCollectionContainer.ResumeLayout(false);
 			this.splitCollection.Panel1.ResumeLayout(false);

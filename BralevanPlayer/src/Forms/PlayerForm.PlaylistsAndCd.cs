@@ -595,7 +595,7 @@ namespace Bralevan.Player.Forms
                 f.ShowDialog(this);
         }
 
-        private void commandManageCollectionManageCollectionPurgeDatabase_Click(object sender, EventArgs e)
+        private void commandManageCollectionPurgeDatabase_Click(object sender, EventArgs e)
         {
             if (MessageBox.Show(this, "Are you sure you wish to delete your database? " +
                 "Any files you have imported will need to be imported again, but your actual music files will not be affected.", "Purge database",
@@ -686,7 +686,7 @@ namespace Bralevan.Player.Forms
             }
         }
 
-        private void chkGrpbyCatagory_CheckedChanged(object sender, EventArgs e)
+        private void checkMyCollectionFilterGroupByCategory_CheckedChanged(object sender, EventArgs e)
         {
             RefreshView();
         }

@@ -41,7 +41,7 @@ namespace Bralevan.Player.Forms
         private Controls.RoundedPanel panelLogo;
         private Controls.RoundedPanel panelMain;
         private CommandButton commandManageCollectionAbout;
-        private CommandButton commandManageCollectionManageCollectionPurgeDatabase;
+        private CommandButton commandManageCollectionPurgeDatabase;
         private Controls.RoundedPanel panelOptions;
         private Label labelOptionsStartupView;
         private ComboBox comboOptionsStartupView;
