@@ -239,13 +239,13 @@ namespace Bralevan.Player.Forms
 			}
 		}
 
-		private void SetTopLeftContentView(View state, ViewStateDelegate d)
+		private void SetTopLeftContentView(View view, ViewStateDelegate loader)
 		{
 			try
 			{
 				// The view is recorded before the loader runs, because SelectTopLeftItem and the
 				// CD media handler branch on _view.
-				_view = state;
+				_view = view;
 
 				switch (_view)
 				{
@@ -280,7 +280,7 @@ namespace Bralevan.Player.Forms
 					panelTopLeft.Controls[0].Dispose();
 				}
 
-				d();
+				loader();
 			}
 			finally
 			{
@@ -321,7 +321,7 @@ namespace Bralevan.Player.Forms
 						if(string.IsNullOrEmpty(newgroup)) {newgroup = "Various Classical";}
 
 
-						// Grouping relies on the sort order: GenreName is put first in the sort
+						// Grouping relies on the sort order: Genre is put first in the sort
 						// when grouping, so each category arrives as one contiguous run and gets a
 						// single collapsible panel. Without that sort, a category would appear as
 						// several panels.
@@ -641,7 +641,7 @@ namespace Bralevan.Player.Forms
 			SelectTopLeftItem<Album.Field>(firstItem);
 		}
 
-		#region Artist edit links
+		#region Album edit links
 
 		private void album_LinkClickedIdentify(object sender, EventArgs e)
 		{
