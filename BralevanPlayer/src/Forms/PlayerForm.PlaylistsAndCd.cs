@@ -176,19 +176,19 @@ namespace Bralevan.Player.Forms
             try
             {
                 string[] times = time.Split(new Char[] { ':' });
-                int Length = 0;
+                int seconds = 0;
                 if (times.Length == 2)
                 {
-                    Length += Convert.ToInt32(times[0]) * 60;
-                    Length += Convert.ToInt32(times[1]);
+                    seconds += Convert.ToInt32(times[0]) * 60;
+                    seconds += Convert.ToInt32(times[1]);
                 }
                 else if (times.Length == 3)
                 {
-                    Length += Convert.ToInt32(times[0]) * 60 * 60;
-                    Length += Convert.ToInt32(times[1]) * 60;
-                    Length += Convert.ToInt32(times[2]);
+                    seconds += Convert.ToInt32(times[0]) * 60 * 60;
+                    seconds += Convert.ToInt32(times[1]) * 60;
+                    seconds += Convert.ToInt32(times[2]);
                 }
-                return Length;
+                return seconds;
             }
             catch
             {
@@ -275,23 +275,23 @@ namespace Bralevan.Player.Forms
                     break;
                 case ".txt":
                     string text;
-                    string[] text2;
+                    string[] columns;
                     using (StreamReader itunesReader = new StreamReader(filename))
                     {
                         while ((text = itunesReader.ReadLine()) != null)
                         {
-                            text2 = text.Split(new char[] { Convert.ToChar("\t") });
+                            columns = text.Split(new char[] { Convert.ToChar("\t") });
                             // Tab-separated text playlists hold the file location in the 27th
                             // column (index 26), under the header row's "Location". Each line is
                             // split on tabs, and the location is HTML-decoded after its URL prefix
                             // is stripped and its slashes are flipped. The header row and a line
                             // without that column name no file.
-                            if (text2.Length < 27 || text2[26] == "Location")
+                            if (columns.Length < 27 || columns[26] == "Location")
                             {
                                 continue;
                             }
-                            string text3 = HttpUtility.HtmlDecode(text2[26].Replace("file://localhost/", "").Replace('/', System.IO.Path.DirectorySeparatorChar));
-                            files.Add(text3);
+                            string file = HttpUtility.HtmlDecode(columns[26].Replace("file://localhost/", "").Replace('/', System.IO.Path.DirectorySeparatorChar));
+                            files.Add(file);
                         }
                     }
                     break;
@@ -530,7 +530,7 @@ namespace Bralevan.Player.Forms
         }
         #endregion
 
-        #region Other
+        #region Track tooltips and playlist tree
         private static string TrackToolTipText(Proxy<Track.Field> track)
         {
             StringBuilder text = new StringBuilder();
