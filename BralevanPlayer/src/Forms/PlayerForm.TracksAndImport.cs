@@ -153,7 +153,7 @@ namespace Bralevan.Player.Forms
                         workTitleName += workAndPartialWork.ValueString(Work.Field.Title);
 
                         StringBuilder sb = new StringBuilder();
-                        // Persons are listed from 3 down to 1, joined with "; ", and empty values
+                        // Ensemble, conductor and composer are joined with "; ", and empty values
                         // are skipped without leaving a stray separator.
                         foreach (string s in new string[] 
                                                 {
@@ -475,11 +475,10 @@ namespace Bralevan.Player.Forms
                         di.VisibleEdit = false;
                         di.VisibleIdentify = false;
                         di.ClickDelete += playlist_LinkClickedDelete;
-                        string playlistUpc = playlist.ValueString(Playlist.Field.Description);
-                        if (!string.IsNullOrEmpty(playlistUpc))
-                            playlistUpc = " [" + playlistUpc + "]";
-                        string playlistItemName = playlist.ValueString(Playlist.Field.Name) + playlistUpc;
-                        di.DisplayTitle = playlistItemName;
+                        string playlistDescription = playlist.ValueString(Playlist.Field.Description);
+                        if (!string.IsNullOrEmpty(playlistDescription))
+                            playlistDescription = " [" + playlistDescription + "]";
+                        di.DisplayTitle = playlist.ValueString(Playlist.Field.Name) + playlistDescription;
                         int playlistItemCount = playlist.SpecificProxies<PlaylistItem.Field>().Count;
                         di.DisplayText = playlistItemCount + " track" + (playlistItemCount == 1 ? "" : "s") + Environment.NewLine + s;
                         panelTopLeft.Controls.Add(di);
