@@ -239,12 +239,12 @@ namespace Bralevan.Player.Tests
             {
                 Library.AddAlbum(handler, "Goldberg", "Goldberg Variations", "Keyboard", "Baroque", "Aria");
                 Answer("MessageBoxForm", f => f.DialogResult = DialogResult.No);
-                Call(form, "commandManageCollectionManageCollectionPurgeDatabase_Click", form, EventArgs.Empty);
+                Call(form, "commandManageCollectionPurgeDatabase_Click", form, EventArgs.Empty);
                 Assert.True(form.Visible);
                 Assert.Single(handler.Album.Get());
 
                 Answer("MessageBoxForm", f => f.DialogResult = DialogResult.Yes);
-                Call(form, "commandManageCollectionManageCollectionPurgeDatabase_Click", form, EventArgs.Empty);
+                Call(form, "commandManageCollectionPurgeDatabase_Click", form, EventArgs.Empty);
                 Assert.True(form.IsDisposed);
                 Assert.False(File.Exists(Filenames.WorkingFolder + Filenames.dbFilename));
                 // The program is started again, under mono; the test ends it.
@@ -318,8 +318,8 @@ namespace Bralevan.Player.Tests
                     Assert.Equal("About Bralevan Player", about);
                     Assert.True(entered);
 
-                    Call(form, "linkLabel1_LinkClicked", form, new LinkLabelLinkClickedEventArgs(null));
-                    Call(form, "linkLabel2_LinkClicked", form, new LinkLabelLinkClickedEventArgs(null));
+                    Call(form, "linkUserGuide_LinkClicked", form, new LinkLabelLinkClickedEventArgs(null));
+                    Call(form, "linkSurvey_LinkClicked", form, new LinkLabelLinkClickedEventArgs(null));
                     Call(form, "picLogo_Click", form, EventArgs.Empty);
                     Call(form, "picBannerAd_Click", form, EventArgs.Empty);
                     string home = "http://www.music-home.example/?playerId=" + Utility.PlayerId();

@@ -40,7 +40,7 @@ namespace Bralevan.Player.Forms {
 			this.panelMainMiddleContainer = new Bralevan.Player.Controls.RoundedPanel();
 			this.webMainMiddle = new System.Windows.Forms.WebBrowser();
 			this.panelOptions = new Bralevan.Player.Controls.RoundedPanel();
-			this.commandManageCollectionManageCollectionPurgeDatabase = new Bralevan.Player.Controls.CommandButton();
+			this.commandManageCollectionPurgeDatabase = new Bralevan.Player.Controls.CommandButton();
 			this.commandManageCollectionAbout = new Bralevan.Player.Controls.CommandButton();
 			this.buttonOptionsRipFolder = new System.Windows.Forms.Button();
 			this.buttonOptionsMusicFolder = new System.Windows.Forms.Button();
@@ -102,13 +102,13 @@ namespace Bralevan.Player.Forms {
 			this.radioFilterAlbum = new System.Windows.Forms.RadioButton();
 			this.radioFilterPlaying = new System.Windows.Forms.RadioButton();
 			this.flowFilterRight = new System.Windows.Forms.FlowLayoutPanel();
-			this.linkLabel1 = new System.Windows.Forms.LinkLabel();
+			this.linkUserGuide = new System.Windows.Forms.LinkLabel();
 			this.flowFilterLeft = new System.Windows.Forms.FlowLayoutPanel();
 			this.comboMyCollectionFilterCategory = new Bralevan.Player.Controls.ComboBoxEx();
 			this.comboMyCollectionFilterPeriod = new Bralevan.Player.Controls.ComboBoxEx();
 			this.tableFilter = new System.Windows.Forms.TableLayoutPanel();
 			this.timerPosition = new System.Windows.Forms.Timer(this.components);
-			this.pictureBox1 = new System.Windows.Forms.PictureBox();
+			this.picHelp = new System.Windows.Forms.PictureBox();
 			this.buttonSearch = new Bralevan.Player.Controls.ImageButton();
 			this.panelLogo = new Bralevan.Player.Controls.RoundedPanel();
 			this.picLogo = new System.Windows.Forms.PictureBox();
@@ -125,7 +125,7 @@ namespace Bralevan.Player.Forms {
 			this.buttonPlay = new Bralevan.Player.Controls.ImageButton();
 			this.trackVolume = new Dotnetrix.Controls.TrackBar();
 			this.buttonRip = new Bralevan.Player.Controls.ImageButton();
-			this.linkLabel2 = new System.Windows.Forms.LinkLabel();
+			this.linkSurvey = new System.Windows.Forms.LinkLabel();
 			this.menuPlaylistTreeClick.SuspendLayout();
 			this.menuPlaylistTreeContext.SuspendLayout();
 			this.menuTrack.SuspendLayout();
@@ -136,7 +136,7 @@ namespace Bralevan.Player.Forms {
 			this.panelMainLeftContainer.SuspendLayout();
 			this.panelMainMiddleContainer.SuspendLayout();
 			this.panelOptions.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.commandManageCollectionManageCollectionPurgeDatabase)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.commandManageCollectionPurgeDatabase)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.commandManageCollectionAbout)).BeginInit();
 			this.panelCollectionContainer.SuspendLayout();
 			this.splitCollection.Panel1.SuspendLayout();
@@ -160,7 +160,7 @@ namespace Bralevan.Player.Forms {
 			this.flowFilterRight.SuspendLayout();
 			this.flowFilterLeft.SuspendLayout();
 			this.tableFilter.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.picHelp)).BeginInit();
 			this.panelLogo.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.picLogo)).BeginInit();
 			this.panelBannerAd.SuspendLayout();
@@ -373,7 +373,7 @@ namespace Bralevan.Player.Forms {
 			// 
 			this.panelOptions.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
 			this.panelOptions.BackColor = System.Drawing.Color.Black;
-			this.panelOptions.Controls.Add(this.commandManageCollectionManageCollectionPurgeDatabase);
+			this.panelOptions.Controls.Add(this.commandManageCollectionPurgeDatabase);
 			this.panelOptions.Controls.Add(this.commandManageCollectionAbout);
 			this.panelOptions.Controls.Add(this.buttonOptionsRipFolder);
 			this.panelOptions.Controls.Add(this.buttonOptionsMusicFolder);
@@ -403,23 +403,23 @@ namespace Bralevan.Player.Forms {
 			this.panelOptions.Size = new System.Drawing.Size(445, 247);
 			this.panelOptions.TabIndex = 2;
 			// 
-			// commandManageCollectionManageCollectionPurgeDatabase
+			// commandManageCollectionPurgeDatabase
 			// 
-			this.commandManageCollectionManageCollectionPurgeDatabase.DialogResult = System.Windows.Forms.DialogResult.None;
-			this.commandManageCollectionManageCollectionPurgeDatabase.ErrorImage = null;
-			this.commandManageCollectionManageCollectionPurgeDatabase.InitialImage = null;
-			this.commandManageCollectionManageCollectionPurgeDatabase.Location = new System.Drawing.Point(240, 214);
-			this.commandManageCollectionManageCollectionPurgeDatabase.Margin = new System.Windows.Forms.Padding(2, 3, 2, 3);
-			this.commandManageCollectionManageCollectionPurgeDatabase.MaximumSize = new System.Drawing.Size(96, 26);
-			this.commandManageCollectionManageCollectionPurgeDatabase.MinimumSize = new System.Drawing.Size(96, 26);
-			this.commandManageCollectionManageCollectionPurgeDatabase.Name = "commandManageCollectionManageCollectionPurgeDatabase";
-			this.commandManageCollectionManageCollectionPurgeDatabase.Padding = new System.Windows.Forms.Padding(2, 3, 2, 3);
-			this.commandManageCollectionManageCollectionPurgeDatabase.Shadow = false;
-			this.commandManageCollectionManageCollectionPurgeDatabase.Size = new System.Drawing.Size(96, 26);
-			this.commandManageCollectionManageCollectionPurgeDatabase.TabIndex = 15;
-			this.commandManageCollectionManageCollectionPurgeDatabase.TabStop = false;
-			this.commandManageCollectionManageCollectionPurgeDatabase.Text = "Purge database";
-			this.commandManageCollectionManageCollectionPurgeDatabase.Click += new System.EventHandler(this.commandManageCollectionManageCollectionPurgeDatabase_Click);
+			this.commandManageCollectionPurgeDatabase.DialogResult = System.Windows.Forms.DialogResult.None;
+			this.commandManageCollectionPurgeDatabase.ErrorImage = null;
+			this.commandManageCollectionPurgeDatabase.InitialImage = null;
+			this.commandManageCollectionPurgeDatabase.Location = new System.Drawing.Point(240, 214);
+			this.commandManageCollectionPurgeDatabase.Margin = new System.Windows.Forms.Padding(2, 3, 2, 3);
+			this.commandManageCollectionPurgeDatabase.MaximumSize = new System.Drawing.Size(96, 26);
+			this.commandManageCollectionPurgeDatabase.MinimumSize = new System.Drawing.Size(96, 26);
+			this.commandManageCollectionPurgeDatabase.Name = "commandManageCollectionPurgeDatabase";
+			this.commandManageCollectionPurgeDatabase.Padding = new System.Windows.Forms.Padding(2, 3, 2, 3);
+			this.commandManageCollectionPurgeDatabase.Shadow = false;
+			this.commandManageCollectionPurgeDatabase.Size = new System.Drawing.Size(96, 26);
+			this.commandManageCollectionPurgeDatabase.TabIndex = 15;
+			this.commandManageCollectionPurgeDatabase.TabStop = false;
+			this.commandManageCollectionPurgeDatabase.Text = "Purge database";
+			this.commandManageCollectionPurgeDatabase.Click += new System.EventHandler(this.commandManageCollectionPurgeDatabase_Click);
 			// 
 			// commandManageCollectionAbout
 			// 
@@ -977,7 +977,7 @@ namespace Bralevan.Player.Forms {
 			this.checkMyCollectionFilterGroupByCategory.TabIndex = 35;
 			this.checkMyCollectionFilterGroupByCategory.Text = "&Group by category";
 			this.checkMyCollectionFilterGroupByCategory.UseVisualStyleBackColor = false;
-			this.checkMyCollectionFilterGroupByCategory.CheckedChanged += new System.EventHandler(this.chkGrpbyCatagory_CheckedChanged);
+			this.checkMyCollectionFilterGroupByCategory.CheckedChanged += new System.EventHandler(this.checkMyCollectionFilterGroupByCategory_CheckedChanged);
 			// 
 			// textSearch
 			// 
@@ -1241,20 +1241,20 @@ namespace Bralevan.Player.Forms {
 			this.flowFilterRight.Size = new System.Drawing.Size(708, 26);
 			this.flowFilterRight.TabIndex = 52;
 			// 
-			// linkLabel1
+			// linkUserGuide
 			// 
-			this.linkLabel1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.linkLabel1.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.linkLabel1.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
-			this.linkLabel1.LinkColor = System.Drawing.Color.White;
-			this.linkLabel1.Location = new System.Drawing.Point(785, 30);
-			this.linkLabel1.Name = "linkLabel1";
-			this.linkLabel1.Size = new System.Drawing.Size(78, 25);
-			this.linkLabel1.TabIndex = 52;
-			this.linkLabel1.TabStop = true;
-			this.linkLabel1.Text = "User Guide";
-			this.linkLabel1.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.linkLabel1.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
+			this.linkUserGuide.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.linkUserGuide.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.linkUserGuide.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
+			this.linkUserGuide.LinkColor = System.Drawing.Color.White;
+			this.linkUserGuide.Location = new System.Drawing.Point(785, 30);
+			this.linkUserGuide.Name = "linkUserGuide";
+			this.linkUserGuide.Size = new System.Drawing.Size(78, 25);
+			this.linkUserGuide.TabIndex = 52;
+			this.linkUserGuide.TabStop = true;
+			this.linkUserGuide.Text = "User Guide";
+			this.linkUserGuide.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			this.linkUserGuide.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkUserGuide_LinkClicked);
 			// 
 			// flowFilterLeft
 			// 
@@ -1328,16 +1328,16 @@ namespace Bralevan.Player.Forms {
 			this.timerPosition.Enabled = true;
 			this.timerPosition.Tick += new System.EventHandler(this.timerPosition_Tick);
 			// 
-			// pictureBox1
+			// picHelp
 			// 
-			this.pictureBox1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.pictureBox1.Image = global::Bralevan.Player.Properties.Resources.help_2_;
-			this.pictureBox1.Location = new System.Drawing.Point(762, 29);
-			this.pictureBox1.Name = "pictureBox1";
-			this.pictureBox1.Size = new System.Drawing.Size(26, 27);
-			this.pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
-			this.pictureBox1.TabIndex = 55;
-			this.pictureBox1.TabStop = false;
+			this.picHelp.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.picHelp.Image = global::Bralevan.Player.Properties.Resources.help_2_;
+			this.picHelp.Location = new System.Drawing.Point(762, 29);
+			this.picHelp.Name = "picHelp";
+			this.picHelp.Size = new System.Drawing.Size(26, 27);
+			this.picHelp.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+			this.picHelp.TabIndex = 55;
+			this.picHelp.TabStop = false;
 			// 
 			// buttonSearch
 			// 
@@ -1582,33 +1582,33 @@ namespace Bralevan.Player.Forms {
 			this.buttonRip.UseVisualStyleBackColor = true;
 			this.buttonRip.Click += new System.EventHandler(this.buttonRip_Click);
 			// 
-			// linkLabel2
+			// linkSurvey
 			// 
-			this.linkLabel2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.linkLabel2.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.linkLabel2.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
-			this.linkLabel2.LinkColor = System.Drawing.Color.White;
-			this.linkLabel2.Location = new System.Drawing.Point(807, 54);
-			this.linkLabel2.Name = "linkLabel2";
-			this.linkLabel2.Size = new System.Drawing.Size(56, 25);
-			this.linkLabel2.TabIndex = 56;
-			this.linkLabel2.TabStop = true;
-			this.linkLabel2.Text = "Survey";
-			this.linkLabel2.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-			this.linkLabel2.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel2_LinkClicked);
+			this.linkSurvey.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.linkSurvey.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.linkSurvey.LinkBehavior = System.Windows.Forms.LinkBehavior.HoverUnderline;
+			this.linkSurvey.LinkColor = System.Drawing.Color.White;
+			this.linkSurvey.Location = new System.Drawing.Point(807, 54);
+			this.linkSurvey.Name = "linkSurvey";
+			this.linkSurvey.Size = new System.Drawing.Size(56, 25);
+			this.linkSurvey.TabIndex = 56;
+			this.linkSurvey.TabStop = true;
+			this.linkSurvey.Text = "Survey";
+			this.linkSurvey.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+			this.linkSurvey.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkSurvey_LinkClicked);
 			// 
 			// PlayerForm
 			// 
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			this.BackColor = System.Drawing.Color.Black;
 			this.ClientSize = new System.Drawing.Size(1017, 553);
-			this.Controls.Add(this.linkLabel2);
-			this.Controls.Add(this.linkLabel1);
+			this.Controls.Add(this.linkSurvey);
+			this.Controls.Add(this.linkUserGuide);
 			this.Controls.Add(this.picTabCollection);
 			this.Controls.Add(this.picTabHome);
 			this.Controls.Add(this.textSearch);
 			this.Controls.Add(this.buttonSearch);
-			this.Controls.Add(this.pictureBox1);
+			this.Controls.Add(this.picHelp);
 			this.Controls.Add(this.panelContent);
 			this.Controls.Add(this.panelLogo);
 			this.Controls.Add(this.panelBannerAd);
@@ -1636,7 +1636,7 @@ namespace Bralevan.Player.Forms {
 			this.panelMainMiddleContainer.ResumeLayout(false);
 			this.panelOptions.ResumeLayout(false);
 			this.panelOptions.PerformLayout();
-			((System.ComponentModel.ISupportInitialize)(this.commandManageCollectionManageCollectionPurgeDatabase)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.commandManageCollectionPurgeDatabase)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.commandManageCollectionAbout)).EndInit();
 			this.panelCollectionContainer.ResumeLayout(false);
 			this.splitCollection.Panel1.ResumeLayout(false);
@@ -1665,7 +1665,7 @@ namespace Bralevan.Player.Forms {
 			this.flowFilterLeft.PerformLayout();
 			this.tableFilter.ResumeLayout(false);
 			this.tableFilter.PerformLayout();
-			((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.picHelp)).EndInit();
 			this.panelLogo.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.picLogo)).EndInit();
 			this.panelBannerAd.ResumeLayout(false);
